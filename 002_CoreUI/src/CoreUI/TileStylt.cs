@@ -1,0 +1,80 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Drawing.Drawing2D;
+
+namespace CoreUI
+{
+	
+	[Serializable]
+	public class TileStylt
+	{
+		public int TileHeight_;
+
+		public int TileMaxHeight_;
+
+		public BackStylt TileBack;
+		 
+		public int TileTextX;
+		
+		public int TileTextY;
+		
+		public FontStylt TileFont; 
+
+		public TileStylt()
+		{
+			TileBack = new BackStylt();
+			TileFont = new FontStylt();
+		}
+		public int GetTileHeight(Form form )
+		{
+			if (form.WindowState == FormWindowState.Maximized)
+			{
+				return TileMaxHeight_;
+			}
+			return TileHeight_;
+		}
+		
+		public void Draw(Graphics GS,Form form, ARGB FrameColor3, ARGB FrameColor4, bool isDrawTileText)
+		{
+			int height = GetTileHeight(form);
+			int num = 2;
+			int num2 = 2;
+			int num3 = 0;
+			if (form.WindowState == FormWindowState.Maximized)
+			{
+				num2 = 0;
+				num = 0;
+				num3 = -2;
+			}
+
+			// Not maximized: inset 2 px, height+2 tall. Maximized: starts at 0 and is height+2
+			// tall because num3 is -2.
+			Rectangle tileRect = new Rectangle (num2,num, form.Width-num2*2, num+height-num3);
+			TileBack.DrawBackColor(GS, tileRect, null, default(Rectangle));
+
+			// Separator lines sit two pixels below the title area, the second directly under the
+			// first.
+			int lineY = num + height + 2;
+			GS.DrawLine(FrameColor3.GetPen(), new Point(num2, lineY), new Point(form.Width - num2 * 2 + 1, lineY));
+			lineY++;
+
+			int lineOffset = 1;
+			if (form.WindowState == FormWindowState.Maximized)
+			{
+				lineOffset = 0;
+			}
+			GS.DrawLine(FrameColor4.GetPen(), new Point(num2 + lineOffset, lineY), new Point(form.Width - num2 * 2, lineY));
+
+			// The image goes over the background colour but after the separator lines are drawn.
+			TileBack.DrawBackImg(GS, tileRect, null, default(Rectangle));
+
+			if (form.Text != "") 
+			{
+				if(isDrawTileText)
+				TileFont.Draw(GS, 4, TileTextY, form.Text);
+			}
+		}
+		
+	}
+}

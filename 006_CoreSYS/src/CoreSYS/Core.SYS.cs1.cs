@@ -1,0 +1,211 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+
+namespace CoreSYS
+{
+	public class TextFileOp
+	{
+		public string fileNameOnKZM;
+
+		public string fileName;
+
+		public string dir;
+
+		private FileStream fileStream;
+
+		private StreamReader reader;
+
+		private string lastLine = "";
+
+		private StreamWriter writer;
+
+		public string allPath
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get
+			{
+				return string.Format("{0}\\{1}", dir, fileName);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static List<string> ReadText(string path)
+		{
+			TextFileOp textFileOp = new TextFileOp(path, isCls: false);
+			List<string> result = textFileOp.Read();
+			textFileOp.Close();
+			return result;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public TextFileOp(string path, bool isCls = false)
+		{
+			fileName = OSEnvironment.GetDirName(path);
+			dir = OSEnvironment.GetDir(path) + "\\";
+			fileNameOnKZM = OSEnvironment.GetDirNameNoKZM(path);
+			OSEnvironment.CreateDirectory(OSEnvironment.GetDir(path));
+			if (isCls)
+			{
+				// Create truncates an existing file; OpenOrCreate keeps its content.
+				fileStream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
+			}
+			else
+			{
+				fileStream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool NewFS()
+		{
+			// The reader and writer are dropped because they wrap the stream being closed.
+			fileStream.Close();
+			reader = null;
+			writer = null;
+			fileStream = new FileStream(allPath, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public List<string> Read()
+		{
+			List<string> list = new List<string>();
+			if (reader == null)
+			{
+				reader = new StreamReader((Stream)fileStream);
+			}
+			// Rewinds every time, so each call returns the whole file from the start.
+			reader.BaseStream.Seek(0L, SeekOrigin.Begin);
+			while (!reader.EndOfStream)
+			{
+				list.Add(reader.ReadLine());
+			}
+			// An empty file leaves lastLine unchanged.
+			if (list.Count >= 1)
+			{
+				lastLine = list[list.Count - 1];
+			}
+			return list;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public string ReadForText()
+		{
+			if (reader == null)
+			{
+				reader = new StreamReader((Stream)fileStream);
+			}
+			reader.BaseStream.Seek(0L, SeekOrigin.Begin);
+			return reader.ReadToEnd();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public T ReadAll<T>()
+		{
+			if (reader == null)
+			{
+				reader = new StreamReader((Stream)fileStream);
+			}
+			reader.BaseStream.Seek(0L, SeekOrigin.Begin);
+			return (T)(object)reader.ReadToEnd();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool AddText(List<string> strs, bool Up = false)
+		{
+			if (strs == null || strs.Count == 0)
+			{
+				return false;
+			}
+			if (writer == null)
+			{
+				writer = new StreamWriter((Stream)fileStream);
+			}
+			string text = strs[0];
+			string text2 = "";
+			int num = text.Length;
+			// Only when joining: pads the first new line with tabs until it is at least as long as
+			// the last line, so it covers all of the old text.
+			while (num < lastLine.Length && Up ? true : false)
+			{
+				text2 += "\t";
+				num++;
+			}
+			text += text2;
+			int offset = 0;
+			if (Up && lastLine != "")
+			{
+				// Steps back over the last line plus a two-character line ending, so a following
+				// write overwrites that line; assumes that ending is two characters long.
+				offset = (int)(unchecked(-(lastLine.Length + 2)));
+			}
+			writer.BaseStream.Seek(offset, SeekOrigin.End);
+			writer.WriteLine(text);
+			int num2 = 1;
+			int count = strs.Count;
+			while (num2 < count)
+			{
+				writer.WriteLine(strs[num2]);
+				checked
+				{
+					num2++;
+				}
+			}
+			// Keeps lastLine current so a later joining call knows how far back to seek.
+			if (strs.Count > 1)
+			{
+				lastLine = strs[unchecked(strs.Count - 1)];
+			}
+			else
+			{
+				lastLine = text;
+			}
+			writer.Flush();
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool Write(ref string str)
+		{
+			if (str == null)
+			{
+				return false;
+			}
+			if (writer == null)
+			{
+				writer = new StreamWriter((Stream)fileStream);
+			}
+			// Writes from the start without truncating, so if the old content was longer its tail
+			// stays after the new text.
+			writer.BaseStream.Seek(0L, SeekOrigin.Begin);
+			writer.Write(str);
+			writer.Flush();
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool Write<T>(T str)
+		{
+			if (str == null)
+			{
+				return false;
+			}
+			if (writer == null)
+			{
+				writer = new StreamWriter((Stream)fileStream);
+			}
+			writer.BaseStream.Seek(0L, SeekOrigin.Begin);
+			// The cast throws unless T is string at run time.
+			writer.Write((string)(object)str);
+			writer.Flush();
+			return true;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void Close()
+		{
+			fileStream.Close();
+		}
+	}
+}
