@@ -6,6 +6,7 @@ using System.Text;
 using System.Runtime.CompilerServices;
 
 using Localization;
+using Strings = Localization.Strings;
 using Simplicit.Net.Lzo;
 
 namespace pact

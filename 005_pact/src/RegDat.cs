@@ -2,6 +2,7 @@ using CoreSYS;
 using System.Runtime.CompilerServices;
 
 using Localization;
+using Strings = Localization.Strings;
 
 namespace pact
 {

@@ -1,4 +1,5 @@
 using System;
+using CoreSYS;
 
 namespace update {
 

@@ -83,5 +83,13 @@ namespace CoreSYS
 			// No separator is added, so path must already end with one.
 			PathName = path + name;
 		}
+
+		public FileDat(string PathName)
+		{
+			this.PathName = PathName;
+			// name and path are split from the full path by OSEnvironment helpers.
+			this.name = OSEnvironment.GetDirName(PathName);
+			this.path = OSEnvironment.GetDir(PathName);
+		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using VelviLin;
 
 namespace CoreSYS
 {
@@ -63,7 +64,7 @@ namespace CoreSYS
                     continue;
                 }
                 temp = "";
-                while (num < length && !IsSymbol(exp[num]) && ch != ')')
+                while (num < length && !IsSymbol(exp[num]) && exp[num] != ')')
                 {
                     ch = exp[num];
                     temp += ch;

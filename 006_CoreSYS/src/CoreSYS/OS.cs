@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
+using VelviLin;
 
 
 namespace CoreSYS
@@ -123,7 +124,7 @@ namespace CoreSYS
         {
             if (!IO.RunOne.IsRun())
             {
-                new Updata.UpdataFile(url, pro, dirName, fun, isQZ);
+                new objClass(url, pro, dirName, fun, isQZ);
             }
         }
 
@@ -212,6 +213,21 @@ namespace CoreSYS
             if (y == null) return 1;
             DirectoryInfo xx = (DirectoryInfo)x, yy = (DirectoryInfo)y;
             return xx.FullName.CompareTo(yy.FullName);
+        }
+    }
+
+    /// <summary>
+    /// 按日期排序(文件夹修改日期)
+    /// </summary>
+    public class MyDateSorterTimemm : System.Collections.IComparer
+    {
+        public int Compare(object x, object y)
+        {
+            if (x == null && y == null) return 0;
+            if (x == null) return -1;
+            if (y == null) return 1;
+            DirectoryInfo xx = (DirectoryInfo)x, yy = (DirectoryInfo)y;
+            return xx.LastWriteTime.CompareTo(yy.LastWriteTime);
         }
     }
 }

@@ -630,7 +630,7 @@ namespace CoreSYS
 			while (l >= 0)
 			{
 				//如果存在第一条斜杠
-				if (Path[l] == '\\')
+				if (Path[l] == '\\' || Path[l] == '/')
 				{
 					index = l;
 					break;
@@ -650,7 +650,7 @@ namespace CoreSYS
 			while (s >= 0)
 			{
 				//去掉末尾多余的斜杠，其前面的即为目录
-				if (retPath[s] != '\\')
+				if (retPath[s] != '\\' && retPath[s] != '/')
 				{
 					return retPath.Substring(0, s + 1);
 				}
@@ -676,7 +676,7 @@ namespace CoreSYS
 				return "";
 			}
 
-			if (!Path.Contains(@"\"))
+			if (!Path.Contains(@"\") && !Path.Contains("/"))
 			{
 				return Path;
 			}
@@ -687,7 +687,7 @@ namespace CoreSYS
 
 			while (last >= 0)
 			{
-				if (Path[last] == '\\')
+				if (Path[last] == '\\' || Path[last] == '/')
 				{
 					end = last;
 					break;
@@ -907,6 +907,16 @@ namespace CoreSYS
 		#endregion
 		public class testClass
 		{
+		}
+
+		public delegate void voidFun();
+
+		/// <summary>
+		/// 当前系统的路径分隔符
+		/// </summary>
+		public static string PathSeparator()
+		{
+			return System.IO.Path.DirectorySeparatorChar.ToString();
 		}
 	}
 }

@@ -19,6 +19,21 @@ namespace CoreSYS
         bool stop;
         bool run;
         long nowT;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ThreadOp(string name, UpDate upFun, int sleep, int upmin, ThreadPriority priority)
+        {
+            this.name = name;
+            this.upFun = upFun;
+            this.sleep = sleep;
+            this.upmin = upmin;
+            timer = new RenderTimer();
+            ob = new Thread(OnUpLoop);
+            ob.Name = name;
+            ob.IsBackground = true;
+            ob.Priority = priority;
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Start()
         {
@@ -124,6 +139,16 @@ namespace CoreSYS
         int upmin;
         UpDate upFun;
         bool playT;
+
+        public ThreadServer(int threadNum, UpDate upFun, int sleep = 10, int upmin = 0, ThreadPriority priority = ThreadPriority.Normal)
+        {
+            this.threadNum = threadNum;
+            this.upFun = upFun;
+            this.sleep = sleep;
+            this.upmin = upmin;
+            this.priority = priority;
+        }
+
         public bool Play
         {
             get

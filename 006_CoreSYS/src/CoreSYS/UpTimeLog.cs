@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using System.Runtime.CompilerServices;
+using update;
 
 namespace CoreSYS
 {
@@ -56,6 +57,11 @@ namespace CoreSYS
         public UpTimeLog()
         {
 
+        }
+
+        public UpTimeLog(Time time)
+        {
+            this.time = time;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -8,6 +8,8 @@ using CoreNet;
 using CoreSYS;
 using CoreSYS.UpSoft;
 using UpServer;
+using VelviLin;
+using Time = update.Time;
 
 namespace CoreSYS
 {

@@ -59,20 +59,20 @@ namespace VelviLin
             {
                 return Math.Log(rvalue);
             }
-            if (op == FUN[5])
+            if (op == FUN[8])
             {
                 // log10(x) / log10(e) equals ln x, so 2.718281828 gives about 1.
                 return Math.Log10(rvalue) / Math.Log10(2.7182818284590451d);
             }
-            if (op == FUN[6])
+            if (op == FUN[7])
             {
                 return Combination(Convert.ToInt32(lvalue), Convert.ToInt32(rvalue));
             }
-            if (op == FUN[7])
+            if (op == FUN[6])
             {
                 return FactorialQuotient(Convert.ToInt32(lvalue), Convert.ToInt32(rvalue));
             }
-            if (op == FUN[8])
+            if (op == FUN[5])
             {
                 return Math.Pow(lvalue, rvalue);
             }

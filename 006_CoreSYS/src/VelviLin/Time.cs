@@ -2,6 +2,7 @@ namespace VelviLin
 
 {
     using System;
+    using CoreSYS;
     using System.Windows.Forms;
 
     [Serializable]

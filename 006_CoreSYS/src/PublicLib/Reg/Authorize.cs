@@ -16,7 +16,7 @@ namespace PublicLib.Reg
     public class Authorize
     {
         #region 文件
-        public static string KyePath = OSEnvironment.RunPath_Dir() + "authorize.key";
+        public static string KyePath = Path.Combine(OSEnvironment.RunPath_Dir(), "authorize.key");
         #endregion
 
         public string AuthorizedUsers;

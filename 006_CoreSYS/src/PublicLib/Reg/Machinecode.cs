@@ -20,7 +20,6 @@ namespace PublicLib.Reg
         /// <param name="code">机器码</param>
         public MachineCode(string code)
         {
-            fSngfbgqKjirGqmb1LW(this);
         }
         /// <summary>
         /// 获取机器码

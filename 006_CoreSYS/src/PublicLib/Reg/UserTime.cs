@@ -26,7 +26,7 @@ namespace PublicLib.Reg
         /// </summary>
         static DateTime initTime;
         static DateTime OutTime_MSG;
-        public static string licePath = "LICENSE_PATH_PLACEHOLDER";
+        public static string licePath = Path.Combine(CoreSYS.OSEnvironment.RunPath_Dir(), "usertime.xml");
         static string user_str = "USER_PIN_PLACEHOLDER";
         static string sys_str = "ADMIN_PIN_PLACEHOLDER";
         static IntPtr hid;//锁句柄
