@@ -54,7 +54,7 @@ namespace CoreNet
         public static T FileToObj<T>(string file)
         {
             TextFileOp textFile = new TextFileOp(file, false);
-            string text = (string)textFile.ReadAll();
+            string text = textFile.ReadAll<string>();
             textFile.Close();
             return ToObj<T>(text);
         }

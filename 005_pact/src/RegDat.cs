@@ -123,9 +123,9 @@ namespace pact
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string ValidateInput()
         {
-            // This message is returned only when Z.TextisVoid holds for all three fields;
-            // otherwise each field is checked in turn below.
-            if (Z.TextisVoid(mail) && Z.TextisVoid(pasmd5) && Z.TextisVoid(newPas))
+            // This message is returned when any of the three fields is empty; otherwise each field
+            // is checked in turn below.
+            if (Z.TextisVoid(mail) || Z.TextisVoid(pasmd5) || Z.TextisVoid(newPas))
                 return Strings.RyCa95T37(550);
 
             // The minimum of 6 is applied to pasmd5 exactly as it is stored.

@@ -536,10 +536,10 @@ namespace LorlaZo .Models
             if (unZipDir == string.Empty)
                 unZipDir = zipFile.Replace(Path.GetFileName(zipFile), Path.GetFileNameWithoutExtension(zipFile));
             // The later paths are built by plain concatenation, so the folder must end in a
-            // backslash.
-            if (!unZipDir.EndsWith("\\"))
+            // separator.
+            if (!unZipDir.EndsWith(OSEnvironment.PathSeparator()))
             {
-                unZipDir += "\\";
+                unZipDir += OSEnvironment.PathSeparator();
 }
 
 
@@ -616,10 +616,11 @@ namespace LorlaZo .Models
         {
             // The root is given a trailing separator so that "C:\out" does not count as containing
             // "C:\output\x"; the candidate path gets one too, so the root folder itself matches.
-            string root = baseDir.EndsWith("\\") ? baseDir : baseDir + "\\";
+            string sep = OSEnvironment.PathSeparator();
+            string root = baseDir.EndsWith(sep) ? baseDir : baseDir + sep;
             string full = Path.GetFullPath(path);
-            if (!full.EndsWith("\\"))
-                full += "\\";
+            if (!full.EndsWith(sep))
+                full += sep;
             // The comparison ignores case because Windows paths are case-insensitive.
             return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }

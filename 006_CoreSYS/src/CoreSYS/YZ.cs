@@ -435,9 +435,8 @@ namespace CoreSYS
                 r += str[i].ToString();
             }
             if (r == "")
-                r = "";
-            // Int32.Parse throws when no digit was found, since r is still empty here; it also
-            // throws on a run too long for an int.
+                r = "0";
+            // Int32.Parse throws on a run too long for an int.
             return Int32.Parse(r);
         }
 

@@ -300,9 +300,8 @@ namespace CoreSYS
         {
             string tx = num.ToString();
             int zz = bit - tx.Length;
-            // The pad string s is added only once. For example, 5 with the default bit of 2 gives
-            // "05".
-            if (zz > 0)
+            // s is added in front until the text is bit characters long, so 5 with bit 3 gives "005".
+            for (; zz > 0; zz--)
             {
                 tx = s + tx;
             }
@@ -434,7 +433,7 @@ namespace CoreSYS
             string b = "０１２３４５６７８９";
             for (int i = 0; i < a.Length; i++)
             {
-                input = input.Replace(a[i], b[i]);
+                input = input.Replace(b[i], a[i]);
             }
             return input;
         }

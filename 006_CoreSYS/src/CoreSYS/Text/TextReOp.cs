@@ -64,10 +64,10 @@ namespace CoreSYS.Text
         {
             List<string> strings = new List<string>();
             _getAB(ref strings, text, A, B, DelAB);
-            // _getAB adds deeper matches before the current one, so strings[0] is the last match
-            // in the text, not the first.
+            // _getAB adds deeper matches before the current one, so the first match in the text is
+            // the last in the list.
             if (strings.Count == 0) return string.Empty;
-            return strings[0];
+            return strings[strings.Count - 1];
         }
         
         /// <summary>
@@ -119,9 +119,8 @@ namespace CoreSYS.Text
 
             int index = text.IndexOf(A);
             if (index == -1) return string.Empty;
-            // The substring starts one character after where A begins, so for an A longer than one
-            // character, the rest of A is part of the result.
-            index++;
+            // The substring starts right after A.
+            index += A.Length;
 
             // A length running past the end is clamped to what remains. For example, "key=value",
             // A "=" and B_Num 3 give "val", then "=val" unless DelA is set.

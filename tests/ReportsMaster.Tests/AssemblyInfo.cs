@@ -1,0 +1,2 @@
+// Parallel WinForms tests crash Mono.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]

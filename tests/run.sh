@@ -1,0 +1,11 @@
+#!/usr/bin/env bash
+# Builds the program and its tests, then runs the tests under Mono (DISPLAY must name an X server);
+# xunit's results go to logs/xunit.xml.
+set -eo pipefail
+cd "$(dirname "$0")/.."
+dotnet build tests/ReportsMaster.Tests -nologo -v q
+runner="$(dotnet msbuild tests/ReportsMaster.Tests -getProperty:PkgXunit_runner_console)/tools/net472/xunit.console.exe"
+mkdir -p logs
+# handle.exe's stand-in is found on PATH, as the program finds the real one on Windows
+export PATH="$PWD/stubs/handle:$PATH" MONO_ENV_OPTIONS="${MONO_ENV_OPTIONS:---debug}"
+mono "$runner" tests/ReportsMaster.Tests/bin/Debug/net48/ReportsMaster.Tests.dll -parallel none -noshadow -xml logs/xunit.xml
