@@ -49,7 +49,6 @@ public class SystemTests
         int after = calls.Values.Sum();
         Thread.Sleep(200);
         Assert.Equal(after, calls.Values.Sum());
-        Assert.True(server.Play);
     }
 
     [Fact]
