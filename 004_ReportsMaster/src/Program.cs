@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using CoreUI;
 using PublicLib.Reg;
 using RegSoft;
 
@@ -21,9 +22,26 @@ namespace ReportsMaster
             string message = "";
             authorize.IsReg(ProductID, ref message);
 
-            Form mainForm = new Form { Text = "ReportsMaster - " + message, Width = 1024, Height = 700 };
+            TabForm mainForm = CreateMainForm();
             authorize.initKey(mainForm);
             Application.Run(mainForm);
+        }
+
+        /// <summary>
+        /// 主窗口：一个选项卡，新建按钮再加一个
+        /// </summary>
+        public static TabForm CreateMainForm()
+        {
+            TabForm mainForm = new TabForm { Text = "ReportsMaster" };
+            mainForm.NewTabEvent += () => mainForm.AddTab(NewPage());
+            mainForm.AddTab(NewPage());
+            return mainForm;
+        }
+
+        /// <summary> 选项卡里的页面，其 Text 是选项卡的标题 </summary>
+        static Control NewPage()
+        {
+            return new SkyPanel { Text = "新标签页" };
         }
     }
 }

@@ -187,7 +187,6 @@ namespace CoreUI {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ARGB() {
             InitRuntime();
-            GiltFK1c3LV6V2UEinT(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -201,7 +200,6 @@ namespace CoreUI {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ARGB(string col) {
             InitRuntime();
-            GiltFK1c3LV6V2UEinT(this);
             // Alpha is always set to 255, even when the HTML code is a named color such as
             // Transparent.
             Color r = ParseHtml(col);
@@ -214,7 +212,6 @@ namespace CoreUI {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ARGB(Color c) {
             InitRuntime();
-            GiltFK1c3LV6V2UEinT(this);
             r = c.R;
             g = c.G;
             b = c.B;
@@ -249,7 +246,6 @@ namespace CoreUI {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void InitRuntime()
 		{
-			MST8m4PnY5a03RUkTL.vqFc3j4sSGUxWaX9aJ.RhvE1svzfHJyy();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -261,7 +257,6 @@ namespace CoreUI {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void InitModule()
 		{
-			MrOjsIh54hrFesi2wG.VBi5QmXhhruMFAbe5C.kLjw4iIsCLsZtxc4lksN0j();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -14,6 +14,10 @@ namespace CoreUI
         private OnClickHan clickHandler;
         private Graphics graphics;
         private Bitmap regionImage;
+        public ButX()
+        {
+            this.toolTip = new ToolTip();
+        }
         public void SetEnabled(bool Enabled)
         {
             if (Enabled)

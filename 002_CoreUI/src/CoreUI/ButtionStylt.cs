@@ -62,6 +62,17 @@ namespace CoreUI
             this.isClickType = isClickType;
             this.toolText = toolText;
         }
+        public ButtionStylt(IcoStylt norFile, IcoStylt fireFile, IcoStylt dowFile, ClickType isClickType, string toolText)
+        {
+            this.dowFile = dowFile;
+            this.fireFile = fireFile;
+            this.norFile = norFile;
+            ProhibitFile = new IcoStylt("");
+            this.isClickType = isClickType;
+            this.toolText = toolText;
+        }
+        //无图片时的颜色：正常、鼠标经过、按下
+        public ARGB ImgColor, ImgOverColor, ImgDownColor;
         //图片
         public Bitmap ImgNor//获取按钮正常状态的图片
         {

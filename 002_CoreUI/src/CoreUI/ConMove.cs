@@ -260,9 +260,27 @@ namespace CoreUI
             this.FontSize = FontSize;
             this.fontStyle = 0;
         }
+        public PELVILIAFont(string FontName, int FontSize, int fontStyle) : this(FontName, FontSize)
+        {
+            this.fontStyle = fontStyle;
+        }
+        public PELVILIAFont(string FontName, int FontSize, System.Drawing.FontStyle fontStyle) : this(FontName, FontSize, (int)fontStyle)
+        {
+        }
         /// <summary>
         /// 字体类
         /// </summary>
         public PELVILIAFont() { }
+        /// <summary>
+        /// 外观
+        /// </summary>
+        public PELVILIAFontStyle style;
+    }
+    /// <summary>
+    /// 字体外观
+    /// </summary>
+    public enum PELVILIAFontStyle
+    {
+        Standard
     }
 }

@@ -17,7 +17,9 @@ namespace CoreUI
     {
         PixeYes,
         PixeON,
-        BoxC
+        BoxC,
+        PixeOFF,
+        UNPixel = PixeOFF
     }
     public enum Direction
     {

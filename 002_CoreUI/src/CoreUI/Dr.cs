@@ -25,6 +25,14 @@ namespace CoreUI
         public static double max;
         public static double min;
 
+        /// <summary>
+        /// 打开控件的双缓冲绘制
+        /// </summary>
+        public static void DoubleBuffering(this System.Windows.Forms.Control con)
+        {
+            typeof(System.Windows.Forms.Control).GetProperty("DoubleBuffered", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(con, true, null);
+        }
+
         static ARGB alphaDark;
         static ARGB alphaLight;
 

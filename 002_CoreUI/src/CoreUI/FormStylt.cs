@@ -15,6 +15,19 @@ namespace CoreUI
 		public  ARGB FrameColor3 =new ARGB( -8355712);
 		public  ARGB FrameColor4 =new ARGB( -6250336);
 
+		public FormStylt()
+		{
+		}
+
+		public FormStylt(BackStylt Back, ARGB color, ARGB GripColor, ARGB LineColor, ARGB shadowColor)
+		{
+			BackStylt = Back;
+			FrameColor1 = color;
+			FrameColor2 = GripColor;
+			FrameColor3 = LineColor;
+			FrameColor4 = shadowColor;
+		}
+
 		public int GetFarameHeight(Form form)
 		{
 			if (form.WindowState == FormWindowState.Maximized)

@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Core.SYS;
-using UIicofn;
 
 namespace CoreUI
 {
@@ -35,6 +33,14 @@ namespace CoreUI
         public HighPanelStyle()
         {
             
+        }
+
+        public ARGB TopColor, BottomColor; //渐变的上下颜色
+
+        public HighPanelStyle(Bitmap BackImgLeft, Bitmap BackImgReght, Bitmap BackImgCen, ImgStylt ImgCenType)
+        {
+            this.ImgCenType = ImgCenType;
+            SetImages(BackImgLeft, BackImgReght, BackImgCen);
         }
 
         /// <param name="BackImgLeft">左图片</param>

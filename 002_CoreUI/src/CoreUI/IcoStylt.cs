@@ -34,6 +34,29 @@ namespace  CoreUI
         }
 
 
+        public IcoStylt(System.Drawing.Bitmap img) : this(img, false)
+        {
+        }
+
+        public IcoStylt(System.Drawing.Bitmap img, bool isClick)
+        {
+            this.img = img;
+            this.isClick = isClick;
+        }
+
+        /// <summary>
+        /// 图标的起止位置
+        /// </summary>
+        public System.Drawing.Point ImgStart, ImgEnd;
+
+        /// <summary>
+        /// 直接设置图片
+        /// </summary>
+        public System.Drawing.Bitmap _Img
+        {
+            set { img = value; }
+        }
+
         /// <summary>
         /// 路径
         /// </summary>

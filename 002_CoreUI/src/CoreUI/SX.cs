@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing;
 using System.Drawing.Imaging;
 
-using Core.SYS;
 
 namespace CoreUI
 {
@@ -113,6 +112,7 @@ namespace CoreUI
         /// <returns></returns>
         [MethodImplAttribute(MethodImplOptions.NoInlining)]public static Bitmap openImg(string imgUrl)
         {
+            imgUrl = imgUrl?.Replace('\\', Path.DirectorySeparatorChar);
             if (File.Exists(imgUrl))
             {
                 try

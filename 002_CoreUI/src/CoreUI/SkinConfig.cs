@@ -54,7 +54,7 @@ namespace CoreUI
             s.SkinName = "Default";
             // SkinsPath ends with a backslash, so every image below is named by plain
             // concatenation; changing the separator here breaks every path built from it.
-            s.SkinsPath = OSEnvironment.RunPath + @"Skins\Default\";
+            s.SkinsPath = OSEnvironment.RunPath + @"\Skins\Default\";
             //窗体样式
             s.FormStylt = new FormStylt(Back: new BackStylt(new ARGB(246, 246, 247)),
                                         color: new ARGB(73, 73, 73),

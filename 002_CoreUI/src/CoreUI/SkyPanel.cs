@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using Core.SYS;
-using Core.UI;
 
 namespace CoreUI
 {

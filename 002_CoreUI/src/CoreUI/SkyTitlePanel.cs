@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using LFLib;
 
 namespace CoreUI
 {
@@ -97,7 +96,7 @@ namespace CoreUI
             // In horizontal mode the title band is TitleHeight tall across the top; a nested
             // SkyTitlePanel starts one pixel up so its border overlaps this panel's title border
             // line instead of drawing a second line.
-            if (direction == Direction.HORIZONTAL)
+            if (direction == Direction.横向)
             {
                 if (con is SkyTitlePanel)
                 {
@@ -205,7 +204,7 @@ namespace CoreUI
                 }
                 Drawed = true;
             }
-            if (direction == Direction.HORIZONTAL)
+            if (direction == Direction.横向)
             {
                 Rectangle title = new Rectangle(0, 0, Width, TitleHeight);
                 Rectangle content = new Rectangle(0, TitleHeight, Width, Height - TitleHeight);

@@ -97,7 +97,6 @@ namespace CoreUI
         {
             this.SelectedNodes = new List<TreeNode>();
             this.nodeColorOp = new NodeColorOp();
-            DwtQciYHIOZ7eVDFyGr(this);
         }
 
         public TreeNode BseSelectedNode
@@ -355,7 +354,6 @@ namespace CoreUI
             [MethodImpl(MethodImplOptions.NoInlining)]
             public NodeColor(TreeNode tn, Color fontColor, Color backColor)
             {
-                varaFtYbvis1bo6fmJW(this);
                 this.tn = tn;
                 this.fontColor = fontColor;
                 this.backColor = backColor;

@@ -168,6 +168,12 @@ namespace CoreUI
             FontBackColor = new ARGB();
             FFont = new PELVILIAFont();
         }
+        public FontStylt(ARGB FontColor, ARGB FontBackColor, PELVILIAFont FFont)
+        {
+            this.FontColor = FontColor;
+            this.FontBackColor = FontBackColor;
+            this.FFont = FFont;
+        }
         /*文字颜色参数设定*/
         public ARGB FontColor;
         public ARGB FontBackColor;

@@ -8,6 +8,19 @@ namespace CoreUI
 {
     public class TabForm : SkyForm
     {
+        public TabForm()
+        {
+            InitializeComponent();
+            butMin.Init(skinConfig.ButtionMin);
+            butMax.Init(skinConfig.ButtionMax);
+            butRestore.Init(skinConfig.ButtionMaxReset);
+            butClose.Init(skinConfig.ButtionClose);
+            tabConX1.init(butAdd, this);
+            tabConX1.OnTabClose += OnTabConClose;
+            tabConX1.OnTabChane += OnTabConChange;
+            tabConX1.OnTabMouseUp += OnTabMouseUp;
+            SetLocation();
+        }
         public Rectangle BrowSerRect;
         public void SetLocation()
         {

@@ -23,7 +23,7 @@ namespace CoreUI
             // ImgStart and ImgEnd give the fire icon a 116 x 26 span (122 - 6, 26 - 0).
             TabFireStyle.ImgStart = new Point(6, 0);
             TabFireStyle.ImgEnd = new Point(122, 26);
-            TabFireStyle._Img = global::Core.UI.Properties.Resources.tbFire;
+            TabFireStyle._Img = Properties.Resources.tbFire;
 
             //TabClose
             TabClose = new ButtionStylt();
@@ -43,6 +43,18 @@ namespace CoreUI
 
             FontPELVILIA = new PELVILIAFont();
             FontPELVILIA.style = PELVILIAFontStyle.Standard;
+        }
+        public TabXStyle(HighPanelStyle TabStyle, HighPanelStyle TabStyleSel, IcoStylt TabFireStyle, ButtionStylt TabClose,
+                         IcoStylt TabLoad, IcoStylt TabDef, ARGB FontColor, PELVILIAFont FontPELVILIA)
+        {
+            this.TabStyle = TabStyle;
+            this.TabStyleSel = TabStyleSel;
+            this.TabFireStyle = TabFireStyle;
+            this.TabClose = TabClose;
+            this.TabLoad = TabLoad;
+            this.TabDef = TabDef;
+            this.FontColor = FontColor;
+            this.FontPELVILIA = FontPELVILIA;
         }
         /*文字外观参数设定*/
         public HighPanelStyle TabStyle;		//正常背景

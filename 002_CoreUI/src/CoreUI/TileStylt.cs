@@ -26,6 +26,15 @@ namespace CoreUI
 			TileBack = new BackStylt();
 			TileFont = new FontStylt();
 		}
+		public TileStylt(int TileHeight, int TileMaxHeight, BackStylt TileBack, int TileTextX, int TileTextY, FontStylt TileFont)
+		{
+			TileHeight_ = TileHeight;
+			TileMaxHeight_ = TileMaxHeight;
+			this.TileBack = TileBack;
+			this.TileTextX = TileTextX;
+			this.TileTextY = TileTextY;
+			this.TileFont = TileFont;
+		}
 		public int GetTileHeight(Form form )
 		{
 			if (form.WindowState == FormWindowState.Maximized)

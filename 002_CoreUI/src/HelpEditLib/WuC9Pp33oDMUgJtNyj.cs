@@ -67,6 +67,20 @@ namespace HelpEditLib
         public string HelpTextName;
         public bool isList;
 
+        public UIDat()
+        {
+        }
+
+        public UIDat(string name, int x, int y, int width, int height, bool isWrap)
+        {
+            this.name = name;
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+            this.isWrap = isWrap;
+        }
+
         public override string ToString()
         {
             return string.Format(@"显示名:{0},键值对HelpTextName:{1} YZText:{2}", name, HelpTextName, YZText);

@@ -12,6 +12,11 @@ namespace PublicLib
             list = new List<HelpTextDat>();
         }
 
+        public HelpTextOp(HelpTextDat[] dats)
+        {
+            list = new List<HelpTextDat>(dats);
+        }
+
         public bool Exists(string text)
         {
             int cnt = 0;

@@ -3,7 +3,6 @@ namespace CoreUI.TabMenu {
 	using System.Text;
 	using System.Windows.Forms;
 	using System.Drawing;
-	using Core.SYS;
 
 	/// <summary>
 	/// Hosts pages in m_Pal under the tabConX1 strip and shows only the page at the selected index.

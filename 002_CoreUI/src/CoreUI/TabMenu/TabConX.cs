@@ -17,7 +17,7 @@ namespace CoreUI.TabMenu
     /// <summary>
     /// 皮肤系统的选项卡
     /// </summary>
-    public partial class TabConX : global::CoreUI.TabMenu.SkyCon
+    public partial class TabConX : global::CoreUI.SkyCon
     {
         /// <summary>
         /// 设置标签皮肤
@@ -37,6 +37,15 @@ namespace CoreUI.TabMenu
         public List<global::CoreUI.TabMenu.TabPar> TabList = new List<global::CoreUI.TabMenu.TabPar>();
 
         private bool isForceDraw;      //强制绘图
+
+        public TabConX()
+        {
+            this.tabSkin = new TabSkin();
+            this.ButX_Add = new global::CoreUI.ButX();
+            this.TabWidth = 40;
+            this.MinTabWidth = 100;
+            this.DoubleClick += new EventHandler(this.OnTabDoubleClick);
+        }
         //选取
         /// <summary>
         /// 选中选项卡
@@ -95,7 +104,7 @@ namespace CoreUI.TabMenu
         public void AddTab(global::CoreUI.TabMenu.TabPar tab,bool isSelect,int newTabIndex)
         {
             // Each tab gets its own close button, and it is positioned later by SetTabCloseBuxL.
-            tab.ButX_TabClose = new global::CoreUI.ButConX(this.tabSkin.TabXStyle.TabClose, this, new Point(0, 0));//关闭
+            tab.ButX_TabClose = new global::CoreUI.TabMenu.ButConX(this.tabSkin.TabXStyle.TabClose, this, new Point(0, 0));//关闭
             if (newTabIndex == -1 || newTabIndex >= this.TabList.Count)
             {
                 this.TabList.Add(tab);
@@ -113,7 +122,7 @@ namespace CoreUI.TabMenu
                     this.SelectTab = newTabIndex + 1;
             }
 
-            tab.ButX_TabClose.OnMouseClick += new global::CoreUI.ButConX.MouseClickHandler(this.OnTabCloseClick);
+            tab.ButX_TabClose.OnMouseClick += new global::CoreUI.TabMenu.ButConX.MouseClickHandler(this.OnTabCloseClick);
             this.isForceDraw = true;
             
             //绘制选项卡

@@ -18,19 +18,19 @@ namespace CoreUI.TabMenu {
         {
             // Skin folder path is the run path joined with the TablePageSkin directory; every
             // runtime image path below hangs off it.
-            String DefSkinDir = OSEnvironment.RunPath_File() + OSEnvironment.GetDir("TablePageSkin");
+            String DefSkinDir = OSEnvironment.RunPath_Dir() + "\\TablePageSkin\\";
             // Outside the designer, images load from files under the skin folder, so a missing
             // file there shows up only at run time. The first style is the normal tab, the second
             // is the selected tab.
-            if (!OSEnvironment.IsInDesignMode())this.TabXStyle = new TabXStyle(new HighPanelStyle(DefSkinDir + OSEnvironment.GetDir("TabIco\\TabBack.png"), DefSkinDir + OSEnvironment.GetDir("TabIco\\lab_light.png"), DefSkinDir + OSEnvironment.GetDir("TabIco\\lab_dark.png"), ImgStylt.Tile),
-                                                                               new HighPanelStyle(DefSkinDir + OSEnvironment.GetDir("TabIco\\Select_TabBack.png"), DefSkinDir + OSEnvironment.GetDir("TabIco\\Select_lab_light.png"), DefSkinDir + OSEnvironment.GetDir("TabIco\\Select_lab_dark.png"), ImgStylt.Tile), 
-                                                                               new IcoStylt(DefSkinDir + OSEnvironment.GetDir("TabIco\\OpenWM.png")),
-                                                                                new ButtionStylt(new IcoStylt(DefSkinDir + OSEnvironment.GetDir("TabIco\\CloseTxt.png")),
-                                                                                                  new IcoStylt(DefSkinDir + OSEnvironment.GetDir("TabIco\\Close.png"), true),
-                                                                                                  new IcoStylt(DefSkinDir + OSEnvironment.GetDir("TabIco\\CloseUp.png")),
+            if (!OSEnvironment.IsInDesignMode())this.TabXStyle = new TabXStyle(new HighPanelStyle(DefSkinDir + "TabIco\\TabBack.png", DefSkinDir + "TabIco\\lab_light.png", DefSkinDir + "TabIco\\lab_dark.png", ImgStylt.Tile),
+                                                                               new HighPanelStyle(DefSkinDir + "TabIco\\Select_TabBack.png", DefSkinDir + "TabIco\\Select_lab_light.png", DefSkinDir + "TabIco\\Select_lab_dark.png", ImgStylt.Tile), 
+                                                                               new IcoStylt(DefSkinDir + "TabIco\\OpenWM.png"),
+                                                                                new ButtionStylt(new IcoStylt(DefSkinDir + "TabIco\\CloseTxt.png"),
+                                                                                                  new IcoStylt(DefSkinDir + "TabIco\\Close.png", true),
+                                                                                                  new IcoStylt(DefSkinDir + "TabIco\\CloseUp.png"),
                                                                                                 ClickType.PixeYes,"KKJing"),
-                                                                                new IcoStylt(DefSkinDir + OSEnvironment.GetDir("TabIco\\ReduceWM.png")),
-                                                                                new IcoStylt(DefSkinDir + OSEnvironment.GetDir("TabIco\\MaxWM.png")),
+                                                                                new IcoStylt(DefSkinDir + "TabIco\\ReduceWM.png"),
+                                                                                new IcoStylt(DefSkinDir + "TabIco\\MaxWM.png"),
                                                                                 new ARGB(0, 0, 0), new PELVILIAFont("KKJing", 10));
             else this.TabXStyle = new TabXStyle(new HighPanelStyle(Properties.Resources._TabBack(), Properties.Resources._lab_light(), Properties.Resources._lab_dark(), ImgStylt.Tile),
                                                                                new HighPanelStyle(Properties.Resources._Select_TabBack(), Properties.Resources._Select_lab_light(), Properties.Resources._Select_lab_dark(), ImgStylt.Tile),
@@ -48,8 +48,8 @@ namespace CoreUI.TabMenu {
             // The add-tab button mixes sources: its first icon is always an embedded resource, but
             // the other two are read from the skin folder even in design mode.
             ButtionTabAdd = new ButtionStylt(new IcoStylt(Properties.Resources._AddTable()),
-                                              new IcoStylt(DefSkinDir + OSEnvironment.GetDir("TabIco\\AddTable1.png")),
-                                               new IcoStylt(DefSkinDir + OSEnvironment.GetDir("TabIco\\AddTable1.png")), ClickType.PixeYes, "AddTable");
+                                              new IcoStylt(DefSkinDir + "TabIco\\AddTable1.png"),
+                                               new IcoStylt(DefSkinDir + "TabIco\\AddTable1.png"), ClickType.PixeYes, "AddTable");
             TabColorBack = new ARGB(82, 129, 210);
         }
     }

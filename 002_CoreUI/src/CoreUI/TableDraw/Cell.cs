@@ -14,6 +14,12 @@ namespace CoreUI.TableDraw
         {
         }
 
+        public Cell(string text, cellFormat format)
+        {
+            this.text = text;
+            this.format = format;
+        }
+
 
         public void draw(Graphics g,Rectangle rect)
         {

@@ -17,6 +17,13 @@ namespace SuperExcel.NOPI
           
         }
 
+        public CheckGZForm(string rule, string helpName, bool isList) : this()
+        {
+            this.txtRule.Text = rule;
+            this.cmbHelpText.Text = helpName;
+            this.chkListItem.Checked = isList;
+        }
+
         /// <summary>
         /// Returns the rule text as typed, including any "\r\n" breaks added by the sample button.
         /// </summary>

@@ -63,6 +63,12 @@ namespace CoreSYS.IO
             SteepShowXY(text, p.X, p.Y);
         }
 
+        /// <summary> 在句柄所指的控件下方显示提示 </summary>
+        public static void SteepShowhd(IntPtr hd, string text)
+        {
+            SteepShowhd(Control.FromHandle(hd), text);
+        }
+
         [DllImport("kernel32.dll")]
         static extern bool GetVolumeInformation(string root, string name, int nameSize, out uint serial, out uint maxLength, out uint flags, string fsName, int fsNameSize);
 
@@ -78,6 +84,18 @@ namespace CoreSYS.IO
             }
             string id = File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : Environment.MachineName;
             return id.Substring(0, Math.Min(8, id.Length)).ToUpper();
+        }
+    }
+
+    /// <summary>
+    /// 控件上的提示气泡
+    /// </summary>
+    public static class SteepControl
+    {
+        /// <summary> 在控件下方显示提示 </summary>
+        public static void SteepShowhd(this Control con, string text)
+        {
+            Steep.SteepShowhd(con, text);
         }
     }
 }

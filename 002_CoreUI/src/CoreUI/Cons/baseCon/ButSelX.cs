@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using CoreSYS;
 using CoreUI;
-using CoreUI.GDI;
 
 namespace CoreUI.Cons.baseCon
 {

@@ -5,9 +5,7 @@ using System.Windows.Forms;
 
 using CoreSYS;
 using CoreSYS.IO;
-using CoreSYS.MISC;
 
-using CoreUI.Base;
 
 namespace CoreUI.Cons.baseCon
 {
