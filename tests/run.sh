@@ -4,8 +4,11 @@
 set -eo pipefail
 cd "$(dirname "$0")/.."
 dotnet build tests/ReportsMaster.Tests -nologo -v q
-runner="$(dotnet msbuild tests/ReportsMaster.Tests -getProperty:PkgXunit_runner_console)/tools/net472/xunit.console.exe"
+# the runner is run from beside the tests, so the program's run path (the skins, Data) is the tests' folder
+out=tests/ReportsMaster.Tests/bin/Debug/net48
+cp -u "$(dotnet msbuild tests/ReportsMaster.Tests -getProperty:PkgXunit_runner_console)"/tools/net472/* "$out"/
+runner="$out/xunit.console.exe"
 mkdir -p logs
 # handle.exe's stand-in is found on PATH, as the program finds the real one on Windows
 export PATH="$PWD/stubs/handle:$PATH" MONO_ENV_OPTIONS="${MONO_ENV_OPTIONS:---debug}"
-mono "$runner" tests/ReportsMaster.Tests/bin/Debug/net48/ReportsMaster.Tests.dll -parallel none -noshadow -xml logs/xunit.xml
+mono "$runner" "$out"/ReportsMaster.Tests.dll -parallel none -noshadow -xml logs/xunit.xml

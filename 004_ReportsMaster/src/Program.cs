@@ -6,7 +6,7 @@ using RegSoft;
 
 namespace ReportsMaster
 {
-    static class Program
+    public static class Program
     {
         /// <summary> 授权文件里本产品的模块号 </summary>
         public const string ProductID = "ReportsMaster";

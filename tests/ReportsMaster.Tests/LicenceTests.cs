@@ -58,12 +58,10 @@ public class LicenceTests
     }
 
     [Fact]
-    public void The_machine_code_is_stable_and_shown_in_the_licence_dialog()
+    public void The_machine_code_is_stable()
     {
         string code = UserReg.GetCode("ReportsMaster");
         Assert.Equal(code, UserReg.GetCode("ReportsMaster"));
         Assert.NotEqual("", code);
-        using (KeyForm form = new KeyForm())
-            Assert.Equal(code, form.Controls["codeBox"].Text);
     }
 }

@@ -311,7 +311,7 @@ namespace CoreUI
         public class NodeColorOp
         {
 
-            public List<NodeColor> cols;
+            public List<NodeColor> cols = new List<NodeColor>();
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void AddNode(TreeNode tn, SkyTree skytree)

@@ -36,6 +36,14 @@ namespace HelpEditLib
 
         private System.ComponentModel.IContainer components;
 
+        public AutoHTView()
+        {
+            InitializeComponent();
+            mPoints = new List<Point>();
+            this.MouseMove += MousePosition;
+            this.MouseDown += Panel_MouseDown;
+        }
+
         /// <summary>
         /// Checks editable boxes in tab order. It stops at the first invalid one, shows its rule
         /// message beside it and returns false. Read-only and already-valid boxes are skipped.

@@ -16,6 +16,10 @@ namespace CoreUI.Cons
         private bool isSelect;
         private bool fire;
         private bool isMenu;
+        public PsCheck()
+        {
+            this.InitializeComponent();
+        }
         public bool MenChecked
         {
             get
