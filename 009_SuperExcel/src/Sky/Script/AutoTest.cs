@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Sky.Data;
-using Sky.EQS;
-using Sky.EQS.Mediums;
-using Sky.SYS;
-using Sky.UI;
 using NPOI.SS.UserModel;
 using Sky.Script;
 

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using NPOI.HSSF.UserModel;
 using System.Text.RegularExpressions;
-using Sky.Json;
 using NPOI.SS.UserModel;
 using NPOI.SS.Util;
 using System.Drawing;
-using Sky.Lib;
 using ZXing.Common;
 
 namespace Sky.Script
@@ -22,6 +20,12 @@ namespace Sky.Script
         HSSFCell cell;
 
         pyOp pyo;
+
+        public CellObj(SheetCellPar par, HSSFCell cell, NxOp np) : base(np)
+        {
+            this.par = par;
+            this.cell = cell;
+        }
 
         public HSSFCell Cell
         {
@@ -370,7 +374,7 @@ namespace Sky.Script
             anchor.Col2 = cell.ColumnIndex + par.Xrange;
             anchor.Row1 = cell.RowIndex;
             anchor.Row2 = cell.RowIndex + par.Yrange;
-            anchor.AnchorType = 3;
+            anchor.AnchorType = (AnchorType)3;
             anchor.Dx1 = xpy1;
             anchor.Dy1 = ypy1;
             anchor.Dx2 = xpy2;
@@ -1214,6 +1218,11 @@ namespace Sky.Script
         {
             public double fontH;
             public double pyl;
+            public PyDat(double fontH, double pyl)
+            {
+                this.fontH = fontH;
+                this.pyl = pyl;
+            }
         }
 
         public delegate void SetFontFunction(FontDat t);
@@ -1269,7 +1278,7 @@ namespace Sky.Script
             //走到这儿是富文本
 
 
-            HSSFRichTextString rtx = cell.RichStringCellValue;
+            HSSFRichTextString rtx = (HSSFRichTextString)cell.RichStringCellValue;
             RichTextOp g = new RichTextOp(rtx);
 
 

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.IO;
-using Sky.Excel;
 using System.Data.OleDb;
 using System.Windows.Forms;
 using System.Data;

@@ -105,7 +105,7 @@ namespace Sky.Script
             result.Charset = font.Charset;
             result.Color = font.Color;
             result.FontHeight = font.FontHeight;
-            result.FontHeightInPoints = font.FontHeightInPoints;
+            result.FontHeightInPoints = (short)font.FontHeightInPoints;
             result.FontName = font.FontName;
             result.IsItalic = font.IsItalic;
             result.IsStrikeout = font.IsStrikeout;

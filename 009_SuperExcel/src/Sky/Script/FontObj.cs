@@ -89,7 +89,7 @@ namespace Sky.Script
 
         public short FontHeightInPoints
         {
-            get { return font.FontHeightInPoints; }
+            get { return (short)font.FontHeightInPoints; }
             set { font.FontHeightInPoints = value; }
         }
 

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Sky.SYS;
-using Sky.UI;
 using System.Windows.Forms;
 
 namespace Sky.Script

@@ -1,6 +1,4 @@
 using System;
-using Sky.SYS;
-using Sky.UI;
 using System.Windows.Forms;
 using NPOI.SS.UserModel;
 
@@ -23,6 +21,11 @@ namespace Sky.Script
         public RePar()
         {
             fontName = "";
+        }
+        public RePar(string txt, string newTxt) : this()
+        {
+            this.txt = txt;
+            this.newTxt = newTxt;
         }
     }
 

@@ -7,7 +7,6 @@ using Aspose.Cells;
 using Aspose.Cells.Rendering;
 using CoreSYS;
 using NPOI.HSSF.UserModel;
-using SuperExcel.Exe;
 using SuperExcel.NOPI.Excel;
 using Application = System.Windows.Forms.Application;
 using MessageBox = System.Windows.Forms.MessageBox;
@@ -32,6 +31,12 @@ public class NxOp : MarshalByRefObject
 	public Sheet sheet;
 
 	public CellOp cell;
+
+	public NxOp()
+	{
+		sheet = new Sheet(this);
+		cell = new CellOp(this);
+	}
 
 	public static bool ToPDF(string excelFile, string outFile)
 	{
