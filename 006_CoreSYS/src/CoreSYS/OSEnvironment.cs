@@ -712,7 +712,7 @@ namespace CoreSYS
 			index = Path.Length - 1;
 			while (index >= 0)
 			{
-				if (Path[index] == '\\')
+				if (Path[index] == '\\' || Path[index] == '/')
 				{
 					end = index;
 					break;

@@ -81,11 +81,10 @@ namespace Sky.Script
             {
                 for (int x = par.x; x <= r.LastCellNum; x++)
                 {
-                    SheetCellPar pa = new SheetCellPar(par.sheetName, x, y, 1, 1);
+                    SheetCellPar pa = new SheetCellPar(par.sheetName, x, y + 1, 1, 1);
                     CellObj c = np.cell.GetCell(pa, false, false);
-                    // pa.Xrange is read after GetCell. If it has grown to a merged span, the
-                    // covered columns are skipped and the merged cell contributes one value.
-                    x += pa.Xrange - 1;
+                    // A merged cell's span skips the columns it covers, so it contributes one value.
+                    x += (c != null ? c.par.Xrange : 1) - 1;
                     if (c != null)
                     {
 
@@ -119,12 +118,12 @@ namespace Sky.Script
         {
             List<string> rs = new List<string>();
             var s = Sheet;
-            for (int y = par.y; y <= s.LastRowNum; y++)
+            for (int y = par.y; y <= s.LastRowNum + 1; y++)
             {
                 SheetCellPar pa = new SheetCellPar(par.sheetName, par.x, y, 1, 1);
                 CellObj c = np.cell.GetCell(pa, false, false);
                 // Merged rows are skipped in the same way as merged columns in Get向右取值.
-                y += pa.Yrange - 1;
+                y += (c != null ? c.par.Yrange : 1) - 1;
                 if (c != null)
                 {
 
@@ -155,7 +154,7 @@ namespace Sky.Script
         {
             List<List<string>> rs = new List<List<string>>();
             var s = Sheet;
-            for (int y = par.y; y <= s.LastRowNum; y++)
+            for (int y = par.y; y <= s.LastRowNum + 1; y++)
             {
                 // y is 1-based here and Get向右取值 takes a 0-based row, hence y - 1.
                 rs.Add(Get向右取值(num右, y - 1));
@@ -303,7 +302,7 @@ namespace Sky.Script
                 case "Double":
                 case "Single":
                 case "Int16":
-                    cell.SetCellValue((double)v);
+                    cell.SetCellValue(Convert.ToDouble(v));
                     break;
                 case "String":
                     cell.SetCellValue((string)v);
@@ -330,17 +329,17 @@ namespace Sky.Script
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetType_Unknown()
         {
-            cell.SetCellType(CellType.Formula);
+            cell.SetCellType(CellType.Unknown);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetType_Numeric()
         {
-            cell.SetCellType(CellType.Formula);
+            cell.SetCellType(CellType.Numeric);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetType_String()
         {
-            cell.SetCellType(CellType.Formula);
+            cell.SetCellType(CellType.String);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetType_Formula()
@@ -350,17 +349,17 @@ namespace Sky.Script
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetType_Blank()
         {
-            cell.SetCellType(CellType.Formula);
+            cell.SetCellType(CellType.Blank);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetType_Boolean()
         {
-            cell.SetCellType(CellType.Formula);
+            cell.SetCellType(CellType.Boolean);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetType_Error()
         {
-            cell.SetCellType(CellType.Formula);
+            cell.SetCellType(CellType.Error);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -391,7 +390,7 @@ namespace Sky.Script
             if (img == null) return;
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             img.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-            byte[] d = ms.GetBuffer();
+            byte[] d = ms.ToArray();
             ms.Close();
             SetValueImage(d, 6, xpy1, ypy1, xpy2, ypy2);
         }
@@ -415,7 +414,7 @@ namespace Sky.Script
 
             // The picture type comes from the file extension, compared in upper case. Any other
             // extension keeps default(PictureType).
-            string s = CoreSYS.OSEnvironment.GetKZM(imgPath).ToUpper();
+            string s = "." + CoreSYS.OSEnvironment.GetKZM(imgPath).ToUpper();
             PictureType type = default(PictureType);
             if (".JPG" == s || ".JPEG" == s)
             {
@@ -977,7 +976,7 @@ namespace Sky.Script
                     RichConf rc = rcs[r];
                     // FontHeight is in twentieths of a point, so a 12pt font (240) at zoom 0.5
                     // becomes 120, which is 6pt.
-                    rc.font = GetCacheFont(rc.font, t => t.font.FontHeight = rc.font.FontHeight * zoom);
+                    rc.font = GetCacheFont(rc.font, t => { t.FontHeight = rc.font.FontHeight * zoom; t.FontHeightInPoints = (short)(t.FontHeight / 20); });
                     rc.fontID = rc.font.Index;
                 }
                 SetRich(rcs);
@@ -1119,7 +1118,7 @@ namespace Sky.Script
             {
                 if (rc == null)
                 {
-                    rc = new RichConf(cfs[i].ch.ToString(), cfs[i].font, 0, -1, 0);
+                    rc = new RichConf(cfs[i].ch.ToString(), cfs[i].font, 0, i, 0);
                 }
                 else if (cfs[i].font == rc.font)
                 {
@@ -1127,9 +1126,9 @@ namespace Sky.Script
                 }
                 else
                 {
-                    rc.长度 = i - rc.开始 - 1;
+                    rc.长度 = i - rc.开始;
                     news.Add(rc);
-                    rc = new RichConf(cfs[i].ch.ToString(), cfs[i].font, 0, -1, 0);
+                    rc = new RichConf(cfs[i].ch.ToString(), cfs[i].font, 0, i, 0);
                 }
             }
             rc.长度 = txt.Length - rc.开始;
@@ -1178,7 +1177,7 @@ namespace Sky.Script
             {
                 if (rc == null)
                 {
-                    rc = new RichConf(cfs[i].ch.ToString(), cfs[i].font, 0, -1, 0);
+                    rc = new RichConf(cfs[i].ch.ToString(), cfs[i].font, 0, i, 0);
                 }
                 else if (cfs[i].font == rc.font)
                 {
@@ -1186,9 +1185,9 @@ namespace Sky.Script
                 }
                 else
                 {
-                    rc.长度 = i - rc.开始 - 1;
+                    rc.长度 = i - rc.开始;
                     news.Add(rc);
-                    rc = new RichConf(cfs[i].ch.ToString(), cfs[i].font, 0, -1, 0);
+                    rc = new RichConf(cfs[i].ch.ToString(), cfs[i].font, 0, i, 0);
                 }
             }
             rc.长度 = txt.Length - rc.开始;

@@ -254,7 +254,7 @@ namespace Sky.Script
                 {
                     // DataTable rejects duplicate column names, so a repeated field name gets a
                     // number appended until it no longer clashes with any name already taken.
-                    if (j != 0) curName += j;
+                    if (j != 0) curName = fieldNames[i] + j;
                     if (ns.Where(t => t == curName).Count() == 0)
                     {
                         ns.Add(curName);

@@ -65,11 +65,11 @@ public class NxOp : MarshalByRefObject
 		ImageOrPrintOptions imageOrPrintOptions = new ImageOrPrintOptions();
 		if (kzm == "png")
 		{
-			imageOrPrintOptions.ImageFormat = ImageFormat.Jpeg;
+			imageOrPrintOptions.ImageFormat = ImageFormat.Png;
 		}
 		else
 		{
-			imageOrPrintOptions.ImageFormat = ImageFormat.Png;
+			imageOrPrintOptions.ImageFormat = ImageFormat.Jpeg;
 		}
 		imageOrPrintOptions.OnePagePerSheet = true;
 		imageOrPrintOptions.PrintingPage = PrintingPageType.IgnoreBlank;

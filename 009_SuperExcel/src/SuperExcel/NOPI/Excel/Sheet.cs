@@ -300,7 +300,7 @@ namespace SuperExcel.NOPI.Excel
         }
         public void SetColumnWidth(String tabName, String xABC, double width, int par = 256)
         {
-            SetColumnWidth(tabName, CellPar.ABCToNum(xABC) - 1, width, par);
+            SetColumnWidth(tabName, CellPar.ABCToNum(xABC), width, par);
         }
         public void SetColumnWidth(int sheetIndex, int y, double width, int par = 256)
         {
@@ -313,7 +313,7 @@ namespace SuperExcel.NOPI.Excel
         }
         public void SetColumnWidth(int sheetIndex, String xABC, int width, int par = 256)
         {
-            SetColumnWidth(sheetIndex, CellPar.ABCToNum(xABC) - 1, width, par);
+            SetColumnWidth(sheetIndex, CellPar.ABCToNum(xABC), width, par);
         }
         /// <summary>
         /// This reverses the default scaling: a stored 2560 reads back as 10.0. Widths set with a
