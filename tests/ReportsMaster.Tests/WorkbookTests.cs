@@ -316,7 +316,7 @@ public class WorkbookTests : IDisposable
     [Fact]
     public void Sheet_as_table()
     {
-        MakeRows(new[] { R("名", "名", "名", "值"), R("a", "b", "c", "1"), R("d", "", "", "2"), R(), R("x") });
+        MakeRows(new[] { R("名", "名", "名", "值", " ", "after"), R("a", "b", "c", "1"), R("d", "", "", "2"), R(), R("x") });
         ExcelPar ep = new ExcelPar { path = F("t.xls"), 字段所在列 = 1 };
         Assert.True(ep.Open());
         Assert.Equal(new[] { "S1", "S2" }, ep.GetTableNames());

@@ -126,7 +126,7 @@ namespace Sky.Script
                 var c = e.cell.GetCell(new SheetCellPar(t1, y, 字段所在列, 1, 1), true, true);
                 // This loop must stop on exactly the same cells as GetTableZD does, or the row
                 // numbers and the column names will differ in count.
-                if (c.Value == "")
+                if (c.Value.Trim() == "")
                 {
                     break;
                 }
