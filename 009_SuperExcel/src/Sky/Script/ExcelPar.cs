@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.IO;
-using Sky.Excel;
 using System.Data.OleDb;
 using System.Windows.Forms;
 using System.Data;
@@ -128,7 +126,7 @@ namespace Sky.Script
                 var c = e.cell.GetCell(new SheetCellPar(t1, y, 字段所在列, 1, 1), true, true);
                 // This loop must stop on exactly the same cells as GetTableZD does, or the row
                 // numbers and the column names will differ in count.
-                if (c.Value == "")
+                if (c.Value.Trim() == "")
                 {
                     break;
                 }
@@ -256,7 +254,7 @@ namespace Sky.Script
                 {
                     // DataTable rejects duplicate column names, so a repeated field name gets a
                     // number appended until it no longer clashes with any name already taken.
-                    if (j != 0) curName += j;
+                    if (j != 0) curName = fieldNames[i] + j;
                     if (ns.Where(t => t == curName).Count() == 0)
                     {
                         ns.Add(curName);

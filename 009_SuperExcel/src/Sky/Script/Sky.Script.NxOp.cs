@@ -7,7 +7,6 @@ using Aspose.Cells;
 using Aspose.Cells.Rendering;
 using CoreSYS;
 using NPOI.HSSF.UserModel;
-using SuperExcel.Exe;
 using SuperExcel.NOPI.Excel;
 using Application = System.Windows.Forms.Application;
 using MessageBox = System.Windows.Forms.MessageBox;
@@ -32,6 +31,12 @@ public class NxOp : MarshalByRefObject
 	public Sheet sheet;
 
 	public CellOp cell;
+
+	public NxOp()
+	{
+		sheet = new Sheet(this);
+		cell = new CellOp(this);
+	}
 
 	public static bool ToPDF(string excelFile, string outFile)
 	{
@@ -60,11 +65,11 @@ public class NxOp : MarshalByRefObject
 		ImageOrPrintOptions imageOrPrintOptions = new ImageOrPrintOptions();
 		if (kzm == "png")
 		{
-			imageOrPrintOptions.ImageFormat = ImageFormat.Jpeg;
+			imageOrPrintOptions.ImageFormat = ImageFormat.Png;
 		}
 		else
 		{
-			imageOrPrintOptions.ImageFormat = ImageFormat.Png;
+			imageOrPrintOptions.ImageFormat = ImageFormat.Jpeg;
 		}
 		imageOrPrintOptions.OnePagePerSheet = true;
 		imageOrPrintOptions.PrintingPage = PrintingPageType.IgnoreBlank;
