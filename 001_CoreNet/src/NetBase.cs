@@ -3,7 +3,7 @@ using ZeroMQ;
 
 namespace CoreNet
 {
-    public class NetBase
+    public partial class NetBase
     {
         public ZmqContext context;
 
@@ -19,7 +19,7 @@ namespace CoreNet
         /// </summary>
         public static string GetIp(int prot)
         {
-            var ips = HttpServerOp.GetIPPublic(prot);
+            var ips = HttpServerOp.GetIPPublic(prot, true);
             string all = "";
             foreach (var item in ips)
             {
@@ -36,7 +36,7 @@ namespace CoreNet
             sock.Send(msg, Encoding.UTF8);
         }
 
-        public void SendText(CoreSYS.Message msg)
+        public void SendText(CoreSYS.S msg)
         {
             sock.Send((string)msg, Encoding.UTF8);
         }
@@ -65,8 +65,8 @@ namespace CoreNet
         #region 线程
 
         /// <summary>
-        /// Returns false after NetWork exits, so the thread body runs the receive loop once and
-        /// ends when it breaks.
+        /// Returns false, so ThreadOp calls NetWork again until End: NetREP answers one request per
+        /// call, and NetSUB's receive loop is entered anew after it breaks.
         /// </summary>
         private bool ThreadWork(string o)
         {

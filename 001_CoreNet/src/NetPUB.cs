@@ -10,12 +10,12 @@ namespace CoreNet
         public string Address;
         public abstract bool Send(ref string text);
 
-        public abstract bool Send(CoreSYS.Message text);
+        public abstract bool Send(CoreSYS.S text);
 
         public abstract bool Send(params byte[] byts);
     }
 
-    public class NetPUB : Publisher
+    public partial class NetPUB : Publisher
     {
         public ZmqContext context;
         public ZmqSocket sock;
@@ -38,7 +38,7 @@ namespace CoreNet
             return true;
         }
 
-        public override bool Send(CoreSYS.Message msg)
+        public override bool Send(CoreSYS.S msg)
         {
             try
             {

@@ -18,7 +18,7 @@ namespace CoreNet
         public event DelREP RepEventForm;
         public override void NetWork()
         {
-            CoreSYS.Message datastr;
+            CoreSYS.S datastr;
             string onestr = sock.Receive(Encoding.UTF8);
 
             if (RepEventThread != null)
@@ -42,7 +42,7 @@ namespace CoreNet
         {
             if (RepEventForm != null)
             {
-                CoreSYS.Message datastr = RepEventForm(ref onestr);
+                CoreSYS.S datastr = RepEventForm(ref onestr);
                 SendText(datastr);
             }
         }

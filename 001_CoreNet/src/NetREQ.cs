@@ -20,15 +20,14 @@ namespace CoreNet
         /// </summary>
         TimeSpan TimeSpanDis = new TimeSpan(0, 0, 5);
         TimeSpan TimeSpanLeag = new TimeSpan(0, 3, 0);
-        CoreSYS.Message logintext;
+        CoreSYS.S logintext;
 
-        CoreSYS.Message OKTxt;
+        CoreSYS.S OKTxt;
         Thread OKThread;
         pact.LoadForm lf;
     
         public NetREQ(String Address)
         {
-            InitReq();
             this.Address = Address;
             try
             {
@@ -38,6 +37,7 @@ namespace CoreNet
             {
                 MessageBox.Show(StringTable.LookupTable.GetString(230));
             }
+            InitReq();
         }
 
 
@@ -72,7 +72,7 @@ namespace CoreNet
         }
 
 
-        public CoreSYS.Message Send(CoreSYS.Message msg, bool isShowLoadForm = true, bool isLeng = false)
+        public CoreSYS.S Send(CoreSYS.S msg, bool isShowLoadForm = true, bool isLeng = false)
         {
             // Loops only when the dialog reports success, no reply arrived and retry was chosen;
             // each pass rebuilds the socket.
@@ -116,7 +116,7 @@ namespace CoreNet
         
         }
 
-        private CoreSYS.Message NetRuns(CoreSYS.Message o)
+        private CoreSYS.S NetRuns(CoreSYS.S o)
         {
             try
             {
@@ -183,7 +183,7 @@ namespace CoreNet
 
 
 
-        public CoreSYS.Message Send(byte[] msg)
+        public CoreSYS.S Send(byte[] msg)
         {
             sock.Send(msg);
             return sock.Receive(Encoding.UTF8);
@@ -191,7 +191,7 @@ namespace CoreNet
 
 
 
-        public byte[] SendByte(CoreSYS.Message msg)
+        public byte[] SendByte(CoreSYS.S msg)
         {
 
             sock.Send(msg, Encoding.UTF8);

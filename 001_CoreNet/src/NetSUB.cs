@@ -6,7 +6,7 @@ using ZeroMQ;
 
 namespace CoreNet
 {
-    public class NetSUB : NetBase
+    public partial class NetSUB : NetBase
     {
         private Control _c_OnReceiveFrom;
         private string _subID;

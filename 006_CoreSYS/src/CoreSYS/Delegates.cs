@@ -44,4 +44,13 @@ namespace CoreNet
 {
     /// <summary> HttpServerOp 收到请求 </summary>
     public delegate void Request(System.Net.HttpListenerRequest request, System.Net.HttpListenerResponse response, System.Security.Principal.IPrincipal user);
+
+    /// <summary> NetREP 收到请求 msg (可改写), 返回回复 </summary>
+    public delegate CoreSYS.S DelREP(ref string msg);
+
+    /// <summary> NetREP 在界面线程上处理请求 </summary>
+    public delegate void DelREPMsg(ref string msg);
+
+    /// <summary> NetSUB 收到一条消息 (可改写) </summary>
+    public delegate void DelReceive(ref string msg);
 }
