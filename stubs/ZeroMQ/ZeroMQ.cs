@@ -128,9 +128,9 @@ namespace ZeroMQ
             {
                 while (true)
                 {
-                    TimeSpan wait = end - DateTime.UtcNow;
-                    if (wait > Step) wait = Step;
-                    if (wait < TimeSpan.Zero) wait = TimeSpan.Zero;
+                    // whole milliseconds only: NetMQ does not end a wait of a fraction of one
+                    double left = Math.Min(Step.TotalMilliseconds, (end - DateTime.UtcNow).TotalMilliseconds);
+                    TimeSpan wait = TimeSpan.FromMilliseconds(Math.Max(0, Math.Floor(left)));
                     byte[] frame;
                     lock (io)
                     {

@@ -42,6 +42,7 @@ namespace CoreNet
                 // Any failure, for example a prefix the listener cannot register, makes Run return
                 // false instead of throwing.
                 httpListener.Start();
+                isRun = true;
 
                 // A new thread is started only when none exists; End clears it so a later Run
                 // starts another, while Stop keeps it.

@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using CoreNet;
+using CoreSYS;
+using Xunit;
+
+public class NetTests : IDisposable
+{
+    readonly string dir = Path.Combine(Path.GetTempPath(), "rm-net-" + Guid.NewGuid().ToString("N"));
+
+    public NetTests()
+    {
+        Directory.CreateDirectory(dir);
+    }
+
+    public void Dispose()
+    {
+        Directory.Delete(dir, true);
+    }
+
+    static int FreePort()
+    {
+        TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+
+    static void WaitFor(Func<bool> done, int ms = 5000)
+    {
+        Stopwatch sw = Stopwatch.StartNew();
+        while (!done() && sw.ElapsedMilliseconds < ms)
+        {
+            Application.DoEvents();
+            Thread.Sleep(20);
+        }
+    }
+
+    [Fact]
+    public void Request_reply_answers_text_and_bytes_in_a_row_and_times_out_without_server()
+    {
+        string addr = "tcp://127.0.0.1:" + FreePort();
+        NetREP rep = new NetREP(addr);
+        rep.RepEventThread += (ref string m) => "re:" + m;
+        rep.Run();
+
+        NetREQ req = new NetREQ(addr);
+        byte[] back = req.SendByte(Encoding.UTF8.GetBytes("a"));
+        Assert.Equal("re:a", Encoding.UTF8.GetString(back, 0, 4));
+        Assert.Equal("re:b", (string)req.Send("b", false));
+        Assert.Equal("re:c", (string)req.Send("c", false));
+        Assert.Equal("re:d", (string)req.Send(Encoding.UTF8.GetBytes("d")));
+        Assert.Equal("re:e", (string)req.Send("e"));
+
+        // No server: the wait form reports the 5 s time-out and offers a retry; cancel gives null.
+        NetREQ lost = new NetREQ("tcp://127.0.0.1:" + FreePort());
+        System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 };
+        t.Tick += (s, e) =>
+        {
+            Button retry = Application.OpenForms.OfType<pact.LoadForm>().SelectMany(f => f.Controls.OfType<Button>()).FirstOrDefault(b => b.Text == "重试");
+            if (retry != null && retry.Visible)
+            {
+                t.Stop();
+                retry.Parent.Controls.OfType<Button>().First(b => b.Text == "取消").PerformClick();
+            }
+        };
+        t.Start();
+        Stopwatch sw = Stopwatch.StartNew();
+        Assert.Null((string)lost.Send("x"));
+        Assert.InRange(sw.ElapsedMilliseconds, 4500, 15000);
+    }
+
+    [Fact]
+    public void Subscriber_gets_its_topics_only_and_UnSubID_stops_one()
+    {
+        string addr = "tcp://127.0.0.1:" + FreePort();
+        NetPUB pub = new NetPUB(addr);
+        NetSUB sub = new NetSUB(addr, "A,B");
+        ConcurrentQueue<string> got = new ConcurrentQueue<string>();
+        sub.OnReceiveEventThread += (ref string m) => got.Enqueue(m);
+        sub.Run();
+        Assert.True(sub.isInitOk);
+
+        // A subscriber joins a little after the publisher binds: send until the first message arrives.
+        WaitFor(() => { pub.Send("A hello"); return got.Count > 0; });
+        Thread.Sleep(200);
+        while (got.TryDequeue(out _)) { }
+        pub.Send("B 1");
+        pub.Send("C 1");
+        pub.Send(Encoding.UTF8.GetBytes("A 2"));
+        WaitFor(() => got.Contains("A 2"));
+        Assert.Equal(new[] { "B 1", "A 2" }, got.ToArray());
+
+        sub.UnSubID("A");
+        Thread.Sleep(500);
+        pub.Send("A 3");
+        pub.Send("B 2");
+        WaitFor(() => got.Contains("B 2"));
+        Assert.Equal(new[] { "B 1", "A 2", "B 2" }, got.ToArray());
+        sub.End();
+        sub.sock.Close();
+    }
+
+    public class Sample
+    {
+        public string Name;
+        public List<int> Nums;
+    }
+
+    [Fact]
+    public void Json_object_to_text_and_file_and_back()
+    {
+        Sample s = new Sample { Name = "报表 \"x\"", Nums = new List<int> { 1, 2, 3 } };
+        Sample back = JsonOp.ToObj<Sample>(JsonOp.ToText(s));
+        Assert.Equal(s.Name, back.Name);
+        Assert.Equal(s.Nums, back.Nums);
+
+        // A shorter object written over a longer file must not keep the old tail.
+        string file = Path.Combine(dir, "s.json");
+        Assert.True(JsonOp.ObjToFile(s, file));
+        Assert.True(JsonOp.ObjToFile(new Sample { Name = "b" }, file));
+        back = JsonOp.FileToObj<Sample>(file);
+        Assert.Equal("b", back.Name);
+        Assert.Null(back.Nums);
+    }
+}
