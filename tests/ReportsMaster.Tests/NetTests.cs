@@ -133,4 +133,60 @@ public class NetTests : IDisposable
         Assert.Equal("b", back.Name);
         Assert.Null(back.Nums);
     }
+
+    [Fact]
+    public void Http_client_calls_and_uploads_reach_HttpServerOp_and_get_its_answers()
+    {
+        int port = FreePort();
+        string url = "http://127.0.0.1:" + port + "/";
+        byte[] bin = { 0, 1, 2, 250, 255 };
+        File.WriteAllBytes(Path.Combine(dir, "served.bin"), bin);
+        List<string> seen = new List<string>();
+        HttpServerOp server = new HttpServerOp();
+        server.RequestEvent += (req, resp, user) =>
+        {
+            string body = new StreamReader(req.InputStream, Encoding.UTF8).ReadToEnd();
+            lock (seen) seen.Add(req.Url.AbsolutePath + "|" + req.Headers["Cookie"] + "|" + req.ContentType + "|" + body);
+            if (req.Url.AbsolutePath == "/bin") server.SenDat(bin, resp);
+            else if (req.Url.AbsolutePath == "/file") server.SenFile(Path.Combine(dir, "served.bin"), resp);
+            else
+            {
+                resp.Headers.Add("Set-Cookie", "sid=7");
+                server.SenText("hello " + req.Url.AbsolutePath, resp);
+            }
+        };
+        Assert.True(server.Run(port, false));
+
+        HttpClient client = new HttpClient();
+        Assert.Equal("hello /txt", client.Get_txt(url + "txt"));
+        Assert.Equal("sid=7", client.Cooki);
+        Assert.Equal("hello /post", client.Post_txt(url + "post", "a=1"));
+        Assert.Equal(bin, client.Get_Byte(url + "bin"));
+        string saved = Path.Combine(dir, "got", "saved.bin");
+        Assert.True(client.Get_File(url + "file", saved));
+        Assert.Equal(bin, File.ReadAllBytes(saved));
+        // The session cookie from the first answer goes with every later request.
+        Assert.All(seen.Skip(1), r => Assert.Contains("|sid=7|", r));
+
+        // Multipart uploads: HttpClient.IIS and HttpRequestClient with named fields.
+        string up = Path.Combine(dir, "up.txt");
+        File.WriteAllText(up, "file body");
+        Assert.Equal("hello /iis", HttpClient.IIS(url + "iis", up));
+        CoreSYS.Http.Client.Common.Helper.HttpRequestClient multi = new CoreSYS.Http.Client.Common.Helper.HttpRequestClient();
+        multi.SetFieldValue("user", "张三");
+        multi.SetFieldValue("doc", "a.txt", "text/plain", Encoding.UTF8.GetBytes("A-B"));
+        Assert.True(multi.Upload(url + "multi", out string answer));
+        Assert.Equal("hello /multi", answer);
+        string iis = seen.Single(r => r.StartsWith("/iis|"));
+        Assert.Contains("filename=\"up.txt\"", iis);
+        Assert.Contains("file body", iis);
+        string[] m = seen.Single(r => r.StartsWith("/multi|")).Split('|');
+        string boundary = m[2].Substring(m[2].IndexOf("boundary=") + 9);
+        string[] parts = m[3].Split(new[] { "--" + boundary }, StringSplitOptions.None);
+        Assert.Equal(new[] { "", "\r\nContent-Disposition: form-data; name=\"user\"\r\n\r\n张三\r\n",
+            "\r\nContent-Disposition: form-data; name=\"doc\"; filename=\"a.txt\"\r\nContent-Type: text/plain\r\n\r\nA-B\r\n", "--\r\n" }, parts);
+
+        // GetIp lists this machine's IPv4 addresses, one prefix a line.
+        Assert.All(NetBase.GetIp(port).Split('\n'), l => Assert.Matches(@"^http://\d+\.\d+\.\d+\.\d+:" + port + "/$", l));
+    }
 }

@@ -92,7 +92,11 @@ namespace CoreNet
             HttpListenerContext context;
             while (isRun)
             {
-                context = httpListener.GetContext();
+                try
+                {
+                    context = httpListener.GetContext();
+                }
+                catch (Exception) { break; } // End/Stop closed the listener
                 // Set before the subscriber runs, so a handler can still replace it.
                 context.Response.StatusCode = 200;
                 if (RequestEvent != null)

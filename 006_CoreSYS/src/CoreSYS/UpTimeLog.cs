@@ -16,7 +16,7 @@ namespace CoreSYS
         {
 
             // The record always lives beside the executable under the fixed name cachetime.xml.
-            string path = OSEnvironment.RunPath_Dir() + "\\cachetime.xml";
+            string path = OSEnvironment.RunPath_Dir() + OSEnvironment.PathSeparator() + "cachetime.xml";
             Type type = XmlIO<UpTimeLog>.GetType();
             XmlBase.VoidFun voidFun;
             // The delegate is created on the first call and cached, so later reads reuse the same

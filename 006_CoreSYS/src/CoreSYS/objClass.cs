@@ -163,10 +163,10 @@ namespace CoreSYS
 
                 do
                 {
-                    do
+                    while (!skWeb_c.Get_File(d, s))
                     {
                         OSEnvironment.DebugOut("下载失败" + s);
-                    } while (!skWeb_c.Get_File(d, s));
+                    }
                     refreshCmd++;
                 } while (Download_md5Check(up.FileMd5, s));
             }

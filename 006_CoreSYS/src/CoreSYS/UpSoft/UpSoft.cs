@@ -35,7 +35,7 @@ namespace CoreSYS.UpSoft
             //
             InitializeComponent();
             this.Text = "当前更新";
-            LoadUrl("http://update.example/" + name + ".txt");
+            LoadUrl(Strings.UpdateServer + name + ".txt");
         }
 
         public UpdateFormMsg(string title, string url, bool isText = false)

@@ -54,7 +54,8 @@ namespace CoreSYS.Http.Client.Common
                 {
                     stream.CopyTo(ms);
                     result.StatusCode = (int)response.StatusCode;
-                    result.Cookie = response.Headers[HttpResponseHeader.SetCookie] ?? "";
+                    // 回应没有设 Cookie 时为 null: HttpClient 于是保留原来的 Cookie
+                    result.Cookie = response.Headers[HttpResponseHeader.SetCookie];
                     result.ResultByte = ms.ToArray();
                     if (item.ResultType == ResultType.String)
                     {

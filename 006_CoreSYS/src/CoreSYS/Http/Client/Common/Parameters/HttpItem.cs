@@ -41,7 +41,8 @@ namespace CoreSYS.Http.Client.Common.Parameters
     /// <summary> 一次 HTTP 请求的结果；请求失败时 Content 为错误信息 </summary>
     public class HttpResult
     {
-        public string Cookie = "";
+        /// <summary> 回应的 Set-Cookie；没有时为 null </summary>
+        public string Cookie;
         public string Content = "";
         public byte[] ResultByte;
         public int StatusCode;
