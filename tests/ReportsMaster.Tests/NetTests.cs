@@ -189,4 +189,64 @@ public class NetTests : IDisposable
         // GetIp lists this machine's IPv4 addresses, one prefix a line.
         Assert.All(NetBase.GetIp(port).Split('\n'), l => Assert.Matches(@"^http://\d+\.\d+\.\d+\.\d+:" + port + "/$", l));
     }
+
+    [Fact]
+    public void Updater_stages_the_changed_files_of_the_served_manifest_and_shows_the_change_log()
+    {
+        int port = FreePort();
+        string url = "http://127.0.0.1:" + port + "/";
+        string run = OSEnvironment.RunPath_Dir(), sep = Path.DirectorySeparatorChar.ToString();
+        string local = Path.Combine(run, "rm-up"), stage = Path.Combine(run, "UpTemp"), log = Path.Combine(run, "cachetime.xml");
+        Directory.CreateDirectory(local);
+        Directory.CreateDirectory(Path.Combine(dir, "up", "rm-up"));
+        string oldServer = Strings.UpdateServer;
+        try
+        {
+            File.WriteAllText(Path.Combine(local, "a.txt"), "same a");
+            File.WriteAllText(Path.Combine(local, "b.txt"), "old b");
+            UpServer.UpXML manifest = new UpServer.UpXML { name = "rm", upList = new List<UpServer.UpStruct>() };
+            foreach (string[] f in new[] { new[] { "a.txt", "same a" }, new[] { "b.txt", "new b" }, new[] { "c.txt", "new c" } })
+            {
+                string served = Path.Combine(dir, "up", "rm-up", f[0]);
+                File.WriteAllText(served, f[1]);
+                manifest.upList.Add(new UpServer.UpStruct { FilePath = "rm-up" + sep + f[0], FileMd5 = BaseLib.md5.md5_hash(served) });
+            }
+            File.WriteAllText(Path.Combine(dir, "uplog.txt"), @"{\rtf1\ansi v2: faster reports\par}");
+            HttpServerOp server = new HttpServerOp();
+            server.RequestEvent += (req, resp, user) =>
+            {
+                if (req.Url.AbsolutePath == "/up.xml") server.SenText(XmlIO<UpServer.UpXML>.ObjToXmlText(manifest), resp);
+                else server.SenFile(dir + req.Url.AbsolutePath, resp);
+            };
+            Assert.True(server.Run(port, false));
+
+            // What OS.Update starts when no other copy of the program runs (its one-copy check is per process on Mono).
+            Activator.CreateInstance(typeof(OS).Assembly.GetType("CoreSYS.objClass"), url + "up.xml", new VelviLin.Product(typeof(OS).Assembly.Location), "uplog", null, false);
+            WaitFor(() => UpTimeLog.Read().isUpdateOK, 15000);
+            Assert.True(UpTimeLog.Read().isUpdateOK);
+            Assert.Equal(new[] { "b.txt", "c.txt" }, Directory.GetFiles(Path.Combine(stage, "rm-up")).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal("new b", File.ReadAllText(Path.Combine(stage, "rm-up", "b.txt")));
+            Assert.Equal("new c", File.ReadAllText(Path.Combine(stage, "rm-up", "c.txt")));
+            Assert.Equal("old b", File.ReadAllText(Path.Combine(local, "b.txt")));
+            // The updater's thread then tells, in a message box, that the update is staged.
+            WaitFor(() => Application.OpenForms.Count > 0, 3000);
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Invoke(new Action(f.Close));
+
+            Strings.UpdateServer = url;
+            using (CoreSYS.UpSoft.UpdateFormMsg form = new CoreSYS.UpSoft.UpdateFormMsg("uplog"))
+            {
+                form.Show();
+                Application.DoEvents();
+                Assert.Contains("v2: faster reports", form.Controls.OfType<RichTextBox>().Single().Text);
+            }
+        }
+        finally
+        {
+            Strings.UpdateServer = oldServer;
+            Directory.Delete(local, true);
+            if (Directory.Exists(stage)) Directory.Delete(stage, true);
+            File.Delete(log);
+            File.Delete(Path.Combine(OSEnvironment.GetDir(run), "uplog.log"));
+        }
+    }
 }
