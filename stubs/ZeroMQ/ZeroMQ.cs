@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Threading;
 using NetMQ;
 using NetMQ.Sockets;
 
@@ -54,6 +55,7 @@ namespace ZeroMQ
         readonly object gate = new object(), io = new object();
         readonly List<byte[]> topics = new List<byte[]>();
         bool closed, receiving;
+        int waiting;
 
         public SocketType SocketType { get; }
 
@@ -90,13 +92,13 @@ namespace ZeroMQ
 
         public void Subscribe(byte[] prefix)
         {
-            lock (io) ((SubscriberSocket)socket).Subscribe(prefix);
+            Io(() => ((SubscriberSocket)socket).Subscribe(prefix));
             topics.Add(prefix);
         }
 
         public void Unsubscribe(byte[] prefix)
         {
-            lock (io) ((SubscriberSocket)socket).Unsubscribe(prefix);
+            Io(() => ((SubscriberSocket)socket).Unsubscribe(prefix));
             topics.RemoveAll(t => Encoding.UTF8.GetString(t) == Encoding.UTF8.GetString(prefix));
         }
 
@@ -110,10 +112,24 @@ namespace ZeroMQ
             }
         }
 
-        public void Send(byte[] buffer) { lock (io) socket.SendFrame(buffer); }
+        public void Send(byte[] buffer) { Io(() => socket.SendFrame(buffer)); }
 
         /// <summary> 在 timeout 内发出返回 true </summary>
-        public bool Send(byte[] buffer, TimeSpan timeout) { lock (io) return socket.TrySendFrame(timeout, buffer); }
+        public bool Send(byte[] buffer, TimeSpan timeout) { bool sent = false; Io(() => sent = socket.TrySendFrame(timeout, buffer)); return sent; }
+
+        /// <summary> 另一线程的调用：接收循环在两步之间让它先做 </summary>
+        void Io(Action call)
+        {
+            Interlocked.Increment(ref waiting);
+            try
+            {
+                lock (io) call();
+            }
+            finally
+            {
+                Interlocked.Decrement(ref waiting);
+            }
+        }
 
         /// <summary> 收一帧：超时 (timeout 不为 null 时) 返回 null；套接字被关闭时抛出 ZmqException </summary>
         public byte[] ReceiveFrame(TimeSpan? timeout)
@@ -132,6 +148,7 @@ namespace ZeroMQ
                     double left = Math.Min(Step.TotalMilliseconds, (end - DateTime.UtcNow).TotalMilliseconds);
                     TimeSpan wait = TimeSpan.FromMilliseconds(Math.Max(0, Math.Floor(left)));
                     byte[] frame;
+                    while (Volatile.Read(ref waiting) > 0) Thread.Sleep(1);
                     lock (io)
                     {
                         if (socket.TryReceiveFrameBytes(wait, out frame)) return frame;

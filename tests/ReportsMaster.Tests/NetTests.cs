@@ -188,6 +188,11 @@ public class NetTests : IDisposable
 
         // GetIp lists this machine's IPv4 addresses, one prefix a line.
         Assert.All(NetBase.GetIp(port).Split('\n'), l => Assert.Matches(@"^http://\d+\.\d+\.\d+\.\d+:" + port + "/$", l));
+
+        // Ending the server ends its waiting thread (a throw there would end the whole process).
+        Assert.True(server.End());
+        Thread.Sleep(300);
+        Assert.NotEqual("hello /txt", client.Get_txt(url + "txt"));
     }
 
     [Fact]
@@ -224,6 +229,7 @@ public class NetTests : IDisposable
             Activator.CreateInstance(typeof(OS).Assembly.GetType("CoreSYS.objClass"), url + "up.xml", new VelviLin.Product(typeof(OS).Assembly.Location), "uplog", null, false);
             WaitFor(() => UpTimeLog.Read().isUpdateOK, 15000);
             Assert.True(UpTimeLog.Read().isUpdateOK);
+            Assert.True(File.Exists(log));
             Assert.Equal(new[] { "b.txt", "c.txt" }, Directory.GetFiles(Path.Combine(stage, "rm-up")).Select(Path.GetFileName).OrderBy(n => n));
             Assert.Equal("new b", File.ReadAllText(Path.Combine(stage, "rm-up", "b.txt")));
             Assert.Equal("new c", File.ReadAllText(Path.Combine(stage, "rm-up", "c.txt")));
