@@ -225,18 +225,26 @@ public class NetTests : IDisposable
             };
             Assert.True(server.Run(port, false));
 
-            // What OS.Update starts when no other copy of the program runs (its one-copy check is per process on Mono).
-            Activator.CreateInstance(typeof(OS).Assembly.GetType("CoreSYS.objClass"), url + "up.xml", new VelviLin.Product(typeof(OS).Assembly.Location), "uplog", null, false);
-            WaitFor(() => UpTimeLog.Read().isUpdateOK, 15000);
+            // What OS.Update starts when no other copy runs (its one-copy check is per process on Mono). Its thread's
+            // work is run here on the test thread: Mono mixes up windows shown from a second thread.
+            UpTimeLog today = UpTimeLog.Read();
+            today.time = new update.Time(DateTime.Now);
+            today.Save();
+            Type type = typeof(OS).Assembly.GetType("CoreSYS.objClass");
+            object updater = Activator.CreateInstance(type, url + "up.xml", new VelviLin.Product(typeof(OS).Assembly.Location), "uplog", null, false);
+            Assert.True((bool)type.GetMethod("UpHasError").Invoke(updater, null));
+            // When the files are staged, the updater says so in a message box.
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 };
+            t.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) { t.Stop(); f.Close(); } };
+            t.Start();
+            type.GetMethod("UpDetailed").Invoke(updater, null);
+            t.Stop();
             Assert.True(UpTimeLog.Read().isUpdateOK);
             Assert.True(File.Exists(log));
             Assert.Equal(new[] { "b.txt", "c.txt" }, Directory.GetFiles(Path.Combine(stage, "rm-up")).Select(Path.GetFileName).OrderBy(n => n));
             Assert.Equal("new b", File.ReadAllText(Path.Combine(stage, "rm-up", "b.txt")));
             Assert.Equal("new c", File.ReadAllText(Path.Combine(stage, "rm-up", "c.txt")));
             Assert.Equal("old b", File.ReadAllText(Path.Combine(local, "b.txt")));
-            // The updater's thread then tells, in a message box, that the update is staged.
-            WaitFor(() => Application.OpenForms.Count > 0, 3000);
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Invoke(new Action(f.Close));
 
             Strings.UpdateServer = url;
             using (CoreSYS.UpSoft.UpdateFormMsg form = new CoreSYS.UpSoft.UpdateFormMsg("uplog"))
