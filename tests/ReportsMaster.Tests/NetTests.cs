@@ -260,7 +260,7 @@ public class NetTests : IDisposable
             Directory.Delete(local, true);
             if (Directory.Exists(stage)) Directory.Delete(stage, true);
             File.Delete(log);
-            File.Delete(Path.Combine(OSEnvironment.GetDir(run), "uplog.log"));
+            File.Delete(Path.Combine(OSEnvironment.GetDir(run), "uplog.txt.log"));
         }
     }
 }
