@@ -42,6 +42,7 @@ namespace CoreNet
                 // Any failure, for example a prefix the listener cannot register, makes Run return
                 // false instead of throwing.
                 httpListener.Start();
+                isRun = true;
 
                 // A new thread is started only when none exists; End clears it so a later Run
                 // starts another, while Stop keeps it.
@@ -91,7 +92,11 @@ namespace CoreNet
             HttpListenerContext context;
             while (isRun)
             {
-                context = httpListener.GetContext();
+                try
+                {
+                    context = httpListener.GetContext();
+                }
+                catch (Exception) { break; } // End/Stop closed the listener
                 // Set before the subscriber runs, so a handler can still replace it.
                 context.Response.StatusCode = 200;
                 if (RequestEvent != null)
