@@ -173,7 +173,9 @@ public class MainWindowTests
         Assert.Null(shown);   // three failed checks come first
         Stopwatch sw = Stopwatch.StartNew();
         while (code == null && sw.ElapsedMilliseconds < 8000) Pump(100);
-        Field<Thread>(authorize, "keyThread").Abort();
+        Thread monitor = Field<Thread>(authorize, "keyThread");
+        monitor.Abort();
+        monitor.Join(5000);
         form.Dispose();
         Assert.Equal(UserReg.GetCode(ReportsMaster.Program.ProductID), code);
     }
