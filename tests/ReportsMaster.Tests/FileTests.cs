@@ -6,21 +6,14 @@ using CoreSYS;
 using LorlaZo.Models;
 using Xunit;
 
-public class FileTests : IDisposable
+public class FileTests : TempDirTests
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "rm-" + Guid.NewGuid().ToString("N"));
-
     public FileTests()
     {
         Directory.CreateDirectory(Path.Combine(dir, "src", "sub"));
         File.WriteAllText(Path.Combine(dir, "src", "b.txt"), "bee");
         File.WriteAllText(Path.Combine(dir, "src", "a.xls"), "ay");
         File.WriteAllText(Path.Combine(dir, "src", "sub", "c.txt"), "sea");
-    }
-
-    public void Dispose()
-    {
-        Directory.Delete(dir, true);
     }
 
     string Src => Path.Combine(dir, "src");

@@ -13,20 +13,8 @@ using CoreNet;
 using CoreSYS;
 using Xunit;
 
-public class NetTests : IDisposable
+public class NetTests : TempDirTests
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "rm-net-" + Guid.NewGuid().ToString("N"));
-
-    public NetTests()
-    {
-        Directory.CreateDirectory(dir);
-    }
-
-    public void Dispose()
-    {
-        Directory.Delete(dir, true);
-    }
-
     static int FreePort()
     {
         TcpListener l = new TcpListener(IPAddress.Loopback, 0);

@@ -8,20 +8,8 @@ using NPOI.SS.UserModel;
 using Sky.Script;
 using Xunit;
 
-public class WorkbookTests : IDisposable
+public class WorkbookTests : TempDirTests
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "wb-" + Guid.NewGuid().ToString("N"));
-
-    public WorkbookTests()
-    {
-        Directory.CreateDirectory(dir);
-    }
-
-    public void Dispose()
-    {
-        Directory.Delete(dir, true);
-    }
-
     string F(string name) => Path.Combine(dir, name);
 
     NxOp Open(params string[][] rows)
