@@ -527,8 +527,6 @@ namespace HelpEditLib
                         uIDat.YZText = hb.hdd.YZText;
                         uIDat.HelpTextName = hb.hdd.tagText;
                         uIDat.isList = hb.hdd.isTextList;
-                        // Made visible before Multiline is read; the loop below hides every inner
-                        // textbox again in both modes.
                         hb.textBox1.Visible = true;
                         uIDat.isWrap = hb.textBox1.Multiline;
                     }
@@ -542,7 +540,7 @@ namespace HelpEditLib
                 if (c is HelpTextBox)
                 {
                     HelpTextBox helpTextBox = c as HelpTextBox;
-                    helpTextBox.textBox1.Visible = false;
+                    helpTextBox.textBox1.Visible = !isPosition;
                 }
                 c.Refresh();
             }

@@ -191,8 +191,7 @@ namespace HelpEditLib
             {
                 // The change handler is detached while the text is written and attached again
                 // afterwards, so setting Value from code raises no OnHelpTextChange, recolouring
-                // or suggestion refresh. After the first call the handler stays attached, so later
-                // typing runs textBox1_TextChanged.
+                // or suggestion refresh; typing runs textBox1_TextChanged.
                 textBox1.TextChanged -= new EventHandler(textBox1_TextChanged);
                 textBox1.Text = value;
                 textBox1.TextChanged += new EventHandler(textBox1_TextChanged);
@@ -693,6 +692,7 @@ namespace HelpEditLib
             this.textBox1.TabIndex = 1;
             this.textBox1.DoubleClick += new System.EventHandler(this.textBox1_DoubleClick);
             this.textBox1.KeyDown += new System.Windows.Forms.KeyEventHandler(this.textBox1_KeyDown);
+            this.textBox1.TextChanged += new System.EventHandler(this.textBox1_TextChanged);
             this.textBox1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.textBox1_MouseDown);
             this.textBox1.MouseEnter += new System.EventHandler(this.textBox1_MouseEnter);
             // 

@@ -157,6 +157,7 @@ namespace HelpEditLib
       isok = true;
       UpList();
       callback(cons);
+      Close();
     }
 
     private void deleteMenuItem_Click(object sender, EventArgs e)

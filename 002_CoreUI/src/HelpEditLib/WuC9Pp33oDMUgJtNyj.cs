@@ -8,7 +8,7 @@ namespace HelpEditLib
     [Serializable]
     public class UIConfig : XmlBase
     {
-        public List<UIDat> uis;
+        public List<UIDat> uis = new List<UIDat>();
 
         public int formWidth;
         public int formHeight;
@@ -47,7 +47,7 @@ namespace HelpEditLib
 
         public static UIConfig Read(string name)
         {
-            string path = OSEnvironment.RunPath_Dir() + @"\Data\" + name +".xml";
+            string path = OSEnvironment.RunPath_Dir() + OSEnvironment.PathSeparator() + "Data" + OSEnvironment.PathSeparator() + name +".xml";
             UIConfig c = XmlBase.Read(path, XmlIO<UIConfig>.GetType(), () => new UIConfig()) as UIConfig;
             // Re-saves immediately after loading, so every Read rewrites the file.
             c.Save();

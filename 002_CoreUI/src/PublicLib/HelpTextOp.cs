@@ -77,11 +77,8 @@ namespace PublicLib
                 if (hlpText.Find(text))
                 {
                     string str2 = (string)hlpText.ToString();
-                    foreach (object item in lb.Items)
-                    {
-                        if (item.ToString() == str2)
-                            continue;
-                    }
+                    if (lb.Items.Contains(str2))
+                        continue;
                     lb.Items.Add(str2);
                     rtn = true;
                 }

@@ -25,7 +25,7 @@ namespace SuperExcel.NOPI
         }
 
         /// <summary>
-        /// Returns the rule text as typed, including any "\r\n" breaks added by the sample button.
+        /// Returns the rule text; OK takes out the "\r\n" breaks added by the sample button and the [?] marks.
         /// </summary>
         public string helpYZ
         {
@@ -79,6 +79,7 @@ namespace SuperExcel.NOPI
             string text = (string)(txtRule.Text);
             text = text.Replace("\r\n", "");
             text = text.Replace("[?]", "");
+            txtRule.Text = text;
             isOK = true;
             this.Close();
         }
