@@ -204,7 +204,12 @@ public class CoreUIDialogTests : TempDirTests
                 Key(a, Keys.T);
                 UIdevForm order = Application.OpenForms.OfType<UIdevForm>().Single();
                 Assert.Equal(new object[] { a, b }, order.cons);
-                order.Close();
+                Field<TextBox>(order, "rowsTextBox").Text = "1";
+                Field<Button>(order, "rowsButton").PerformClick();
+                Field<Button>(order, "okButton").PerformClick();
+                // a, 1, b, 1: one box a row, rows Height / (1 + 2) + 1 high, overlapping by 1 px
+                Assert.Equal(new Rectangle(5, 0, 400, 31), a.Bounds);
+                Assert.Equal(new Rectangle(5, 30, 400, 31), b.Bounds);
                 Sweep(view);
             }
             AutoHTView next = new AutoHTView { Name = name };
