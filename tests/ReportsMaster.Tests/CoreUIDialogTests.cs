@@ -49,10 +49,10 @@ public class CoreUIDialogTests : TempDirTests
         typeof(FileDialog).GetMethod("OnClickOpenSaveButton", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(d, new object[] { null, EventArgs.Empty });
     }
 
-    static HelpTextBox Box(string name, string rule, params HelpTextDat[] help)
+    static HelpTextBox Box(string name, string rule)
     {
         HelpTextBox box = new HelpTextBox { Name = name };
-        box.hdd = new HelpDat(new HelpTextOp(help), rule, name, help.Length > 0);
+        box.hdd = new HelpDat(new HelpTextOp(), rule, name, false);
         return box;
     }
 
@@ -152,7 +152,7 @@ public class CoreUIDialogTests : TempDirTests
                 Assert.True(File.Exists(saved));
                 Assert.True(a.textBox1.Visible);
                 c.textBox1.Text = "5";
-                Assert.False(c.IsYzOk);
+                Assert.Equal(Color.FromArgb(255, 0, 0), c.textBox1.ForeColor);
             }
             using (Form form = new Form { ClientSize = new Size(420, 200) })
             {
