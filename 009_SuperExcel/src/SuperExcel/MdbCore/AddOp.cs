@@ -30,7 +30,7 @@ namespace SuperExcel.MdbCore
             }  
            for (int j = 0; j < values.Count; j++)
             {
-                if (!mdbdat.GetZDIsNum(tableName, names[j]) || !IsNumberText(values[j])) 
+                if (!mdbdat.GetZDIsNum(tableName, names[j].Substring(1, names[j].Length - 2)) || !IsNumberText(values[j])) 
                 {
                     values[j] = "'" + values[j] + "'";
                 } 

@@ -11,6 +11,13 @@ namespace SuperExcel.MdbCore
         public EngZD zd;
         public ExcelPar xls;
 
+        public DatEngine()
+        {
+            sel = new EngSel { eng = this };
+            tab = new EngTable { eng = this };
+            zd = new EngZD(this);
+        }
+
         public bool IsOpen
         {
             get
@@ -74,7 +81,7 @@ namespace SuperExcel.MdbCore
 
         public bool Open(string FilePath)
         {
-            string kzm = OSEnvironment.GetKZM(FilePath);
+            string kzm = "." + OSEnvironment.GetKZM(FilePath);
             if (kzm == ".mdb")
             {
                 this.datType = DatType.mdb;
@@ -85,7 +92,8 @@ namespace SuperExcel.MdbCore
             {
                 this.datType = DatType.xls;
                 this.xls = new ExcelPar {
-                    path = FilePath
+                    path = FilePath,
+                    字段所在列 = 1
                 };
                 return this.xls.Open();
             }

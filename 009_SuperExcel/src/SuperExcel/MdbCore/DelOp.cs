@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Reflection.Emit;
-using SuperExcel.Data;
 
 namespace SuperExcel.MdbCore
 {

@@ -16,6 +16,16 @@ namespace SuperExcel.MdbCore
         private MdbDat strutc;
         public string file;
 
+        public MdbOp()
+        {
+            zd = new ZDOp(this);
+            tab = new TableOp(this);
+            add = new AddOp(this);
+            up = new UpOp(this);
+            del = new DelOp(this);
+            sel = new SelectOp(this);
+        }
+
         public int RunSQL(string sql)
         {
             try

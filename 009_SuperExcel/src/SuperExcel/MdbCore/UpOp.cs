@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Reflection.Emit;
-using SuperExcel.Data;
 
 namespace SuperExcel.MdbCore
 {

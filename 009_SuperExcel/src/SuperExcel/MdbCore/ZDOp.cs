@@ -73,17 +73,16 @@ namespace SuperExcel.MdbCore
                         return ZDType.文本;
                     case "datetime":
                         return ZDType.日期;
-                    // An Access decimal field and a currency field both surface as System.Decimal,
-                    // so either one reports 货币 here, never 小数型可设置小数位数.
                     case "decimal":
-                        return ZDType.货币;
+                        return ZDType.小数型可设置小数位数;
                     case "byte":
                         return ZDType.字节;
                     case "single":
                         return ZDType.单精度;
                     case "int64":
-                        return ZDType.长整型;
                     case "int32":
+                        return ZDType.长整型;
+                    case "int16":
                         return ZDType.整型;
                     case "double":
                         return ZDType.双精度;
@@ -398,8 +397,6 @@ namespace SuperExcel.MdbCore
         {
             try
             {
-                // smallint gives a 16-bit column, which GetZdType sees as Int16; that name has no
-                // case there, so it reports 失败.
                 string newZDEx = string.Format("alter table {0} add column {1} smallint", QuoteName(a), QuoteName(b));
                 RunSQL(newZDEx);
                 return true;
@@ -417,9 +414,7 @@ namespace SuperExcel.MdbCore
         {
             try
             {
-                // 长整型 is created as Numeric(20,0), not as an Access long integer, so reading it
-                // back gives Decimal and GetZdType reports 货币 for this field.
-                string newZDEx = string.Format("alter table {0} add column {1} Numeric(20,0)", QuoteName(a), QuoteName(b));
+                string newZDEx = string.Format("alter table {0} add column {1} long", QuoteName(a), QuoteName(b));
                 RunSQL(newZDEx);
                 return true;
             }
@@ -430,15 +425,13 @@ namespace SuperExcel.MdbCore
         }
 
         /// <summary>
-        /// 单精度，类型为int
+        /// 单精度
         /// </summary>
         private bool _CreatZD_DJD(string a, string b)
         {
             try
             {
-                // The DDL type is int even though this path is named single precision, so the
-                // column holds whole numbers and GetZdType reads it back as 整型.
-                string newZDEx = string.Format("alter table {0} add column {1} int", QuoteName(a), QuoteName(b));
+                string newZDEx = string.Format("alter table {0} add column {1} single", QuoteName(a), QuoteName(b));
                 RunSQL(newZDEx);
                 return true;
             }

@@ -6,6 +6,11 @@ namespace SuperExcel.MdbCore
     {
         public MdbOp aop;
 
+        public mdbExpBase(MdbOp aop)
+        {
+            this.aop = aop;
+        }
+
         public System.Data.OleDb.OleDbCommand Com
         {
             get
