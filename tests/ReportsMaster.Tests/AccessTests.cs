@@ -40,7 +40,7 @@ public class AccessTests : TempDirTests
         Assert.True(mdb.IsOpenMdb);
         mdb.RunSQL("create table [表] ([名称] text(20), [数] int)");
         Assert.Equal(1, mdb.RunSQL("insert into [表] ([名称], [数]) values ('a', 1)"));
-        Assert.Equal(1, mdb.RunSQL("insert into 表 values ('b', 2)"));
+        Assert.Equal(1, mdb.RunSQL("insert into 表 ([名称], [数]) values ('b', 2)"));
         Assert.Equal(2, mdb.RunSQL("update 表 set 数=3"));
         ArgumentException ex = Assert.Throws<ArgumentException>(() => mdb.RunSQL("insert into [无] ([x]) values (1)"));
         Assert.Contains("无", ex.ParamName);
