@@ -100,6 +100,9 @@ namespace MiniblinkSharp.MiniBlinkAPI
         [DllImport(MiniBlinkDll, CallingConvention = CallingConvention.Cdecl)]
         public static extern long jsArg(IntPtr es, int argIdx);
 
+        [DllImport(MiniBlinkDll, CallingConvention = CallingConvention.Cdecl)]
+        public static extern long jsUndefined();
+
         /// <summary>
         /// The result is a raw pointer, not a marshalled string. Read it with
         /// Marshal.PtrToStringUni.

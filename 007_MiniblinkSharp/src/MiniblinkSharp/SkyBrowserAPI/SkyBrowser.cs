@@ -52,6 +52,12 @@ namespace MiniblinkSharp.SkyBrowserAPI
 
         public bool IsReady = false;
 
+        public SkyBrowser()
+        {
+            _timer = new Timer { Interval = 50 };
+            _jsBindFunction1 = JsBindFunction1;
+        }
+
         public delegate bool SetOpenWindowsFunction(string url);
         private SetOpenWindowsFunction _newWindow;
 
@@ -143,6 +149,7 @@ namespace MiniblinkSharp.SkyBrowserAPI
             _timer.Tick += TimerTick;
             _timer.Start();
 
+            SkyBrowserHelper.Initialize();
             handle = MiniBlink.wkeCreateWebView();
             _console = new wkeConsoleCallback(ConsoleCallback);
             MiniBlink.wkeOnConsole(handle, _console, IntPtr.Zero);
@@ -498,6 +505,23 @@ namespace MiniblinkSharp.SkyBrowserAPI
         }
         #endregion
         #region JS绑定函数调用方法
+
+        // A page's FunctionApi(api, args...): the first argument names the api, the rest go to ApiInvokeParser.
+        private long JsBindFunction1(IntPtr es, IntPtr param)
+        {
+            int count = MiniBlink.jsArgCount(es);
+            JsFunctionProxy[] args = new JsFunctionProxy[Math.Max(count - 1, 0)];
+            for (int i = 1; i < count; i++)
+            {
+                args[i - 1] = new JsFunctionProxy(es, MiniBlink.jsArg(es, i));
+            }
+            if (_apiInvokeParser == null || count == 0)
+            {
+                return MiniBlink.jsUndefined();
+            }
+            string api = new JsFunctionProxy(es, MiniBlink.jsArg(es, 0)).ToString();
+            return MiniBlink.jsStringW(es, _apiInvokeParser(api, args));
+        }
 
         private static void ConsoleCallback(IntPtr webView, IntPtr param, wkeConsoleLevel level, IntPtr message, IntPtr sourceName, uint sourceLine, IntPtr stackTrace)
         {
