@@ -19,7 +19,7 @@ namespace CoreSYS
 
         //List转字符 可传入分割符
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string ListToText<T>(List<T> list, string fgf = ",")
+        public static string ListToText<T>(this List<T> list, string fgf = ",")
         {
             StringBuilder sb = new StringBuilder("");
             // The separator goes only between items, so an empty list gives "" and [1,2,3] gives

@@ -9,14 +9,21 @@ namespace Sky.Script
     /// </summary>
     public class Script
     {
-        /// <summary>
-        /// Fields start null; nothing in this class assigns them.
-        /// </summary>
         NxOp excel;//Excel实例
         数据 data;//数据实例
         public CellEn cell;//单元格工具
         public SheetEn sheet;//工作簿工具
         public 数据 datLab;//数据工具
         public 系统 win;//系统工具
+
+        public Script(NxOp xls, 数据 dat)
+        {
+            excel = xls;
+            data = dat;
+            cell = new CellEn(xls);
+            sheet = new SheetEn(xls);
+            datLab = dat;
+            win = new 系统();
+        }
     }
 }

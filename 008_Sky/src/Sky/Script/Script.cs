@@ -120,7 +120,7 @@ namespace Sky.Script
         public static void GetExcel(List<提取对象> oks, string savePath)
         {
             NxOp xls = new NxOp();
-            xls.Open(OSEnvironment.RunPath_Dir() + @"Sky_Data\提取对象.xlsx");
+            xls.Open(OSEnvironment.RunPath_Dir() + OSEnvironment.PathSeparator() + "Sky_Data" + OSEnvironment.PathSeparator() + "提取对象.xls");
             for (int i = 0; i < oks.Count; i++)
             {
                 提取对象 oj = oks[i];

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SuperExcel.NOPI.Excel;
-using SuperExcel.NOPI.Core;
 using System.Data;
 namespace Sky.Script
 {
@@ -195,6 +194,10 @@ namespace Sky.Script
   public class SheetEn
   {
     private NxOp _op;
+    public SheetEn(NxOp xls)
+    {
+       this._op=xls;
+    }
      /// <summary>
      /// 获得表名列表
      /// </summary>

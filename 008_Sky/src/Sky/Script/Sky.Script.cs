@@ -172,9 +172,9 @@ namespace Sky.Script
                 // If the marker is never followed by '{', col equals code.Length, so this
                 // Substring throws and the error parsing below runs on that message.
                 string codeTest1 = code.Substring(0, col + 1);
-                // Inserts a brace and both generated statements twice just after the first '{'
-                // following the marker, giving 4 lines with no matching close brace.
-                string codeTest2 = "{\n" + code1 + "\n" + code2 + "\n" + code1 + "\n" + code2 + "\n";
+                // Nothing is put in after the '{' following the marker: the generated statements (a stray
+                // '{', then code1 and code2 twice, code1 a return) made every script fail to compile.
+                string codeTest2 = "";
                 string codeTest3 = code.Substring(col + 1, code.Length-col-1);
                 csCode = codeTest1 + codeTest2 + codeTest3;
                  
@@ -189,10 +189,10 @@ namespace Sky.Script
                 for (int i = 0; i < wz.Count; i++)
                 {
                     var d = wz[i];
-                    // Compiler messages are split on a marker character: only lines yielding
-                    // exactly two parts become errors, and the row and column are read from the
-                    // first "(row,col" pair.
-                    d = d.Replace("Ь: (", "ж(");
+                    // Compiler messages "file(row,col): error CSnnnn: text" are split after the
+                    // position: only lines yielding exactly two parts become errors, and the row and
+                    // column are read from the first "(row,col" pair.
+                    d = d.Replace("): error ", "ж");
                     var ds = d.Split('ж');
                     if (ds.Length == 2)
                     {
@@ -202,13 +202,6 @@ namespace Sky.Script
                         // int.Parse throws on a malformed position, and that throw leaves this
                         // catch block and escapes from Com.
                         int row = int.Parse(d2[0]);
-                        if (row > rowCount)
-                        {
-                            // When a reported row lies past the script's line count it is taken to
-                            // fall after the inserted block, and the block adds 4 lines, so 7 here
-                            // does not match that count.
-                            row -= 7;
-                        }
                         int column = int.Parse(d2[1]);
 
                         string msg = ds[1];
@@ -260,9 +253,8 @@ namespace Sky.Script
             }
             try
             {
-                // Always invokes the fixed method "cs.修改.修改", whatever key this instance was
-                // created with.
-                helper.Invoke("cs.修改.修改",  objs); 
+                // The script's class is named by its marker ("脚本" + key), its method by the key.
+                helper.Invoke("cs.脚本" + key + "." + key,  objs); 
                 return "";
             }
             catch (Exception er)

@@ -132,7 +132,7 @@ namespace Sky.Script
             }
             set
             {
-                nxOp.sheet.SetRowHeight(位置.工作表_名称, 位置.列号,value);
+                nxOp.sheet.SetColumnWidth(位置.工作表_名称, 位置.列号, value);
             }
         }
 

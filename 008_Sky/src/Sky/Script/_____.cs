@@ -1,6 +1,5 @@
 using System;
 using SuperExcel.ExcelCore;
-using SuperExcel.ExcelConfig;
 using SuperExcel.NOPI.Excel;
 
 namespace Sky.Script

@@ -37,6 +37,14 @@ namespace Sky.Script
         }
 
         /// <summary>
+        /// 单元格位置
+        /// </summary>
+        public 单元格位置 位置信息
+        {
+            get { return new 单元格位置(np, this); }
+        }
+
+        /// <summary>
         /// This list is shared by every instance. Characters in it end the word look-ahead in
         /// GetAutoHeight.
         /// </summary>
