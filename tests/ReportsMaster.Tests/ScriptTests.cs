@@ -67,7 +67,10 @@ public class ScriptTests : TempDirTests
     [Fact]
     public void Compile_lists_errors_at_their_row_and_column_in_the_script()
     {
-        Assert.Empty(CP.Create修改(Script("修改", "NxOp xls", "var 表 = new Sky.Script.修改(xls).表格;")).Com());
+        CP good = CP.Create修改(Script("修改", "NxOp xls", "var 表 = new Sky.Script.修改(xls).表格;"));
+        Assert.Empty(good.Com());
+        Assert.True(good.Load());
+        good.UnLoad();
 
         string bad = Script("修改", "NxOp xls", "var 表 = new Sky.Script.修改(xls).表格;", "int n = (1 + 2;", "表[\"1-A1\"].内容 = n.ToString();");
         CompileDat error = Assert.Single(CP.Create修改(bad).Com());
