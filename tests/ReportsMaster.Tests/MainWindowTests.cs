@@ -14,26 +14,26 @@ using Xunit;
 public class MainWindowTests
 {
     // the user's mouse, through the control's own handlers
-    static void Mouse(Control con, string what, int x, int y, int clicks = 1)
+    internal static void Mouse(Control con, string what, int x, int y, int clicks = 1)
     {
         MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, clicks, x, y, 0);
         con.GetType().GetMethod("On" + what, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { what == "DoubleClick" ? typeof(EventArgs) : typeof(MouseEventArgs) }, null).Invoke(con, new object[] { e });
         Application.DoEvents();
     }
 
-    static void Click(Control con, int x, int y)
+    internal static void Click(Control con, int x, int y)
     {
         Mouse(con, "MouseDown", x, y);
         Mouse(con, "MouseUp", x, y);
     }
 
-    static void Pump(int ms)
+    internal static void Pump(int ms)
     {
         Stopwatch sw = Stopwatch.StartNew();
         while (sw.ElapsedMilliseconds < ms) { Application.DoEvents(); Thread.Sleep(10); }
     }
 
-    static T Field<T>(object o, string name)
+    internal static T Field<T>(object o, string name)
     {
         return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
     }

@@ -13,7 +13,7 @@ namespace CoreUI
 		/// </summary>
 		public static SkyTitleCellConfig Read(String name)
 		{
-			String ConfigPath = CoreSYS.OSEnvironment.RunPath + "\\" + name + ".xml";
+			String ConfigPath = System.IO.Path.Combine(CoreSYS.OSEnvironment.RunPath, name + ".xml");
 			SkyTitleCellConfig xml = CoreSYS.XmlIO<SkyTitleCellConfig>.XmlToObj(ConfigPath);
 			xml.ConfigName = ConfigPath;
 			return xml;

@@ -17,7 +17,7 @@ namespace CoreUI
         public bool IsSel { get { return _IsSel; } set { _IsSel = value; this.Refresh(); } }
 
         public CoreUI.ARGB FontColor = null;
-        public CoreUI.PELVILIAFont font;
+        public CoreUI.PELVILIAFont font = new CoreUI.PELVILIAFont("微软雅黑", 9);
 
 
 

@@ -224,9 +224,9 @@ namespace CoreUI.Cons
 				{
 					// spilt the image
 					oImageFrom.SelectActiveFrame(oFrameDimension, i);
-					// Each Clone captures the frame just selected, so the list index matches the
-					// frame index.
-					oImages_List.Add(oImageFrom.Clone() as Image);
+					// Each copy captures the frame just selected, so the list index matches the
+					// frame index (Mono's Clone keeps every frame and shows the first).
+					oImages_List.Add(new Bitmap(oImageFrom));
 				}
 			}
 

@@ -254,6 +254,7 @@ namespace CoreUI.Cons
             this.butSelX1.TabIndex = 2;
             this.butSelX1.TimeLeft = -1L;
             this.butSelX1.Visible = false;
+            this.butSelX1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.butSelX1_MouseDown);
             this.AutoScaleDimensions = new System.Drawing.SizeF(11f, 21f);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.skyPanel1);

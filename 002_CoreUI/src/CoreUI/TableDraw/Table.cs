@@ -36,7 +36,7 @@ namespace CoreUI.TableDraw
         /// <summary>
         /// 值列表
         /// </summary>
-        public List<TabX> TabY;
+        public List<TabX> TabY = new List<TabX>();
         public int Count
         {
             get
@@ -134,7 +134,7 @@ namespace CoreUI.TableDraw
                         Dr.DrawLine(
                             rect2.X,
                             rects[0].Y + rects[0].Height - 1,
-                            rects[rects.Count - 1].X + rects[0].Width,
+                            rects[rects.Count - 1].Right,
                             rects[0].Y + rects[0].Height - 1,
                             conf.lineColor,
                             g);

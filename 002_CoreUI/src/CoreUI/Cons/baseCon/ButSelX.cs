@@ -234,9 +234,9 @@ namespace CoreUI.Cons.baseCon
                 }
             }
            //绘制
-            g.Clear(drawColor.Color);
-
-            if (Parent != null)
+            if (drawColor != null)
+                g.Clear(drawColor.Color);
+            else if (Parent != null)
                 g.Clear(Parent.BackColor);
 
             Bitmap bmp = img;
