@@ -13,6 +13,8 @@ using CoreUI.Cons;
 using CoreUI.Cons.baseCon;
 using CoreUI.TabMenu;
 using CoreUI.TableDraw;
+using HelpEditLib;
+using LANRIVEX.Frame;
 using Xunit;
 using static MainWindowTests;
 
@@ -321,6 +323,37 @@ public class CoreUIControlTests : TempDirTests
             Assert.Single(strip.TabList);
             Assert.Null(view.GetPar("B"));
             Assert.Null(b.Parent);
+        }
+    }
+
+    [Fact]
+    public void The_named_help_sets_come_from_Data_kzOp_xml_and_fill_a_box()
+    {
+        string file = Path.Combine(OSEnvironment.RunPath, "Data", "kzOp.xml");
+        kzOp saved = new kzOp();
+        saved.sxs.Add(new KZSX { name = "units", names = new List<kzdat> { new kzdat("kg", "K"), new kzdat("g", "G") } });
+        saved.sxs.Add(new KZSX { name = "mixed", names = new List<kzdat> { new kzdat("kg", "K"), new kzdat("g") } });
+        XmlIO<kzOp>.ObjToXml(saved, file);
+        try
+        {
+            kzOp.k = null;
+            typeof(kzOp).TypeInitializer.Invoke(null, null);   // the program's first use
+            HelpTextBox box = new HelpTextBox();
+            kzOp.k.GetObj("units").SetHelpCon(box);
+            box.Value = "kg";
+            Assert.Equal("K", box.BSM);
+            Assert.Equal(new[] { "kg K", "g G" }, box.hdd.hop.list.Select(h => h.ToString()));
+            // one entry without a code: the whole set is shown by name only
+            kzOp.k.GetObj("mixed").SetHelpCon(box);
+            Assert.Null(box.BSM);
+            Assert.Equal("mixed", box.hdd.tagText);
+            Assert.Null(kzOp.k.GetObj("none"));
+        }
+        finally
+        {
+            File.Delete(file);
+            kzOp.k = null;
+            typeof(kzOp).TypeInitializer.Invoke(null, null);
         }
     }
 }

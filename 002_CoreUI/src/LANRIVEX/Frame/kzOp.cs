@@ -29,18 +29,22 @@ namespace LANRIVEX.Frame
             sxs = new List<KZSX>();
         }
         /// <summary>
-        /// Runs once before first use, so k always starts with an empty list.
+        /// Runs once before first use: k holds the sets saved in Data\kzOp.xml beside the program,
+        /// or an empty list when there is no such file.
         /// </summary>
         static kzOp()
         {
             if (k == null)
-                k = new kzOp();
+                k = CoreSYS.XmlIO<kzOp>.XmlToObj(System.IO.Path.Combine(CoreSYS.OSEnvironment.RunPath, "Data", "kzOp.xml"));
         }
     }
     public class kzdat
     {       
         public string name;
         public string code;
+        public kzdat()
+        {
+        }
         public kzdat(string name, string code = "")
         {
             this.name = name;
