@@ -294,19 +294,19 @@ public class CoreUIControlTests : TempDirTests
     [Fact]
     public void TabConView_adds_selects_finds_and_closes_tabs_with_a_veto()
     {
-        TabConView view = new TabConView { Size = new Size(600, 300) };
+        TabConView view = new TabConView();
         using (Host(view))
         {
             Panel a = new Panel(), b = new Panel();
             view.AddTab("A", a);
-            view.AddTab("B", b, new ARGB(10, 20, 30));
+            view.AddTab("B", b, new ARGB(10, 20, 30), false);
             Pump(100);
-            Assert.True(b.Visible);
-            Assert.False(a.Visible);
-            Assert.Equal(Color.FromArgb(10, 20, 30), b.BackColor);
-            Assert.True(view.SelectTab("A"));
             Assert.True(a.Visible);
             Assert.False(b.Visible);
+            Assert.Equal(Color.FromArgb(10, 20, 30), b.BackColor);
+            Assert.True(view.SelectTab("B"));
+            Assert.True(b.Visible);
+            Assert.False(a.Visible);
             Assert.False(view.SelectTab("C"));
             Assert.Same(b, view.GetPar("B").con);
 
