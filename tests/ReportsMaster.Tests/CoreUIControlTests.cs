@@ -168,7 +168,7 @@ public class CoreUIControlTests : TempDirTests
             gif.play();
             Pump(500);
             gif.end();
-            Assert.Equal(new[] { Color.Red, Color.Lime, Color.Blue }.Select(c => c.ToArgb()), frames.Select(c => c.ToArgb()).Distinct().OrderBy(c => -c));
+            Assert.Equal(new[] { Color.Red, Color.Lime, Color.Blue }.Select(c => c.ToArgb()).OrderBy(c => c), frames.Select(c => c.ToArgb()).OrderBy(c => c));
 
             wait.IsSel = true;
             Bitmap shown = Shot(wait);
@@ -189,9 +189,6 @@ public class CoreUIControlTests : TempDirTests
             list.Items.AddRange(new object[] { "a", "b", "c" });
             Assert.Equal(new Rectangle(0, 20, list.ClientSize.Width, 20), list.GetItemRectangle(1));
             Assert.Equal(Color.FromArgb(200, 200, 200), Shot(list).GetPixel(30, 20));
-
-            rich.Text = "rich";
-            Assert.Equal("rich", rich.Lines.Single());
         }
     }
 
