@@ -100,8 +100,6 @@ namespace SuperExcel.ExcelCore
             {
                 try
                 {
-                    // Both cells are looked up on the source sheet; the target's sheet number is
-                    // used only in the sameness test above.
                     Worksheet wsh = (Worksheet)wb.Worksheets[oldSheetCell.sheetNum];
                     Range oldr = wsh.Cells[oldSheetCell.cell.y, oldSheetCell.cell.x].MergeArea;
                     // A merged source cannot be copied and returns false before anything is
@@ -115,7 +113,8 @@ namespace SuperExcel.ExcelCore
                         XHAlign xha = (XHAlign)oldc.HorizontalAlignment;
                         XVAlign xva = (XVAlign)oldc.VerticalAlignment;
                         // All source values are read before the target is touched, so a read
-                        // failure leaves the target unchanged.
+                        // failure leaves the target unchanged. The target is on its own sheet.
+                        wsh = (Worksheet)wb.Worksheets[newSheetCell.sheetNum];
                         Range newr = wsh.Cells[newSheetCell.cell.y, newSheetCell.cell.x].MergeArea;
                         if (newr.Rows.Count == 1 && newr.Columns.Count == 1)
                         {

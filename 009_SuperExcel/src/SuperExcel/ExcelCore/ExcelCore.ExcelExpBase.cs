@@ -9,6 +9,11 @@ namespace SuperExcel.ExcelCore
         /// </summary>
         public ExcelOp exb;
 
+        public ExcelExpBase(ExcelOp exb)
+        {
+            this.exb = exb;
+        }
+
         public Microsoft.Office.Interop.Excel.Application app
         {
             get { return exb.app; }

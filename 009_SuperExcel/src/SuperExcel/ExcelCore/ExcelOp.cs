@@ -481,8 +481,8 @@ namespace SuperExcel.ExcelCore
 		public void CloseExcel()
 		{
 			// Saved returns true when the workbook has unsaved changes, so modified work is
-			// written to a new file named from the run directory, a fixed folder-name text and a
-			// fresh GUID with an .xls extension before the workbook is closed. This SaveAs also
+			// written to a new file in the run directory, named from a fixed text and a fresh
+			// GUID with an .xls extension, before the workbook is closed. This SaveAs also
 			// overwrites file, which is reset just below.
 			if (Saved == true)
 			{
@@ -490,6 +490,7 @@ namespace SuperExcel.ExcelCore
 					Concat
 					(
 						OSEnvironment.RunPath_Dir(),
+						"/",
 						"临时文档保存",
 						Guid.NewGuid().ToString(),
 						".xls"
@@ -513,15 +514,15 @@ namespace SuperExcel.ExcelCore
 			}
 			finally
 			{
-				if (this.xlsWbs != null)
+				if (this.xlsWbs != null && Marshal.IsComObject(this.xlsWbs))
 				{
 					// The COM references are released even when Close throws, so the Excel process
-					// is not kept alive by them.
+					// is not kept alive by them. (A stand-in Excel's objects are no COM objects.)
 					Marshal.ReleaseComObject(this.xlsWbs);
 				}
 
 
-				if (this.xlsWb != null)
+				if (this.xlsWb != null && Marshal.IsComObject(this.xlsWb))
 				{
 					Marshal.ReleaseComObject(this.xlsWb);
 				}

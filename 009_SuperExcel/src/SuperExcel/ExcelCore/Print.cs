@@ -22,9 +22,7 @@ namespace SuperExcel.ExcelCore
             ws = (Worksheet)wb.Worksheets[sheetNum];
             ((_Worksheet)ws).Activate();
             int pageBreakCount = ws.HPageBreaks.Count;
-            // The last PrintOut flag is passed as true here, so isCollateVariant is ignored on
-            // this overload.
-            ws.PrintOut(startPage, endPage, fenShu, isVisable, printName, false, true);
+            ws.PrintOut(startPage, endPage, fenShu, isVisable, printName, false, isCollateVariant);
         }
         public void ShowPrintForm()
         {
@@ -172,11 +170,11 @@ namespace SuperExcel.ExcelCore
             while (n <= exb.Sheet.GetSheetCount())
             {
                 path = CoreSYS.OSEnvironment.RunPath
-                    + "/" + "打印表" + "/" + path0 + "_" + n.ToString() + CoreSYS.OSEnvironment.GetKZM(exb.file);
+                    + "/" + "打印表" + "/" + path0 + "_" + n.ToString() + "." + CoreSYS.OSEnvironment.GetKZM(exb.file);
                 CoreSYS.OSEnvironment.CreateDirectory(CoreSYS.OSEnvironment.GetDir(path));
-                // Each pass first saves the active workbook under the per-sheet path in the "打印表"
-                // folder, then prints that sheet to a file.
-                exb.SaveActiveWorkbookAs(path);
+                // Each pass first saves a copy of the workbook under the per-sheet path in the "打印表"
+                // folder, then prints that sheet to a file named after the workbook.
+                exb.SaveCopyOfActiveWorksheetAs(path);
                 PrintfMyName(pc.defPrintName, n, pc.fenNum, false, pc.逐份打印);
                 pathList.Add(path);
                 n++;

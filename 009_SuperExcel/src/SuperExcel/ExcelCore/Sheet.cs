@@ -198,9 +198,7 @@ namespace SuperExcel.ExcelCore
             NewSheet(sheetName);
             Worksheet sheet = (Worksheet)wb.Worksheets[sheetName];
             MoveSheet(sheet.Index, Location);
-            // Always returns false, even when the sheet was created and moved, so callers cannot
-            // use the result to tell success from failure.
-            return false;
+            return true;
         }
 
         /// <summary>
@@ -248,10 +246,9 @@ namespace SuperExcel.ExcelCore
             try
             {
                 Worksheet sheet = (Worksheet)wb.Worksheets[sheetNum];
-                // For any later target the copy is always placed after the last sheet, whatever
-                // newNum is. For earlier or equal targets it goes before the sheet at newNum, so
-                // the copy takes index newNum.
-                if (newNum > sheetNum)
+                // Past the last sheet the copy is placed after the last sheet; otherwise it goes
+                // before the sheet at newNum, so the copy takes index newNum.
+                if (newNum > wb.Worksheets.Count)
                 {
                     sheet.Copy(Missing.Value, wb.Worksheets[wb.Worksheets.Count]);
                 }

@@ -1,7 +1,5 @@
 using System;
 using System.Drawing;
-using Core.SYS;
-using Core.Utility;
 using Microsoft.Office.Interop.Excel;
 
 namespace SuperExcel.ExcelCore
@@ -186,19 +184,19 @@ namespace SuperExcel.ExcelCore
             {
                 rang1 = (Range)sheet.Cells[rang.Row, rang.Column];
             }
-            // Characters takes (start, length), both 1-based, so this covers endText - 1
-            // characters starting at starText. For example, starText 3 and endText 6 give 5
-            // characters, positions 3 to 7. Each property re-reads the same span.
-            fontX.Underline = Convert.ToInt32(rang1.Characters[starText, endText - 1].Font.Underline) != (int)XlUnderlineStyle.xlUnderlineStyleNone;
-            fontX.Bold = (bool)rang1.Characters[starText, endText - 1].Font.Bold;
-            fontX.Italic = (bool)rang1.Characters[starText, endText - 1].Font.Italic;
-            fontX.Size = Convert.ToInt32(rang1.Characters[starText, endText - 1].Font.Size);
-            fontX.Strikethrough = (bool)rang1.Characters[starText, endText - 1].Font.Strikethrough;
+            // Characters takes (start, length), start 1-based, so this covers the characters
+            // from starText up to but not including endText. For example, starText 3 and
+            // endText 6 give positions 3 to 5. Each property re-reads the same span.
+            fontX.Underline = Convert.ToInt32(rang1.Characters[starText, endText - starText].Font.Underline) != (int)XlUnderlineStyle.xlUnderlineStyleNone;
+            fontX.Bold = (bool)rang1.Characters[starText, endText - starText].Font.Bold;
+            fontX.Italic = (bool)rang1.Characters[starText, endText - starText].Font.Italic;
+            fontX.Size = Convert.ToInt32(rang1.Characters[starText, endText - starText].Font.Size);
+            fontX.Strikethrough = (bool)rang1.Characters[starText, endText - starText].Font.Strikethrough;
             // Name is cast directly here, so a span that mixes fonts yields null.
-            fontX.Name = (string)rang1.Characters[starText, endText - 1].Font.Name;
+            fontX.Name = (string)rang1.Characters[starText, endText - starText].Font.Name;
             // Reads only as many as the span's properties allow. A span that mixes colours makes
             // this cast throw.
-            fontX.ColorIndex = (ColorIndex)rang1.Characters[starText, endText - 1].Font.ColorIndex;
+            fontX.ColorIndex = (ColorIndex)rang1.Characters[starText, endText - starText].Font.ColorIndex;
             return fontX;
         }
 
@@ -219,28 +217,28 @@ namespace SuperExcel.ExcelCore
                 if (rang.Rows.Count == 1 && rang.Columns.Count == 1)
                 {
                     Range rang2 = (Range)sheet.Cells[cell.y, cell.x];
-                    // The same (start, length) rule as in GetCellFont_ applies, so the span
+                    // The same (start, length) span as in GetCellFont_ applies, so the span
                     // written here is the same one GetCellFont_ reads for equal arguments.
-                    rang2.Characters[starText, endText - 1].Font.Underline = fontX.Underline;
-                    rang2.Characters[starText, endText - 1].Font.Bold = fontX.Bold;
-                    rang2.Characters[starText, endText - 1].Font.Italic = fontX.Italic;
-                    rang2.Characters[starText, endText - 1].Font.Size = fontX.Size;
-                    rang2.Characters[starText, endText - 1].Font.Strikethrough = fontX.Strikethrough;
-                    rang2.Characters[starText, endText - 1].Font.Name = fontX.Name;
-                    rang2.Characters[starText, endText - 1].Font.ColorIndex = fontX.ColorIndex;
+                    rang2.Characters[starText, endText - starText].Font.Underline = fontX.Underline;
+                    rang2.Characters[starText, endText - starText].Font.Bold = fontX.Bold;
+                    rang2.Characters[starText, endText - starText].Font.Italic = fontX.Italic;
+                    rang2.Characters[starText, endText - starText].Font.Size = fontX.Size;
+                    rang2.Characters[starText, endText - starText].Font.Strikethrough = fontX.Strikethrough;
+                    rang2.Characters[starText, endText - starText].Font.Name = fontX.Name;
+                    rang2.Characters[starText, endText - starText].Font.ColorIndex = fontX.ColorIndex;
                 }
                 else
                 {
                     // In a merged area only the top-left cell's text is formatted. Character
                     // positions count within that cell's text.
                     Range rang1 = (Range)sheet.Cells[rang.Row, rang.Column];
-                    rang1.Characters[starText, endText - 1].Font.Underline = fontX.Underline;
-                    rang1.Characters[starText, endText - 1].Font.Bold = fontX.Bold;
-                    rang1.Characters[starText, endText - 1].Font.Italic = fontX.Italic;
-                    rang1.Characters[starText, endText - 1].Font.Size = fontX.Size;
-                    rang1.Characters[starText, endText - 1].Font.Strikethrough = fontX.Strikethrough;
-                    rang1.Characters[starText, endText - 1].Font.Name = fontX.Name;
-                    rang1.Characters[starText, endText - 1].Font.ColorIndex = fontX.ColorIndex;
+                    rang1.Characters[starText, endText - starText].Font.Underline = fontX.Underline;
+                    rang1.Characters[starText, endText - starText].Font.Bold = fontX.Bold;
+                    rang1.Characters[starText, endText - starText].Font.Italic = fontX.Italic;
+                    rang1.Characters[starText, endText - starText].Font.Size = fontX.Size;
+                    rang1.Characters[starText, endText - starText].Font.Strikethrough = fontX.Strikethrough;
+                    rang1.Characters[starText, endText - starText].Font.Name = fontX.Name;
+                    rang1.Characters[starText, endText - starText].Font.ColorIndex = fontX.ColorIndex;
                 }
                 return true;
             }
