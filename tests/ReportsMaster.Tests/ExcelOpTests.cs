@@ -152,7 +152,7 @@ public class ExcelOpTests : TempDirTests
         Assert.True(cf.SetBorderAround(SC(1, "E", 1), BorderAround.实线));
         Assert.True(cf.WidthAndHeight(1, new Cell(4, 1), 7, 30));
         Assert.True(cf.WidthAndHeight(1, new Cell(5, 1), 8, 30));
-        Assert.Equal(15.0, cf.GetWidth(1, new Cell(4, 1)));
+        Assert.Equal((15.0, 15.0), (cf.GetWidth(1, new Cell(4, 1)), cf.GetWidth(1, new Cell(5, 1))));
 
         TextFormat tf = op.TextFormat;
         Assert.True(tf.SetCellFont(SC(1, "A", 1), new FontX("Arial", 14, Underline: true, ColorIndex: ColorIndex.红色)));

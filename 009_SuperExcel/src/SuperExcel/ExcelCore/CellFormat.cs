@@ -293,11 +293,10 @@ namespace SuperExcel.ExcelCore
             else
             {
                 // For a merged cell the width is the sum over its columns, e.g. three columns of
-                // 8.43 give 25.29; the sum starts at the addressed cell, not the block's first
-                // column.
+                // 8.43 give 25.29, starting at the block's first column.
                 for (int i = 0; i < r.Columns.Count; i++)
                 {
-                    width = width + (double)wsh.Cells[cell.y, cell.x + i].ColumnWidth;
+                    width = width + (double)wsh.Cells[r.Row, r.Column + i].ColumnWidth;
                 }
             }
             return width;
@@ -339,11 +338,11 @@ namespace SuperExcel.ExcelCore
             }
             else
             {
-                // For a merged cell the height is the sum over its rows, starting at the addressed
-                // row, e.g. two rows of 15 points give 30.
+                // For a merged cell the height is the sum over its rows, starting at the block's
+                // first row, e.g. two rows of 15 points give 30.
                 for (int i = 0; i < r.Rows.Count; i++)
                 {
-                    height = height + (double)wsh.Cells[cell.y + i, cell.x].RowHeight;
+                    height = height + (double)wsh.Cells[r.Row + i, r.Column].RowHeight;
                 }
             }
             return height;
