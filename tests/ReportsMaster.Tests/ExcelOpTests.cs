@@ -73,7 +73,7 @@ public class ExcelOpTests : TempDirTests
         Assert.Equal("", op.file);
         Assert.Null(op.wb);
         Assert.False(op.OpenFile(F("none.xls")));
-        op.Dispose();
+        op.CloseExcel();
     }
 
     [Fact]
@@ -158,10 +158,10 @@ public class ExcelOpTests : TempDirTests
         Assert.True(tf.SetCellFont(SC(1, "A", 1), new FontX("Arial", 14, Underline: true, ColorIndex: ColorIndex.红色)));
         FontX a = tf.GetCellFont("S1", new Cell(1, 1));
         Assert.Equal(("Arial", 14, true, false, ColorIndex.红色), (a.Name, a.Size, a.Underline, a.Bold, a.ColorIndex));
-        // characters 1 to 4 (end not included) of "bold part" bold and blue
-        Assert.True(tf.SetCellFont(SC(1, "B", 1), 1, 5, new FontX(Bold: true, ColorIndex: ColorIndex.蓝色)));
-        Assert.Equal((true, ColorIndex.蓝色), (tf.GetCellFont_(SC(1, "B", 1), 4, 5).Bold, tf.GetCellFont_(1, new Cell(2, 1), 1, 2).ColorIndex));
-        Assert.False(tf.GetCellFont_(SC(1, "B", 1), 5, 9).Bold);
+        // characters 2 to 4 (end not included) of "bold part" bold and blue
+        Assert.True(tf.SetCellFont(SC(1, "B", 1), 2, 5, new FontX(Bold: true, ColorIndex: ColorIndex.蓝色)));
+        Assert.Equal((true, ColorIndex.蓝色), (tf.GetCellFont_(SC(1, "B", 1), 4, 5).Bold, tf.GetCellFont_(1, new Cell(2, 1), 2, 3).ColorIndex));
+        Assert.False(tf.GetCellFont_(SC(1, "B", 1), 5, 9).Bold || tf.GetCellFont_(SC(1, "B", 1), 1, 2).Bold);
 
         op.SaveActiveWorkbook();
         HSSFWorkbook wb = Read(op.file);
@@ -248,10 +248,10 @@ public class ExcelOpTests : TempDirTests
         string printer = F("printer.txt");
         string Printed() => File.ReadAllText(printer).Replace("\n", "|");
 
-        op.Print.Printf(printer, "S1", 2, 2, 2, false, false);
-        Assert.Equal("p2|p3|\fp2|p3|", Printed());
-        op.Print.Printf(printer, 1, 2, false, false);
+        op.Print.Printf(printer, "S1", 1, 2, 2, false, false);
         Assert.Equal("p0|p1|\fp0|p1|\fp2|p3|\fp2|p3|", Printed());
+        op.Print.Printf(printer, 1, 2, false, true);
+        Assert.Equal("p0|p1|\fp2|p3|\fp0|p1|\fp2|p3|", Printed());
         op.Print.PrintfAllSheets(printer, 1, false, true);
         Assert.Equal("p0|p1|\fp2|p3|\ftwo|", Printed());
         op.Print.PrintfAllSheets(printer, 2, 3, 1, false, true);
