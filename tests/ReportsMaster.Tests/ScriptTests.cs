@@ -65,18 +65,21 @@ public class ScriptTests : TempDirTests
     static string Text(ISheet s, int row, int col) => s.GetRow(row)?.GetCell(col)?.ToString();
 
     [Fact]
-    public void Compile_loads_a_good_script_and_not_one_with_a_syntax_error()
+    public void Compile_lists_errors_at_their_row_and_column_in_the_script()
     {
         CP good = CP.Create修改(Script("修改", "NxOp xls", "var 表 = new Sky.Script.修改(xls).表格;"));
         Assert.Empty(good.Com());
         Assert.True(good.Load());
         good.UnLoad();
 
-        string bad = Script("修改", "NxOp xls", "var 表 = new Sky.Script.修改(xls).表格;", "int n = (1 + 2;");
-        CP failed = CP.Create修改(bad);
-        // the compiler's lines are split on a mangled marker they never hold, so no entries come back
-        Assert.Empty(failed.Com());
-        Assert.False(failed.Load());
+        string bad = Script("修改", "NxOp xls", "var 表 = new Sky.Script.修改(xls).表格;", "int n = (1 + 2;", "表[\"1-A1\"].内容 = n.ToString();");
+        CompileDat error = Assert.Single(CP.Create修改(bad).Com());
+        string[] lines = bad.Split('\n');
+        int row = Array.FindIndex(lines, l => l.Contains("(1 + 2;")) + 1;
+        Assert.Equal(row, error.row);
+        // at the ';' where a ')' is missing (mcs counts columns from 0, csc from 1)
+        Assert.InRange(error.column, lines[row - 1].IndexOf(';'), lines[row - 1].IndexOf(';') + 1);
+        Assert.StartsWith("CS", error.msg);
     }
 
     [Fact]

@@ -189,10 +189,10 @@ namespace Sky.Script
                 for (int i = 0; i < wz.Count; i++)
                 {
                     var d = wz[i];
-                    // Compiler messages are split on a marker character: only lines yielding
-                    // exactly two parts become errors, and the row and column are read from the
-                    // first "(row,col" pair.
-                    d = d.Replace("Ь: (", "ж(");
+                    // Compiler messages "file(row,col): error CSnnnn: text" are split after the
+                    // position: only lines yielding exactly two parts become errors, and the row and
+                    // column are read from the first "(row,col" pair.
+                    d = d.Replace("): error ", "ж");
                     var ds = d.Split('ж');
                     if (ds.Length == 2)
                     {
