@@ -1,18 +1,17 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using System.Threading;
 using System.Windows.Forms;
 using MiniblinkSharp.MiniBlinkAPI;
 using MiniblinkSharp.SkyBrowserAPI;
 using PELVILIA;
 using PELVILIA.Browser;
 using Xunit;
+using static MainWindowTests;
 
 public class BrowserTests : TempDirTests
 {
@@ -32,12 +31,6 @@ public class BrowserTests : TempDirTests
     {
         con.GetType().GetMethod("On" + what, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(con, new[] { e });
         Application.DoEvents();
-    }
-
-    static void Pump(int ms)
-    {
-        Stopwatch sw = Stopwatch.StartNew();
-        while (sw.ElapsedMilliseconds < ms) { Application.DoEvents(); Thread.Sleep(10); }
     }
 
     static SkyBrowser Show(Form form, string url = "")

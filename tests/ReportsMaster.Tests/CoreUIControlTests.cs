@@ -310,9 +310,7 @@ public class CoreUIControlTests : TempDirTests
             bool allow = false;
             view.TabCloseEvent += (i, t) => allow;
             TabConX strip = view.tabConX1;
-            Point x = strip.TabList[1].ButX_TabClose.Location;
-            Size xs = strip.TabList[1].ButX_TabClose.bitmap.Size;
-            Point cross = new Point(x.X + xs.Width / 2, x.Y + xs.Height / 2);
+            Point cross = CloseCross(strip, 1);
             Click(strip, cross.X, cross.Y);
             Assert.Equal(2, strip.TabList.Count);
             allow = true;

@@ -7,6 +7,7 @@ using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using SuperExcel.ExcelCore;
 using Xunit;
+using static WorkbookTests;
 using Excel = Microsoft.Office.Interop.Excel;
 
 public class ExcelOpTests : TempDirTests
@@ -32,13 +33,6 @@ public class ExcelOpTests : TempDirTests
         ExcelOp op = new ExcelOp();
         Assert.True(op.OpenFile(Make(rows)));
         return op;
-    }
-
-    static string[] R(params string[] cells) => cells;
-
-    static HSSFWorkbook Read(string f)
-    {
-        using (FileStream fs = File.OpenRead(f)) return new HSSFWorkbook(fs);
     }
 
     static string Text(HSSFWorkbook wb, string sheet, int row, int col) => wb.GetSheet(sheet).GetRow(row)?.GetCell(col)?.ToString() ?? "";

@@ -68,6 +68,12 @@ public class MainWindowTests
         return new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
     }
 
+    // the middle of a tab's × on the strip
+    internal static Point CloseCross(TabConX strip, int tab)
+    {
+        return Centre(new Rectangle(strip.TabList[tab].ButX_TabClose.Location, strip.TabList[tab].ButX_TabClose.bitmap.Size));
+    }
+
     [Fact]
     public void Tabs_are_added_selected_and_closed_and_the_strip_follows()
     {
@@ -100,9 +106,7 @@ public class MainWindowTests
             Assert.True(tabs.TabList[0].con.Visible);
 
             // the × of the last tab: a handler that answers false keeps it
-            Point x = tabs.TabList[2].ButX_TabClose.Location;
-            Size xs = tabs.TabList[2].ButX_TabClose.bitmap.Size;
-            Point cross = new Point(x.X + xs.Width / 2, x.Y + xs.Height / 2);
+            Point cross = CloseCross(tabs, 2);
             Click(tabs, cross.X, cross.Y);
             Assert.Equal(3, tabs.TabList.Count);
             allowClose = true;

@@ -59,7 +59,7 @@ public class ScriptTests : TempDirTests
     {
         string f = Path.Combine(dir, name);
         Assert.True(np.Save(f));
-        using (FileStream fs = File.OpenRead(f)) return new HSSFWorkbook(fs);
+        return WorkbookTests.Read(f);
     }
 
     static string Text(ISheet s, int row, int col) => s.GetRow(row)?.GetCell(col)?.ToString();
@@ -153,8 +153,7 @@ public class ScriptTests : TempDirTests
 
         string saved = Path.Combine(dir, "extract.xls");
         提取对象.GetExcel(slots, saved);
-        HSSFWorkbook wb;
-        using (FileStream fs = File.OpenRead(saved)) wb = new HSSFWorkbook(fs);
+        HSSFWorkbook wb = WorkbookTests.Read(saved);
         ISheet first = wb.GetSheetAt(0), second = wb.GetSheetAt(1);
         Assert.Equal(new[] { "名称 值", "a2 b2", "a3 b3" }, new[] { 0, 1, 2 }.Select(r => Text(first, r, 0) + " " + Text(first, r, 1)));
         Assert.Equal(new[] { "x", "y", "open" }, new[] { Text(second, 0, 0), Text(second, 0, 1), Text(second, 1, 0) });

@@ -36,14 +36,15 @@ public class WorkbookTests : TempDirTests
         return f;
     }
 
-    static HSSFWorkbook Read(string f)
+    // a saved .xls as NPOI reads it
+    internal static HSSFWorkbook Read(string f)
     {
         using (FileStream fs = File.OpenRead(f)) return new HSSFWorkbook(fs);
     }
 
     static CellObj C(NxOp np, string col, int row, string sheet = "S1") => np.cell.GetCell(new SheetCellPar(sheet, col, row));
 
-    static string[] R(params string[] cells) => cells;
+    internal static string[] R(params string[] cells) => cells;
 
     HSSFWorkbook SaveAndRead(NxOp np)
     {
