@@ -510,14 +510,14 @@ namespace MiniblinkSharp.SkyBrowserAPI
         private long JsBindFunction1(IntPtr es, IntPtr param)
         {
             int count = MiniBlink.jsArgCount(es);
-            JsFunctionProxy[] args = new JsFunctionProxy[Math.Max(count - 1, 0)];
-            for (int i = 1; i < count; i++)
-            {
-                args[i - 1] = new JsFunctionProxy(es, MiniBlink.jsArg(es, i));
-            }
             if (_apiInvokeParser == null || count == 0)
             {
                 return MiniBlink.jsUndefined();
+            }
+            JsFunctionProxy[] args = new JsFunctionProxy[count - 1];
+            for (int i = 1; i < count; i++)
+            {
+                args[i - 1] = new JsFunctionProxy(es, MiniBlink.jsArg(es, i));
             }
             string api = new JsFunctionProxy(es, MiniBlink.jsArg(es, 0)).ToString();
             return MiniBlink.jsStringW(es, _apiInvokeParser(api, args));
