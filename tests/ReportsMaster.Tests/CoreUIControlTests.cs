@@ -23,7 +23,7 @@ public class CoreUIControlTests : TempDirTests
     // a three-frame 8x8 GIF: red, green, blue
     const string Gif = "R0lGODlhCAAIAPAAAP8AAAAAACH5BAACAAAAIf8LTkVUU0NBUEUyLjADAQAAACwAAAAACAAIAAACB4SPqcvtXQAAIfkEAAIAAAAsAAAAAAgACACAAP8AAAAAAgeEj6nL7V0AACH5BAACAAAALAAAAAAIAAgAgAAA/wAAAAIHhI+py+1dAAA7";
 
-    static Form Host(params Control[] cons)
+    internal static Form Host(params Control[] cons)
     {
         Form f = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(20, 20), Size = new Size(700, 500), TopMost = true };
         f.Controls.AddRange(cons);
@@ -33,7 +33,7 @@ public class CoreUIControlTests : TempDirTests
     }
 
     // what the control shows on the screen
-    static Bitmap Shot(Control c)
+    internal static Bitmap Shot(Control c)
     {
         c.Refresh();
         Pump(100);

@@ -24,7 +24,7 @@ public class CoreUIDialogTests : TempDirTests
     }
 
     // runs act on the first open form that matches, from inside the dialog's own message loop
-    static void WhenOpen(Func<Form, bool> match, Action<Form> act)
+    internal static void WhenOpen(Func<Form, bool> match, Action<Form> act)
     {
         Timer look = new Timer { Interval = 100 };
         look.Tick += (s, e) =>

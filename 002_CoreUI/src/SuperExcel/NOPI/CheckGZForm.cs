@@ -25,6 +25,16 @@ namespace SuperExcel.NOPI
         }
 
         /// <summary>
+        /// The rule editor for a column header's rule script, kept in its Tag; OK puts the edited rule back there.
+        /// </summary>
+        public CheckGZForm(SourceGrid.Cells.ColumnHeader header) : this(header.Tag as string ?? "", "", false)
+        {
+            this.header = header;
+        }
+
+        private SourceGrid.Cells.ColumnHeader header;
+
+        /// <summary>
         /// Returns the rule text; OK takes out the "\r\n" breaks added by the sample button and the [?] marks.
         /// </summary>
         public string helpYZ
@@ -80,6 +90,7 @@ namespace SuperExcel.NOPI
             text = text.Replace("\r\n", "");
             text = text.Replace("[?]", "");
             txtRule.Text = text;
+            if (header != null) header.Tag = text;
             isOK = true;
             this.Close();
         }
@@ -99,7 +110,8 @@ namespace SuperExcel.NOPI
 
         private void CheckGZForm_Load(object a, EventArgs b)
         {
-           
+            // the named help sets to pick from (KZSX shows its name)
+            this.cmbHelpText.Items.AddRange(LANRIVEX.Frame.kzOp.k.sxs.ToArray());
         }
 
         protected override void Dispose(bool disposing)

@@ -82,11 +82,11 @@ namespace SuperExcel.NOPI
             {
                 cell.View = 浅黄背景;
             }
-            else if (backType == backType.普通 && isRed)
+            else if ((backType == backType.普通 || backType == backType.无) && isRed)
             {
                 cell.View = 红字;
             }
-            else if (backType == backType.普通 && !isRed)
+            else if ((backType == backType.普通 || backType == backType.无) && !isRed)
             {
                 cell.View = 普通;
             }

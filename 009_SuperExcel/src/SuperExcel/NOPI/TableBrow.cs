@@ -164,6 +164,9 @@ namespace SuperExcel.NOPI
         /// <param name="e"></param>
         void tb_Validated(object sender, CellContextEventArgs e)
         {
+            // The edited value goes back into the loaded table (grid row/column minus the header ones).
+            var p = e.CellContext.Position;
+            tab.Rows[p.Row - 1][p.Column - 1] = e.CellContext.Cell.Value ?? DBNull.Value;
             // UpCheckALL already calls UpView, so the view is refreshed twice before the host's
             // editFun runs.
             UpCheckALL();
@@ -469,7 +472,7 @@ namespace SuperExcel.NOPI
             int pos = ZDNameToP(ZDName);
             for (int i = 1; i < grid.RowsCount; i++)
             {
-                if (grid[i, pos].Value.ToString()== key)
+                if (Convert.ToString(grid[i, pos].Value) == key)
                 {
                     sz.Add(i);
                 }
