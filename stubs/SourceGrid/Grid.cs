@@ -133,17 +133,13 @@ namespace SourceGrid
         /// <summary> Shows the scroll bars the cells need and repaints </summary>
         public void RecalcCustomScrollBars()
         {
-            int w = Columns.Sum(c => c.Width), h = heights.Sum();
+            int[] xs = XEdges, ys = Edges(heights);
+            int w = xs[ColumnsCount], h = ys[RowsCount], fw = xs[Math.Min(FixedColumns, ColumnsCount)], fh = ys[Math.Min(FixedRows, RowsCount)];
             bool v = h > ClientSize.Height, hz = w > ClientSize.Width - (v ? vScroll.Width : 0);
             v = h > ClientSize.Height - (hz ? hScroll.Height : 0);
-            Fit(vScroll, v, h - Fixed(heights, FixedRows), ClientSize.Height - (hz ? hScroll.Height : 0) - Fixed(heights, FixedRows));
-            Fit(hScroll, hz, w - Fixed(Columns.Select(c => c.Width).ToList(), FixedColumns), ClientSize.Width - (v ? vScroll.Width : 0) - Fixed(Columns.Select(c => c.Width).ToList(), FixedColumns));
+            Fit(vScroll, v, h - fh, ClientSize.Height - (hz ? hScroll.Height : 0) - fh);
+            Fit(hScroll, hz, w - fw, ClientSize.Width - (v ? vScroll.Width : 0) - fw);
             Invalidate();
-        }
-
-        static int Fixed(List<int> sizes, int count)
-        {
-            return sizes.Take(count).Sum();
         }
 
         static void Fit(ScrollBar bar, bool shown, int total, int page)
@@ -154,30 +150,40 @@ namespace SourceGrid
             bar.Value = shown ? Math.Min(bar.Value, Math.Max(0, total - bar.LargeChange + 1)) : 0;
         }
 
+        // the edges of the columns (rows) before scrolling: edge i is where column (row) i starts
+        static int[] Edges(IList<int> sizes)
+        {
+            int[] edges = new int[sizes.Count + 1];
+            for (int i = 0; i < sizes.Count; i++) edges[i + 1] = edges[i] + sizes[i];
+            return edges;
+        }
+
+        int[] XEdges => Edges(Columns.Select(c => c.Width).ToList());
+
+        Rectangle CellRect(int[] xs, int[] ys, int r, int c)
+        {
+            return new Rectangle(xs[c] - (c >= FixedColumns ? hScroll.Value : 0), ys[r] - (r >= FixedRows ? vScroll.Value : 0), xs[c + 1] - xs[c], ys[r + 1] - ys[r]);
+        }
+
         /// <summary> Where a cell is drawn, in the grid's client coordinates </summary>
         public Rectangle PositionToRectangle(Position p)
         {
-            int x = Columns.Take(p.Column).Sum(c => c.Width), y = heights.Take(p.Row).Sum();
-            if (p.Column >= FixedColumns) x -= hScroll.Value;
-            if (p.Row >= FixedRows) y -= vScroll.Value;
-            return new Rectangle(x, y, Columns[p.Column].Width, heights[p.Row]);
+            return CellRect(XEdges, Edges(heights), p.Row, p.Column);
+        }
+
+        // the column (row) at v: past the fixed ones the scrolled one
+        static int Find(int[] edges, int fixedCount, int scrolled, int v)
+        {
+            if (v >= edges[Math.Min(fixedCount, edges.Length - 1)]) v += scrolled;
+            for (int i = 0; i + 1 < edges.Length; i++)
+                if (v >= edges[i] && v < edges[i + 1]) return i;
+            return -1;
         }
 
         Position PointToPosition(Point pt)
         {
-            for (int r = 0; r < RowsCount; r++)
-                for (int c = 0; c < ColumnsCount; c++)
-                {
-                    bool fixedCell = r < FixedRows || c < FixedColumns;
-                    if (PositionToRectangle(new Position(r, c)).Contains(pt) && (fixedCell || !InFixedArea(pt)))
-                        return new Position(r, c);
-                }
-            return Position.Empty;
-        }
-
-        bool InFixedArea(Point pt)
-        {
-            return pt.X < Fixed(Columns.Select(c => c.Width).ToList(), FixedColumns) || pt.Y < Fixed(heights, FixedRows);
+            int r = Find(Edges(heights), FixedRows, vScroll.Value, pt.Y), c = Find(XEdges, FixedColumns, hScroll.Value, pt.X);
+            return r < 0 || c < 0 ? Position.Empty : new Position(r, c);
         }
 
         ICell At(Position p)
@@ -187,25 +193,26 @@ namespace SourceGrid
 
         bool Selected(int r, int c)
         {
-            if (focus.Row < 0 || r < FixedRows && SelectionMode != GridSelectionMode.Cell || c < FixedColumns && SelectionMode != GridSelectionMode.Cell)
+            // a fixed cell only when it was pressed itself
+            if (r < FixedRows || c < FixedColumns || SelectionMode == GridSelectionMode.Cell)
                 return focus.Row == r && focus.Column == c;
-            switch (SelectionMode)
-            {
-                case GridSelectionMode.Row: return focus.Row == r;
-                case GridSelectionMode.Column: return focus.Column == c;
-                default: return focus.Row == r && focus.Column == c;
-            }
+            return SelectionMode == GridSelectionMode.Row ? focus.Row == r : focus.Column == c;
         }
 
         protected override void OnPaint(PaintEventArgs e)
         {
             e.Graphics.Clear(BackColor);
-            // the scrolling cells first, the fixed ones over them
-            for (int pass = 0; pass < 2; pass++)
+            int[] xs = XEdges, ys = Edges(heights);
+            // the scrolling cells first, then the fixed columns, the fixed rows, their corner; rows out of sight are passed over
+            for (int pass = 0; pass < 4; pass++)
                 for (int r = 0; r < RowsCount; r++)
+                {
+                    int top = ys[r] - (r >= FixedRows ? vScroll.Value : 0);
+                    if (top + ys[r + 1] - ys[r] < 0 || top > ClientSize.Height) continue;
                     for (int c = 0; c < ColumnsCount; c++)
-                        if ((r < FixedRows || c < FixedColumns) == (pass == 1) && cells[r, c] != null)
-                            DrawCell(e.Graphics, cells[r, c], PositionToRectangle(new Position(r, c)), Selected(r, c));
+                        if ((r < FixedRows ? 2 : 0) + (c < FixedColumns ? 1 : 0) == pass && cells[r, c] != null)
+                            DrawCell(e.Graphics, cells[r, c], CellRect(xs, ys, r, c), Selected(r, c));
+                }
             base.OnPaint(e);
         }
 
