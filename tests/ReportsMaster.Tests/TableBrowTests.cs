@@ -148,12 +148,12 @@ public class TableBrowTests
                 ContextMenuStrip menu = Field<ContextMenuStrip>(b, "hsc");
                 Point h = Centre(b, 0, 3);
                 Mouse(b.grid, "MouseDown", h.X, h.Y, 1, MouseButtons.Right);
-                Assert.False(menu.Visible);    // checking is off at first
+                Assert.Null(b.selHeader);      // checking is off at first: no menu
                 b.禁用检查 = false;
                 Mouse(b.grid, "MouseMove", h.X, h.Y);
                 Assert.Equal("验证公式:<<100 ", Application.OpenForms.OfType<Steep>().Last().Controls[0].Text);
                 Mouse(b.grid, "MouseDown", h.X, h.Y, 1, MouseButtons.Right);
-                Assert.True(menu.Visible);
+                Assert.Same(b.grid[0, 3], b.selHeader);
 
                 CheckGZForm editor = null;
                 string opened = null, inserted = null;
