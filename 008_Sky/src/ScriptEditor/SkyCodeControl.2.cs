@@ -20,29 +20,29 @@ namespace ScriptEditor
             {
                 return;
             }
-            CEmUq18ZO8 = true;
-            IntelliPromptMemberListItem selectedItem = V46UsaTUl9.IntelliPrompt.MemberList.SelectedItem;
+            isCompleting = true;
+            IntelliPromptMemberListItem selectedItem = syntaxEditor.IntelliPrompt.MemberList.SelectedItem;
             if (selectedItem.ImageIndex == 15 || selectedItem.ImageIndex == 12)
             {
-                V46UsaTUl9.SelectedView.InsertSurroundingText(DocumentModificationType.Typing, ";", "", true);
-                dbGUIqJlDd.NvFAoEwhnc(100, new Lmtru3dDQnViT652t4.rirW81qIrTgToqRdUW.JZFFAs3colXYLapdnr(OM3U7IUTxo));
+                syntaxEditor.SelectedView.InsertSurroundingText(DocumentModificationType.Typing, ";", "", true);
+                scriptHelper.StartPolling(100, new Polling.PollingTimer.StepCallback(AdvanceSelectionAndShowMemberList));
             }
         }
 
         private string GetTextString()
         {
-            string returnstring = V46UsaTUl9.Document.Lines[V46UsaTUl9.SelectedView.Selection.EndPosition.Line].Text;
+            string returnstring = syntaxEditor.Document.Lines[syntaxEditor.SelectedView.Selection.EndPosition.Line].Text;
             // Keeps only the text on the caret's line up to the caret.
-            returnstring = returnstring.Substring(0, V46UsaTUl9.SelectedView.Selection.EndPosition.Character);
-            // lV5UkZhG0B is appended unless the text already ends with it; an empty line becomes
+            returnstring = returnstring.Substring(0, syntaxEditor.SelectedView.Selection.EndPosition.Character);
+            // lastTypedChar is appended unless the text already ends with it; an empty line becomes
             // just that value.
             if (returnstring == "")
             {
-                returnstring = lV5UkZhG0B;
+                returnstring = lastTypedChar;
             }
-            else if (returnstring[returnstring.Length - 1].ToString() != lV5UkZhG0B)
+            else if (returnstring[returnstring.Length - 1].ToString() != lastTypedChar)
             {
-                returnstring += lV5UkZhG0B;
+                returnstring += lastTypedChar;
             }
 
             string word = "";
@@ -74,7 +74,7 @@ namespace ScriptEditor
             // Returns true as soon as any one character is Chinese; an empty string gives false.
             for (var ii = 0; ii < chArrStr.Length; ii++)
             {
-                if (DocumentHighlight.IsChinese(chArrStr[ii]))
+                if (CNLan(chArrStr[ii]))
                 {
                     return true;
                 }
@@ -84,32 +84,27 @@ namespace ScriptEditor
 
         private void textBox1_TextChanged(object sender, EventArgs e)
         {
-            if (!dSBUgm38AQ)
+            if (!memberListShown)
             {
                 return;
             }
             // The flag is consumed here, so filtering runs once each time it is set.
-            dSBUgm38AQ = false;
+            memberListShown = false;
             // Detached while the list is rebuilt, so that changing the list does not raise this
             // handler again; it is attached again at the end of the method.
-            V46UsaTUl9.TextChanged -= new EventHandler(textBox1_TextChanged);
-            V46UsaTUl9.IntelliPrompt.MemberList.BeginUpdate();
+            syntaxEditor.TextChanged -= new EventHandler(textBox1_TextChanged);
+            syntaxEditor.IntelliPrompt.MemberList.BeginUpdate();
 
             string _keywords_string = GetTextString();
-            dZGUPeSpcI = _keywords_string;
-            IntelliPromptMemberList promptList = V46UsaTUl9.IntelliPrompt.MemberList;
+            pendingInput = _keywords_string;
+            IntelliPromptMemberList promptList = syntaxEditor.IntelliPrompt.MemberList;
 
             List<IntelliPromptMemberListItem> translist = new List<IntelliPromptMemberListItem>();
             foreach (IntelliPromptMemberListItem memberList in promptList)
             {
                 translist.Add(memberList);
             }
-            if (promptList.Count == 0)
-            {
-                return;
-            }
-
-            if (_keywords_string.Trim() != "")
+            if (promptList.Count != 0 && _keywords_string.Trim() != "")
             {
                 List<IntelliPromptMemberListItem> _backlist = new List<IntelliPromptMemberListItem>(); //所有可能需要的代码
                 List<IntelliPromptMemberListItem> _backFrontFilelist = new List<IntelliPromptMemberListItem>();
@@ -174,7 +169,8 @@ namespace ScriptEditor
                 }
             }
 
-            V46UsaTUl9.TextChanged += new EventHandler(textBox1_TextChanged);
+            syntaxEditor.IntelliPrompt.MemberList.EndUpdate();
+            syntaxEditor.TextChanged += new EventHandler(textBox1_TextChanged);
         }
 
         private bool IfInputOrChinese(string v, string s, out int del)
@@ -252,19 +248,20 @@ namespace ScriptEditor
         {
             del = 0;
             v = v.ToUpper();
+            s = s.ToUpper();
 
             if (v.Length <= s.Length)
             {
                 if (s.Substring(0, v.Length) == v)
                 {
-                    del = 1;
+                    del = 3;
                     return true;
                 }
             }
 
             if (s.IndexOf(v) != -1)
             {
-                del = 2;
+                del = 4;
                 return true;
             }
 
@@ -329,11 +326,11 @@ namespace ScriptEditor
 
         public void init()
         {
-            if (C88UmgTBcw == null)
+            if (ownerForm == null)
             {
-                CobU9oAJXT = this;
+                this.parentControl = this;
                 Control parentControl = Parent;
-                // Climbs to the nearest Form; CobU9oAJXT ends as the topmost ancestor below that
+                // Climbs to the nearest Form; parentControl ends as the topmost ancestor below that
                 // form, or this control if its parent is the form.
                 while (true)
                 {
@@ -341,22 +338,22 @@ namespace ScriptEditor
                     {
                         break;
                     }
-                    CobU9oAJXT = parentControl;
+                    this.parentControl = parentControl;
                     parentControl = parentControl.Parent;
                 }
 
-                // If no form is found yet, C88UmgTBcw stays null and the next call to init tries
+                // If no form is found yet, ownerForm stays null and the next call to init tries
                 // again. Once a form is found, the handler is attached only once.
                 if (parentControl != null)
                 {
-                    C88UmgTBcw = parentControl as Form;
-                    C88UmgTBcw.KeyDown += new KeyEventHandler(SkyCodeControl_KeyDown1);
+                    ownerForm = parentControl as Form;
+                    ownerForm.KeyDown += new KeyEventHandler(SkyCodeControl_KeyDown1);
                 }
             }
 
             // The language data is assigned on every call, even after the form hook is already in
             // place.
-            V46UsaTUl9.Document.LanguageData = HL4UCbr8fQ;
+            syntaxEditor.Document.LanguageData = projectResolver;
         }
 
         private void SkyCodeControl_KeyDown1(object sender, KeyEventArgs e)
@@ -364,7 +361,7 @@ namespace ScriptEditor
             // The form delivers keys for all of its children, so keys are ignored while this
             // editor's container is hidden. Child keystrokes reach the form's KeyDown only when
             // KeyPreview is set on the form.
-            if (!CobU9oAJXT.Visible)
+            if (!this.parentControl.Visible)
             {
                 return;
             }
@@ -375,11 +372,11 @@ namespace ScriptEditor
             }
             if (e.KeyCode == Keys.F6)
             {
-                D0iU0Svjd0(null, null);
+                CompileButton_Click(null, null);
             }
             if (e.KeyCode == Keys.F5)
             {
-                PZkUKRexaU(null, null);
+                RunButton_Click(null, null);
             }
         }
     }

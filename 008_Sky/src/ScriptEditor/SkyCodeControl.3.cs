@@ -56,7 +56,7 @@ namespace ScriptEditor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetDefCode()
 		{
-			V46UsaTUl9.Text = GetDefaultCode();
+			syntaxEditor.Text = GetDefaultCode();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -74,31 +74,31 @@ namespace ScriptEditor
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void FocusToolBarOnMouse1(object sender, MouseEventArgs e)
 		{
-			IqmUciH2Ph.Focus();
+			toolStrip.Focus();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void FocusToolBarOnMouse2(object sender, MouseEventArgs e)
 		{
-			IqmUciH2Ph.Focus();
+			toolStrip.Focus();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void FocusToolBarOnMouse3(object sender, MouseEventArgs e)
 		{
-			IqmUciH2Ph.Focus();
+			toolStrip.Focus();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void FocusToolBarOnMouse4(object sender, MouseEventArgs e)
 		{
-			IqmUciH2Ph.Focus();
+			toolStrip.Focus();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void FocusToolBarOnMouse5(object sender, MouseEventArgs e)
 		{
-			IqmUciH2Ph.Focus();
+			toolStrip.Focus();
 		}
 
 		public event SaveFunctionEvent SaveEvent
@@ -108,26 +108,26 @@ namespace ScriptEditor
 			{
 				// Lock-free add: retry Combine until no other thread has swapped the handler field
 				// between the read and the compare-exchange.
-				SaveFunctionEvent saveFunctionEvent = KvkU6ug2Pc;
+				SaveFunctionEvent saveFunctionEvent = saveFunction;
 				SaveFunctionEvent saveFunctionEvent2;
 				do
 				{
 					saveFunctionEvent2 = saveFunctionEvent;
 					SaveFunctionEvent value2 = (SaveFunctionEvent)Delegate.Combine(saveFunctionEvent2, value);
-					saveFunctionEvent = Interlocked.CompareExchange(ref KvkU6ug2Pc, value2, saveFunctionEvent2);
+					saveFunctionEvent = Interlocked.CompareExchange(ref saveFunction, value2, saveFunctionEvent2);
 				}
 				while ((object)saveFunctionEvent != saveFunctionEvent2);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			remove
 			{
-				SaveFunctionEvent saveFunctionEvent = KvkU6ug2Pc;
+				SaveFunctionEvent saveFunctionEvent = saveFunction;
 				SaveFunctionEvent saveFunctionEvent2;
 				do
 				{
 					saveFunctionEvent2 = saveFunctionEvent;
 					SaveFunctionEvent value2 = (SaveFunctionEvent)Delegate.Remove(saveFunctionEvent2, value);
-					saveFunctionEvent = Interlocked.CompareExchange(ref KvkU6ug2Pc, value2, saveFunctionEvent2);
+					saveFunctionEvent = Interlocked.CompareExchange(ref saveFunction, value2, saveFunctionEvent2);
 				}
 				while ((object)saveFunctionEvent != saveFunctionEvent2);
 			}
@@ -144,9 +144,9 @@ namespace ScriptEditor
 		{
 			// The host receives the editor text and the isShow flag; with no handler attached,
 			// saving does nothing. Compile and run pass false.
-			if (KvkU6ug2Pc != null)
+			if (saveFunction != null)
 			{
-				KvkU6ug2Pc(V46UsaTUl9.Text, isShow);
+				saveFunction(syntaxEditor.Text, isShow);
 			}
 		}
 
@@ -159,14 +159,14 @@ namespace ScriptEditor
 		private void ResetCodeButton_Click(object sender, EventArgs e)
 		{
 			// The current text is kept before the reset so Restore can bring it back.
-			oRAUV9eUF3 = V46UsaTUl9.Document.Text;
+			fileName = syntaxEditor.Document.Text;
 			if (z框架代码 == null)
 			{
 				SetDefCode();
 			}
 			else
 			{
-				V46UsaTUl9.Document.Text = z框架代码;
+				syntaxEditor.Document.Text = z框架代码;
 			}
 		}
 
@@ -174,9 +174,9 @@ namespace ScriptEditor
 		private void RestoreCodeButton_Click(object sender, EventArgs e)
 		{
 			// Restore is a no-op while the saved text is empty.
-			if (oRAUV9eUF3 != "")
+			if (!string.IsNullOrEmpty(fileName))
 			{
-				V46UsaTUl9.Document.Text = oRAUV9eUF3;
+				syntaxEditor.Document.Text = fileName;
 			}
 		}
 
@@ -185,26 +185,26 @@ namespace ScriptEditor
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			add
 			{
-				CompileFunction compileFunction = LuwUfuc3f9;
+				CompileFunction compileFunction = compileFunction1;
 				CompileFunction compileFunction2;
 				do
 				{
 					compileFunction2 = compileFunction;
 					CompileFunction value2 = (CompileFunction)Delegate.Combine(compileFunction2, value);
-					compileFunction = Interlocked.CompareExchange(ref LuwUfuc3f9, value2, compileFunction2);
+					compileFunction = Interlocked.CompareExchange(ref compileFunction1, value2, compileFunction2);
 				}
 				while ((object)compileFunction != compileFunction2);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			remove
 			{
-				CompileFunction compileFunction = LuwUfuc3f9;
+				CompileFunction compileFunction = compileFunction1;
 				CompileFunction compileFunction2;
 				do
 				{
 					compileFunction2 = compileFunction;
 					CompileFunction value2 = (CompileFunction)Delegate.Remove(compileFunction2, value);
-					compileFunction = Interlocked.CompareExchange(ref LuwUfuc3f9, value2, compileFunction2);
+					compileFunction = Interlocked.CompareExchange(ref compileFunction1, value2, compileFunction2);
 				}
 				while ((object)compileFunction != compileFunction2);
 			}
@@ -216,13 +216,13 @@ namespace ScriptEditor
 			// The text is saved before the handler check, so even with no compile handler the
 			// current code still goes to the host.
 			Save(false);
-			gH4AAVFgiG.Enabled = false;
-			if (LuwUfuc3f9 != null)
+			toolStripButton2.Enabled = false;
+			if (compileFunction1 != null)
 			{
 				Save(false);
 				// The handler receives the editor text and returns the error list; an empty list
 				// means a clean compile.
-				List<CompileDat> list = LuwUfuc3f9(V46UsaTUl9.Text);
+				List<CompileDat> list = compileFunction1(syntaxEditor.Text);
 				// A null result returns early and leaves the compile button disabled, because the
 				// re-enable below is skipped.
 				if (list == null)
@@ -231,7 +231,7 @@ namespace ScriptEditor
 				}
 				ShowCompileResults(list);
 			}
-			gH4AAVFgiG.Enabled = true;
+			toolStripButton2.Enabled = true;
 		}
 
 		public bool z是否为空代码
@@ -239,7 +239,7 @@ namespace ScriptEditor
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return Sky.Script.CP.z代码是否相同(GetDefaultCode(), V46UsaTUl9.Text);
+				return Sky.Script.CP.z代码是否相同(GetDefaultCode(), syntaxEditor.Text);
 			}
 		}
 
@@ -248,7 +248,7 @@ namespace ScriptEditor
 		{
 			if (results.Count == 0)
 			{
-				KCNUj3DwE4.Panel2Collapsed = true;
+				editorSplitContainer.Panel2Collapsed = true;
 				if (z是否为空代码)
 				{
 					Steep.SteepShow((Bs6CtcOBYGKtbd.jPfAcaeRaf(4160)));
@@ -260,7 +260,7 @@ namespace ScriptEditor
 			}
 			else
 			{
-				RFjUMJWZEN.Items.Clear();
+				listView.Items.Clear();
 				for (int i = 0; i <= results.Count - 1; i++)
 				{
 					CompileDat compileDat = results[i];
@@ -271,26 +271,26 @@ namespace ScriptEditor
 					ListViewItem.ListViewSubItem listViewSubItem2 = new ListViewItem.ListViewSubItem(listViewItem, compileDat.msg.ToString());
 					listViewItem.SubItems.Add(listViewSubItem);
 					listViewItem.SubItems.Add(listViewSubItem2);
-					RFjUMJWZEN.Items.Add(listViewItem);
+					listView.Items.Add(listViewItem);
 				}
-				Steep.SteepShowhd(RFjUMJWZEN, string.Format(Bs6CtcOBYGKtbd.jPfAcaeRaf(4220)));
-				KCNUj3DwE4.Panel2Collapsed = false;
+				Steep.SteepShowhd(listView, string.Format(Bs6CtcOBYGKtbd.jPfAcaeRaf(4220)));
+				editorSplitContainer.Panel2Collapsed = false;
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ErrorList_MouseDoubleClick(object sender, MouseEventArgs e)
 		{
-			if (RFjUMJWZEN.SelectedItems.Count > 0)
+			if (listView.SelectedItems.Count > 0)
 			{
-				CompileDat compileDat = RFjUMJWZEN.SelectedItems[0].Tag as CompileDat;
+				CompileDat compileDat = listView.SelectedItems[0].Tag as CompileDat;
 				// Rows and columns are 1-based while EditPosition is 0-based. For example, row 3,
 				// column 5 becomes line 2, character 4. A row of 0 or less means there is no
 				// position to jump to.
 				if (compileDat.row > 0)
 				{
-					V46UsaTUl9.SelectedView.Selection.StartEditPosition = new EditPosition(compileDat.row - 1, compileDat.column - 1);
-					V46UsaTUl9.Focus();
+					syntaxEditor.SelectedView.Selection.StartEditPosition = new EditPosition(compileDat.row - 1, compileDat.column - 1);
+					syntaxEditor.Focus();
 				}
 			}
 		}
@@ -300,26 +300,26 @@ namespace ScriptEditor
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			add
 			{
-				CompileFunction compileFunction = TNVUwTdL9P;
+				CompileFunction compileFunction = this.compileFunction2;
 				CompileFunction compileFunction2;
 				do
 				{
 					compileFunction2 = compileFunction;
 					CompileFunction value2 = (CompileFunction)Delegate.Combine(compileFunction2, value);
-					compileFunction = Interlocked.CompareExchange(ref TNVUwTdL9P, value2, compileFunction2);
+					compileFunction = Interlocked.CompareExchange(ref this.compileFunction2, value2, compileFunction2);
 				}
 				while ((object)compileFunction != compileFunction2);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			remove
 			{
-				CompileFunction compileFunction = TNVUwTdL9P;
+				CompileFunction compileFunction = this.compileFunction2;
 				CompileFunction compileFunction2;
 				do
 				{
 					compileFunction2 = compileFunction;
 					CompileFunction value2 = (CompileFunction)Delegate.Remove(compileFunction2, value);
-					compileFunction = Interlocked.CompareExchange(ref TNVUwTdL9P, value2, compileFunction2);
+					compileFunction = Interlocked.CompareExchange(ref this.compileFunction2, value2, compileFunction2);
 				}
 				while ((object)compileFunction != compileFunction2);
 			}
@@ -337,19 +337,19 @@ namespace ScriptEditor
 			}
 			// With no run handler attached, nothing happens, but the text has already been saved
 			// above.
-			if (TNVUwTdL9P == null)
+			if (compileFunction2 == null)
 			{
 				return;
 			}
-			lWvA83E77L.Enabled = false;
+			toolStripButton3.Enabled = false;
 			try
 			{
 				// The script runs only after a compile handler reports zero errors. With no
 				// compile handler, nothing runs at all.
-				if (LuwUfuc3f9 != null)
+				if (compileFunction1 != null)
 				{
 					Save(false);
-					List<CompileDat> list = LuwUfuc3f9(V46UsaTUl9.Text);
+					List<CompileDat> list = compileFunction1(syntaxEditor.Text);
 					if (list == null)
 					{
 						// A null compile result returns from inside the try, so the run button
@@ -363,19 +363,19 @@ namespace ScriptEditor
 						{
 							// Exceptions from the run handler are swallowed, so focus still
 							// returns to the editor afterwards.
-							TNVUwTdL9P("");
+							compileFunction2("");
 						}
 						catch (Exception)
 						{
 						}
-						V46UsaTUl9.Focus();
+						syntaxEditor.Focus();
 					}
 				}
 			}
 			catch (Exception)
 			{
 			}
-			lWvA83E77L.Enabled = true;
+			toolStripButton3.Enabled = true;
 		}
 
 		public bool z批处理菜单可视
@@ -383,27 +383,27 @@ namespace ScriptEditor
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return NGDAirqVr5.Visible;
+				return toolStripMenuItem1.Visible;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				// Setting this property always hides the second item, whatever value is assigned.
-				NGDAirqVr5.Visible = value;
-				Rr4Ar5NgYo.Visible = false;
+				toolStripMenuItem1.Visible = value;
+				toolStripMenuItem2.Visible = false;
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void RedoButton_Click(object sender, EventArgs e)
 		{
-			V46UsaTUl9.SelectedView.Redo();
+			syntaxEditor.SelectedView.Redo();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void UndoButton_Click(object sender, EventArgs e)
 		{
-			V46UsaTUl9.SelectedView.Undo();
+			syntaxEditor.SelectedView.Undo();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -411,17 +411,17 @@ namespace ScriptEditor
 		{
 			// One find/replace window is created lazily and reused. It is shown with an owner if
 			// it is hidden, and otherwise brought to the front.
-			if (wl3URH87Mc == null)
+			if (findReplaceForm == null)
 			{
-				wl3URH87Mc = new FindReplaceForm2(V46UsaTUl9, sZSUGLLp7C);
+				findReplaceForm = new FindReplaceForm2(syntaxEditor, findReplaceOptions);
 			}
-			if (!wl3URH87Mc.Visible)
+			if (!findReplaceForm.Visible)
 			{
-				wl3URH87Mc.Show(C88UmgTBcw);
+				findReplaceForm.Show(ownerForm);
 			}
 			else
 			{
-				wl3URH87Mc.Activate();
+				findReplaceForm.Activate();
 			}
 		}
 
@@ -430,26 +430,26 @@ namespace ScriptEditor
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			add
 			{
-				CompileFunction compileFunction = CnwUDh96gf;
+				CompileFunction compileFunction = compileFunction3;
 				CompileFunction compileFunction2;
 				do
 				{
 					compileFunction2 = compileFunction;
 					CompileFunction value2 = (CompileFunction)Delegate.Combine(compileFunction2, value);
-					compileFunction = Interlocked.CompareExchange(ref CnwUDh96gf, value2, compileFunction2);
+					compileFunction = Interlocked.CompareExchange(ref compileFunction3, value2, compileFunction2);
 				}
 				while ((object)compileFunction != compileFunction2);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			remove
 			{
-				CompileFunction compileFunction = CnwUDh96gf;
+				CompileFunction compileFunction = compileFunction3;
 				CompileFunction compileFunction2;
 				do
 				{
 					compileFunction2 = compileFunction;
 					CompileFunction value2 = (CompileFunction)Delegate.Remove(compileFunction2, value);
-					compileFunction = Interlocked.CompareExchange(ref CnwUDh96gf, value2, compileFunction2);
+					compileFunction = Interlocked.CompareExchange(ref compileFunction3, value2, compileFunction2);
 				}
 				while ((object)compileFunction != compileFunction2);
 			}

@@ -23,16 +23,14 @@ namespace ScriptEditor
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void InitializeResolver()
         {
-            // This call must come before any use of the resolver below. The order here is the
-            // order the resolver is filled.
-            CWLYIkq6mQ1ZqAq4jrA();
+            // The order here is the order the resolver is filled.
             string cachePath = string.Concat((string)dh8FSxq18KXkyhMpVhs(), "");
             // The cache path is applied before any reference is added, so the assemblies loaded
             // next are read against that cache location.
-            jtx7LFqwKl7eRLQegEO(HL4UCbr8fQ, cachePath);
+            jtx7LFqwKl7eRLQegEO(projectResolver, cachePath);
             // The core library reference goes in first so later assembly references can resolve
             // base types against it.
-            HL4UCbr8fQ.AddExternalReferenceForMSCorLib();
+            projectResolver.AddExternalReferenceForMSCorLib();
 
             // References are gathered into a list first and then added in one loop, in list order.
             // Duplicate entries are passed on as they stand; nothing here removes them.
@@ -58,14 +56,14 @@ namespace ScriptEditor
             // caught here, so it stops the rest of the list and the snippet folder setup.
             foreach (string reference in references)
             {
-                rgI8NUqlErG47F0Ms0q(HL4UCbr8fQ, reference);
+                rgI8NUqlErG47F0Ms0q(projectResolver, reference);
             }
 
             // The snippet folder is kept in a static field so the same instance stays registered
             // with the resolver's folder collection.
-            c3cUTc5f0g = new CodeSnippetFolder("", (string)ConcatStrings(RunPath_Dir(), ""));
+            codeSnippetFolder = new CodeSnippetFolder("", (string)ConcatStrings(RunPath_Dir(), ""));
             // Registration happens last, after every reference is in place.
-            PpV8gBq7TXUQY340Jsv(HL4UCbr8fQ.CodeSnippetFolders, c3cUTc5f0g);
+            PpV8gBq7TXUQY340Jsv(projectResolver.CodeSnippetFolders, codeSnippetFolder);
         }
 
         /// <summary>
@@ -77,14 +75,14 @@ namespace ScriptEditor
         {
             // The selected view is read again in the next step rather than reused, so both steps
             // act on whichever view is selected at that moment.
-            object selection = GetSelection(GetSelectedView(V46UsaTUl9));
+            object selection = GetSelection(GetSelectedView(syntaxEditor));
             // Worked example: with the selection starting at offset 10, the new start is 11. No
             // bound check is made, so at the end of the document the value passed is one past the
             // last offset.
             t1l0xnqBOWSRdAhJSHc(selection, GetStartOffset(selection) + 1);
             // The language is taken from the view context at the moved position, so a different
             // language region there gives a different member list.
-            Ps5Yx0qDFFWZX3JZWLD(((EditorView)GetSelectedView(V46UsaTUl9)).GetCurrentLanguageForContext(), V46UsaTUl9);
+            Ps5Yx0qDFFWZX3JZWLD(((EditorView)GetSelectedView(syntaxEditor)).GetCurrentLanguageForContext(), syntaxEditor);
         }
 
         /// <summary>
@@ -93,14 +91,10 @@ namespace ScriptEditor
         [MethodImpl(MethodImplOptions.NoInlining)]
         static SkyCodeControl()
         {
-            // These two calls run before the fields below are assigned, and the fields are reset
-            // only after them.
-            T7uJkXqfdquYZfxlAYV();
-            E6Rec5qVfhmXNJqcsI0();
             // The resolver starts out null here and is filled only by the resolver setup above.
             // Code that reads it before that runs sees null.
-            O47U5ydIIZ = false;
-            HL4UCbr8fQ = null;
+            codeLoaded = false;
+            projectResolver = null;
             // Default script text for new documents.
             defCode = "";
         }
@@ -425,7 +419,7 @@ namespace ScriptEditor
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool TestChar(char e)
         {
-            return Utlc1qcRR(e);
+            return CNLan(e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -579,7 +573,7 @@ namespace ScriptEditor
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static RuntimeTypeHandle GetTypeHandle(int token)
         {
-            return fsc4OnsBHjNTj7DOms.EgohGrZ5MTiQrLn2aN.nJnS32lshurri(token);
+            return typeof(SkyCodeControl).Module.ResolveType(token).TypeHandle;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

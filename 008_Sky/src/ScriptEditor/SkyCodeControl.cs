@@ -3,8 +3,8 @@ namespace ScriptEditor
     using ActiproSoftware.SyntaxEditor;
     using ActiproSoftware.SyntaxEditor.Addons.DotNet.Dom;
     using ActiproSoftware.Windows.ProductSamples.SyntaxEditorSamples.Demo.SdiEditor;
-    using Core.SYS;
-    using Core.UI;
+    using CoreSYS;
+    using CoreUI;
     using System;
     using System.ComponentModel;
     using System.Runtime.InteropServices;
@@ -13,7 +13,7 @@ namespace ScriptEditor
 
     public partial class SkyCodeControl : UserControl
     {
-        private Lmtru3dDQnViT652t4.rirW81qIrTgToqRdUW scriptHelper;
+        private Polling.PollingTimer scriptHelper;
         private Thread workerThread;
         private static bool codeLoaded;
         private static DotNetProjectResolver projectResolver;
@@ -96,8 +96,11 @@ namespace ScriptEditor
                 {
                     // The delegate is cached in a static field and reused if the resolver is ever
                     // rebuilt.
-                    initThreadStart = new ThreadStart(QkCUHBUpF1);
+                    initThreadStart = new ThreadStart(InitializeResolver);
                 }
+                // OSEnvironment's static constructor makes file dialogs: under Mono, window-system objects made on
+                // the loader thread while this thread draws crash the process, so it runs here first.
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(CoreSYS.OSEnvironment).TypeHandle);
                 initThread = new Thread(initThreadStart);
                 initThread.Start();
             }

@@ -156,6 +156,8 @@ namespace ActiproSoftware.Windows.ProductSamples.SyntaxEditorSamples.Demo.SdiEdi
 			// 
 			this._cmbSearchType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this._cmbSearchType.Enabled = false;
+			this._cmbSearchType.Items.AddRange(new object[] { "Regular expressions", "Wildcards" });
+			this._cmbSearchType.SelectedIndex = 0;
 			this._cmbSearchType.Location = new System.Drawing.Point(70, 259);
 			this._cmbSearchType.Name = "_cmbSearchType";
 			this._cmbSearchType.Size = new System.Drawing.Size(320, 20);
