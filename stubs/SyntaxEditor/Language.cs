@@ -1,7 +1,7 @@
 // Stand-in for ActiproSoftware.SyntaxEditor's C# language and its .NET add-on (DotNetProjectResolver, code snippet
 // folders), part of Actipro's commercial SyntaxEditor: see SyntaxEditor.cs. The member list shows, after a dot, the
 // members of what stands before it: a variable declared in the document (its type), a type or a namespace of the
-// resolver's assemblies; elsewhere, in a word, the C# keywords, the names used in the document and the types of its
+// resolver's assemblies; elsewhere, in a word (not a number), the C# keywords, the names used in the document and the types of its
 // using namespaces. Types come from the resolver set as the document's LanguageData (none without one). The items'
 // image indexes are this stand-in's own kinds (MemberKind), not Actipro's icon numbers.
 using System;
@@ -51,7 +51,7 @@ namespace ActiproSoftware.SyntaxEditor
                     from--;
                 items = Members(text, text.Substring(from, start - 1 - from), resolver);
             }
-            else if (start < caret)
+            else if (start < caret && !char.IsDigit(text[start]))
                 items = Names(text, start, resolver);
             else
                 items = new List<IntelliPromptMemberListItem>();

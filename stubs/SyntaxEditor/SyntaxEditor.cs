@@ -242,6 +242,11 @@ namespace ActiproSoftware.SyntaxEditor
                 list.Move(e.KeyCode == Keys.Up ? -1 : 1);
             else if (list.Visible && e.KeyCode == Keys.Escape)
                 list.Close(true);
+            else if (list.Visible && (e.KeyCode == Keys.Left || e.KeyCode == Keys.Right || e.KeyCode == Keys.Home || e.KeyCode == Keys.End))
+            {
+                list.Close(true);
+                handled = false;
+            }
             else if (list.Visible && list.SelectedItem != null && (e.KeyCode == Keys.Return || e.KeyCode == Keys.Tab))
                 list.Commit();
             else if (e.KeyData == Keys.Return || e.KeyData == Keys.Back || e.KeyData == Keys.Tab)
@@ -333,6 +338,7 @@ namespace ActiproSoftware.SyntaxEditor
             set
             {
                 int offset = Offset(value);
+                editor.IntelliPrompt.MemberList.Close(true);
                 editor.Select(offset, offset);
                 editor.box.ScrollToCaret();
             }

@@ -328,7 +328,7 @@ namespace ActiproSoftware.Windows.ProductSamples.SyntaxEditorSamples.Demo.SdiEdi
 			this.AcceptButton = this._btnFindNext;
 			this.AutoScaleBaseSize = new System.Drawing.Size(6, 14);
 			this.CancelButton = this.button2;
-			this.ClientSize = new System.Drawing.Size(457, 134);
+			this.ClientSize = new System.Drawing.Size(457, 290);
 			this.Controls.Add(this._btnMark);
 			this.Controls.Add(this._chkSearchHidden);
 			this.Controls.Add(this._chkSearchSelection);
