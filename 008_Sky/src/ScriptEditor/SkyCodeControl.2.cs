@@ -330,7 +330,7 @@ namespace ScriptEditor
             {
                 this.parentControl = this;
                 Control parentControl = Parent;
-                // Climbs to the nearest Form; parentControl ends as the topmost ancestor below that
+                // Climbs to the nearest Form; the parentControl field ends as the topmost ancestor below that
                 // form, or this control if its parent is the form.
                 while (true)
                 {
