@@ -156,6 +156,8 @@ namespace ActiproSoftware.Windows.ProductSamples.SyntaxEditorSamples.Demo.SdiEdi
 			// 
 			this._cmbSearchType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this._cmbSearchType.Enabled = false;
+			this._cmbSearchType.Items.AddRange(new object[] { "Regular expressions", "Wildcards" });
+			this._cmbSearchType.SelectedIndex = 0;
 			this._cmbSearchType.Location = new System.Drawing.Point(70, 259);
 			this._cmbSearchType.Name = "_cmbSearchType";
 			this._cmbSearchType.Size = new System.Drawing.Size(320, 20);
@@ -326,7 +328,7 @@ namespace ActiproSoftware.Windows.ProductSamples.SyntaxEditorSamples.Demo.SdiEdi
 			this.AcceptButton = this._btnFindNext;
 			this.AutoScaleBaseSize = new System.Drawing.Size(6, 14);
 			this.CancelButton = this.button2;
-			this.ClientSize = new System.Drawing.Size(457, 134);
+			this.ClientSize = new System.Drawing.Size(457, 290);
 			this.Controls.Add(this._btnMark);
 			this.Controls.Add(this._chkSearchHidden);
 			this.Controls.Add(this._chkSearchSelection);
