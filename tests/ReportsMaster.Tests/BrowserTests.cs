@@ -26,13 +26,6 @@ public class BrowserTests : TempDirTests
         return input;
     }
 
-    // the user's input, through the control's own handlers
-    static void Raise(object con, string what, object e)
-    {
-        con.GetType().GetMethod("On" + what, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(con, new[] { e });
-        Application.DoEvents();
-    }
-
     static SkyBrowser Show(Form form, string url = "")
     {
         SkyBrowser browser = new SkyBrowser { Dock = DockStyle.Fill, Url = url };

@@ -19,8 +19,7 @@ public class CoreUIDialogTests : TempDirTests
 {
     static void Key(Control con, Keys key)
     {
-        con.GetType().GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(con, new object[] { new KeyEventArgs(key) });
-        Application.DoEvents();
+        Raise(con, "KeyDown", new KeyEventArgs(key));
     }
 
     // runs act on the first open form that matches, from inside the dialog's own message loop

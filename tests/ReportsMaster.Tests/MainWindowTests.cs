@@ -21,6 +21,13 @@ public class MainWindowTests
         Application.DoEvents();
     }
 
+    // the user's input, through the control's own handler On<what>(e)
+    internal static void Raise(object con, string what, object e)
+    {
+        con.GetType().GetMethod("On" + what, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(con, new[] { e });
+        Application.DoEvents();
+    }
+
     internal static void Click(Control con, int x, int y)
     {
         Mouse(con, "MouseDown", x, y);

@@ -33,19 +33,14 @@ public class ScriptEditorTests : IDisposable
         form.Dispose();
     }
 
-    static void On(Control con, string what, EventArgs e)
-    {
-        con.GetType().GetMethod("On" + what, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(con, new object[] { e });
-    }
-
     // the user's typing: '\n' is Enter, '\b' Backspace
     void Type(string keys)
     {
         foreach (char c in keys)
         {
-            On(box, "KeyDown", new KeyEventArgs(c == '\n' ? Keys.Return : c == '\b' ? Keys.Back : Keys.None));
+            Raise(box, "KeyDown", new KeyEventArgs(c == '\n' ? Keys.Return : c == '\b' ? Keys.Back : Keys.None));
             if (c != '\n' && c != '\b')
-                On(box, "KeyPress", new KeyPressEventArgs(c));
+                Raise(box, "KeyPress", new KeyPressEventArgs(c));
         }
         Pump(150);
     }
@@ -108,7 +103,7 @@ public class ScriptEditorTests : IDisposable
         Assert.Equal(7, editor.SelectedView.Selection.EndPosition.Line);
 
         code.Code = Script("int n = (1 + 2);");
-        On(form, "KeyDown", new KeyEventArgs(Keys.F6));
+        Raise(form, "KeyDown", new KeyEventArgs(Keys.F6));
         Assert.Equal(2, compiled.Count);
         Assert.True(Field<SplitContainer>(code, "editorSplitContainer").Panel2Collapsed);
     }
@@ -127,7 +122,7 @@ public class ScriptEditorTests : IDisposable
 
         code.Code = Script("int n = (1 + 2);");
         Press("toolStripButton3");
-        On(form, "KeyDown", new KeyEventArgs(Keys.F5));
+        Raise(form, "KeyDown", new KeyEventArgs(Keys.F5));
         Assert.Equal(2, runs);
         Press("toolStripMenuItem1");
         Assert.Equal(1, batches);
@@ -140,7 +135,7 @@ public class ScriptEditorTests : IDisposable
         code.SaveEvent += (text, show) => saved.Add(text + "|" + show);
         code.z框架代码 = "template";
         code.Code = "mine\nmore";
-        On(form, "KeyDown", new KeyEventArgs(Keys.Alt | Keys.S));
+        Raise(form, "KeyDown", new KeyEventArgs(Keys.Alt | Keys.S));
         Assert.Equal(new[] { "mine\nmore|True" }, saved);
 
         Press("toolStripButton7");
