@@ -52,7 +52,7 @@ namespace ReportsMaster
 			this.infoPanel = new CoreUI.SkyPanel();
 			this.infoLabel = new System.Windows.Forms.Label();
 			this.scriptTitlePanel = new CoreUI.SkyTitlePanel();
-			this.scriptEditView = new SkyScriptEditView();
+			this.scriptEditView = new ScriptEditor.SkyCodeControl();
 			this.scriptButton = new System.Windows.Forms.Button();
 			this.scriptCheckBox = new System.Windows.Forms.CheckBox();
 			this.contentPanel = new CoreUI.SkyPanel();
@@ -161,11 +161,11 @@ namespace ReportsMaster
 			// 
 			// treeTitlePanel
 			// 
-			this.treeTitlePanel.aliType = CoreUI.AliType.Normal;
+			this.treeTitlePanel.aliType = CoreUI.AliType.上或左;
 			this.treeTitlePanel.AllCon = null;
 			this.treeTitlePanel.BodyNoBackColor = false;
 			this.treeTitlePanel.Controls.Add(this.searchSplitContainer);
-			this.treeTitlePanel.direction = CoreUI.Direction.Vertical;
+			this.treeTitlePanel.direction = CoreUI.Direction.横向;
 			this.treeTitlePanel.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.treeTitlePanel.Location = new System.Drawing.Point(0, 0);
 			this.treeTitlePanel.Name = "";
@@ -214,7 +214,7 @@ namespace ReportsMaster
 			// 
 			// treeImageList
 			// 
-			this.treeImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("")));
+			this.treeImageList.Images.AddStrip((System.Drawing.Image)(resources.GetObject("")));
 			this.treeImageList.TransparentColor = System.Drawing.Color.Transparent;
 			this.treeImageList.Images.SetKeyName(0, "");
 			this.treeImageList.Images.SetKeyName(1, "");
@@ -257,7 +257,7 @@ namespace ReportsMaster
 			// 
 			// gridTitlePanel
 			// 
-			this.gridTitlePanel.aliType = CoreUI.AliType.Normal;
+			this.gridTitlePanel.aliType = CoreUI.AliType.上或左;
 			this.gridTitlePanel.AllCon = null;
 			this.gridTitlePanel.BodyNoBackColor = false;
 			this.gridTitlePanel.Controls.Add(this.gridRightButton);
@@ -265,7 +265,7 @@ namespace ReportsMaster
 			this.gridTitlePanel.Controls.Add(this.gridBackButton);
 			this.gridTitlePanel.Controls.Add(this.headerGrid);
 			this.gridTitlePanel.Controls.Add(this.dataGrid);
-			this.gridTitlePanel.direction = CoreUI.Direction.Vertical;
+			this.gridTitlePanel.direction = CoreUI.Direction.横向;
 			this.gridTitlePanel.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.gridTitlePanel.Location = new System.Drawing.Point(0, 0);
 			this.gridTitlePanel.Name = "";
@@ -375,7 +375,7 @@ namespace ReportsMaster
 			// 
 			// infoPanel
 			// 
-			this.infoPanel.BorderColor = System.Drawing.Color.FromArgb(180, 180, 180);
+			this.infoPanel.ColorBK = System.Drawing.Color.FromArgb(180, 180, 180);
 			this.infoPanel.Controls.Add(this.infoLabel);
 			this.infoPanel.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.infoPanel.Location = new System.Drawing.Point(0, 0);
@@ -394,13 +394,13 @@ namespace ReportsMaster
 			// 
 			// scriptTitlePanel
 			// 
-			this.scriptTitlePanel.aliType = CoreUI.AliType.Normal;
+			this.scriptTitlePanel.aliType = CoreUI.AliType.上或左;
 			this.scriptTitlePanel.AllCon = this.scriptEditView;
 			this.scriptTitlePanel.BodyNoBackColor = false;
 			this.scriptTitlePanel.Controls.Add(this.scriptButton);
 			this.scriptTitlePanel.Controls.Add(this.scriptCheckBox);
 			this.scriptTitlePanel.Controls.Add(this.scriptEditView);
-			this.scriptTitlePanel.direction = CoreUI.Direction.Vertical;
+			this.scriptTitlePanel.direction = CoreUI.Direction.横向;
 			this.scriptTitlePanel.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.scriptTitlePanel.Location = new System.Drawing.Point(0, 0);
 			this.scriptTitlePanel.Name = "";
@@ -453,7 +453,7 @@ namespace ReportsMaster
 			// contentPanel
 			// 
 			this.contentPanel.BackColor = System.Drawing.Color.White;
-			this.contentPanel.BorderColor = System.Drawing.Color.FromArgb(180, 180, 180);
+			this.contentPanel.ColorBK = System.Drawing.Color.FromArgb(180, 180, 180);
 			this.contentPanel.Controls.Add(this.contentSplitContainer);
 			this.contentPanel.Controls.Add(this.logoPictureBox);
 			this.contentPanel.Controls.Add(this.logoLabel);
@@ -480,7 +480,7 @@ namespace ReportsMaster
 			// 
 			// reportTitlePanel
 			// 
-			this.reportTitlePanel.aliType = CoreUI.AliType.Normal;
+			this.reportTitlePanel.aliType = CoreUI.AliType.上或左;
 			this.reportTitlePanel.AllCon = null;
 			this.reportTitlePanel.BodyNoBackColor = true;
 			this.reportTitlePanel.Controls.Add(this.reportButton);
@@ -488,7 +488,7 @@ namespace ReportsMaster
 			this.reportTitlePanel.Controls.Add(this.toolLinePanel);
 			this.reportTitlePanel.Controls.Add(this.reportToolStrip);
 			this.reportTitlePanel.Controls.Add(this.reportTitleLabel);
-			this.reportTitlePanel.direction = CoreUI.Direction.Vertical;
+			this.reportTitlePanel.direction = CoreUI.Direction.横向;
 			this.reportTitlePanel.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.reportTitlePanel.Location = new System.Drawing.Point(0, 0);
 			this.reportTitlePanel.Name = "";
@@ -624,11 +624,11 @@ namespace ReportsMaster
 			// 
 			// detailTitlePanel
 			// 
-			this.detailTitlePanel.aliType = CoreUI.AliType.Normal;
+			this.detailTitlePanel.aliType = CoreUI.AliType.上或左;
 			this.detailTitlePanel.AllCon = null;
 			this.detailTitlePanel.BodyNoBackColor = true;
 			this.detailTitlePanel.Controls.Add(this.detailButton);
-			this.detailTitlePanel.direction = CoreUI.Direction.Vertical;
+			this.detailTitlePanel.direction = CoreUI.Direction.横向;
 			this.detailTitlePanel.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.detailTitlePanel.Location = new System.Drawing.Point(0, 0);
 			this.detailTitlePanel.Name = "";

@@ -32,16 +32,16 @@ namespace ReportsMaster
         /// </summary>
         public static TabForm CreateMainForm()
         {
-            TabForm mainForm = new TabForm { Text = "ReportsMaster" };
+            TabForm mainForm = new TabForm { Text = "ReportsMaster", KeyPreview = true };
             mainForm.NewTabEvent += () => mainForm.AddTab(NewPage());
             mainForm.AddTab(NewPage());
             return mainForm;
         }
 
-        /// <summary> 选项卡里的页面，其 Text 是选项卡的标题 </summary>
+        /// <summary> 选项卡里的页面：主界面，其 Text 是选项卡的标题 </summary>
         static Control NewPage()
         {
-            return new SkyPanel { Text = "新标签页" };
+            return new DatView { Text = "新标签页" };
         }
     }
 }

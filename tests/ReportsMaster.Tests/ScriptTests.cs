@@ -16,7 +16,7 @@ using Xunit;
 public class ScriptTests : TempDirTests
 {
     // a script as a user writes it: class 脚本<key> in namespace cs, whose static method <key> holds the lines
-    static string Script(string key, string parameters, params string[] lines) =>
+    internal static string Script(string key, string parameters, params string[] lines) =>
         "using System.Collections.Generic;\nusing Sky.Script;\nusing Sky.Script.EXCEL;\n\nnamespace cs\n{\n    public class 脚本" + key +
         "\n    {\n        public static void " + key + "(" + parameters + ")\n        {\n            // 脚本标记\n" +
         string.Concat(lines.Select(l => "            " + l + "\n")) + "        }\n    }\n}\n";
