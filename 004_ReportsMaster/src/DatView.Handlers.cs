@@ -37,6 +37,9 @@ namespace ReportsMaster
             skyTree1.AfterSelect += skyTree1_AfterSelect;
             skyTree1.KeyPress += skyTree1_KeyPress;
             reportButton.Click += reportButton_Click;
+            // 消息面板盖住树，点一下回到树
+            infoPanel.Click += (sender, e) => infoPanel.SendToBack();
+            infoLabel.Click += (sender, e) => infoPanel.SendToBack();
             rowEvents.MouseDown += (sender, e) => row = ((CellContext)sender).Position.Row;
             // 标题栏下面：上边一行字段，下边数据
             headerGrid.SetBounds(1, gridTitlePanel.TitleHeight, gridTitlePanel.Width - 2, 44);
@@ -175,7 +178,7 @@ namespace ReportsMaster
         }
 
         /// <summary>
-        /// 编译脚本：错误列表，infoLabel 显示第一个错误
+        /// 编译脚本：错误列表，消息面板显示第一个错误
         /// </summary>
         List<CompileDat> Compile(string code)
         {
@@ -183,13 +186,13 @@ namespace ReportsMaster
             List<CompileDat> errors = cp.Com();
             if (errors.Count > 0)
             {
-                infoLabel.Text = string.Format("{0},{1} {2}", errors[0].row, errors[0].column, errors[0].msg);
+                Info(string.Format("{0},{1} {2}", errors[0].row, errors[0].column, errors[0].msg));
             }
             return errors;
         }
 
         /// <summary>
-        /// 运行编译过的脚本 脚本(NxOp xls, 数据 dat)：它写的工作簿存到 报表\表名.xls 并显示在报表面板，infoLabel 显示存的文件或运行的错误
+        /// 运行编译过的脚本 脚本(NxOp xls, 数据 dat)：它写的工作簿存到 报表\表名.xls 并显示在报表面板，消息面板显示存的文件或运行的错误
         /// </summary>
         List<CompileDat> Run(string code)
         {
@@ -208,8 +211,14 @@ namespace ReportsMaster
                 reportFile = result = xls.savePath;
                 reportButton_Click(null, null);
             }
-            infoLabel.Text = result;
+            Info(result);
             return new List<CompileDat>();
+        }
+
+        void Info(string text)
+        {
+            infoLabel.Text = text;
+            infoPanel.BringToFront();
         }
 
         private void reportButton_Click(object sender, EventArgs e)

@@ -153,6 +153,11 @@ public class DatViewTests : IDisposable
         ISheet s = WorkbookTests.Read(file).GetSheetAt(0);
         Assert.Equal(new[] { "螺母", "5,7", "北门", "名称.1,数量;螺母,7", file }, Enumerable.Range(0, 5).Select(r => s.GetRow(r).GetCell(0).ToString()));
 
+        // the message panel covers the tree until it is clicked
+        SkyPanel info = F<SkyPanel>("infoPanel");
+        Assert.Equal(0, info.Parent.Controls.GetChildIndex(info));
+        Raise(info, "Click", EventArgs.Empty);
+        Assert.Equal(1, info.Parent.Controls.GetChildIndex(info));
         Assert.Matches("^\\d+,\\d+ CS", RunScript("int n = (1 + 2;"));
         Assert.Contains("无此字段", RunScript("new Sky.Script.脚本(xls, dat).数据.取1(\"无此字段\");"));
     }
