@@ -130,16 +130,18 @@ namespace ReportsMaster
                 return;
             }
             searchSplitContainer.SplitterDistance = searchSplitContainer.Panel1MinSize;
-            foreach (TreeNode file in skyTree1.Nodes)
+            foreach (TreeNode node in TreeNodes().Where(n => n.Text.Contains(searchTextBox.Text)))
             {
-                foreach (TreeNode node in new[] { file }.Concat(file.Nodes.Cast<TreeNode>()))
-                {
-                    if (node.Text.Contains(searchTextBox.Text))
-                    {
-                        searchResultTree.Nodes.Add(node.FullPath).Tag = node;
-                    }
-                }
+                searchResultTree.Nodes.Add(node.FullPath).Tag = node;
             }
+        }
+
+        /// <summary>
+        /// 树上的文件，各自后面跟着它的表
+        /// </summary>
+        IEnumerable<TreeNode> TreeNodes()
+        {
+            return skyTree1.Nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(n.Nodes.Cast<TreeNode>()));
         }
 
         private void searchResultTree_AfterSelect(object sender, TreeViewEventArgs e)
@@ -331,7 +333,7 @@ namespace ReportsMaster
             /// </summary>
             public override 数据集 取数据集(string 表项路径)
             {
-                TreeNode node = view.skyTree1.Nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(n.Nodes.Cast<TreeNode>())).FirstOrDefault(n => n.FullPath == 表项路径);
+                TreeNode node = view.TreeNodes().FirstOrDefault(n => n.FullPath == 表项路径);
                 return node == null ? null : Set(node);
             }
 
