@@ -50,8 +50,9 @@ namespace CoreSYS
                 other = funs.Count % maxNum;
                 other--;
             }
-            // At most funs.Count threads are started, so no thread starts with nothing to take.
-            for (int i = 0; i < maxNum && i < funs.Count; i++)
+            // At most taskCount threads are started, so no thread starts with nothing to take (funs.Count
+            // shrinks as the started threads take their items).
+            for (int i = 0; i < maxNum && i < taskCount; i++)
             {
                 Thread th = new Thread(thFun);
                 th.IsBackground = true;
