@@ -61,7 +61,8 @@ namespace SourceGrid
         public int Width { get; set; } = 50;
     }
 
-    public class Grid : UserControl
+    // a Panel, not a UserControl: Mono's UserControl hands its focus on to its last active child, the hidden edit box
+    public class Grid : Panel
     {
         ICell[,] cells = new ICell[0, 0];
         readonly List<int> heights = new List<int>();

@@ -87,7 +87,8 @@ namespace ActiproSoftware.SyntaxEditor
         // the selection: anchor and caret offsets, kept in step with the box's own (a click or an arrow key moves it)
         void Sync()
         {
-            int s = box.SelectionStart, l = box.SelectionLength;
+            // Mono's box can report a selection one character past the end of the text
+            int s = Math.Min(box.SelectionStart, box.TextLength), l = Math.Min(box.SelectionLength, box.TextLength - s);
             if (s != Math.Min(anchor, caret) || l != Math.Abs(caret - anchor))
             {
                 anchor = s;

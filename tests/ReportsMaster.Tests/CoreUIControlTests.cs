@@ -81,7 +81,9 @@ public class CoreUIControlTests : TempDirTests
             row.IsMenu = true;
             Pump(100);
             Assert.False(row.checkBox1.Visible);
-            Click(Field<ButSelX>(row, "butSelX1"), 5, 5);
+            // the user clicks where the toggle shows, at the row's right
+            ButSelX toggle = Field<ButSelX>(row, "butSelX1");
+            Click(row.GetChildAtPoint(new Point(toggle.Left + toggle.Width / 2, row.Height / 2)), 5, 5);
             Assert.True(row.MenChecked);
             row.checkBox1.Checked = false;   // hidden in menu mode: no event
             Assert.Equal(new[] { "row", "row", "check True", "menu True" }, got);

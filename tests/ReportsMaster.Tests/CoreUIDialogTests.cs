@@ -134,7 +134,9 @@ public class CoreUIDialogTests : TempDirTests
                 Assert.Equal(new Rectangle(5, 45, 399, 46), c.Bounds);
 
                 c.textBox1.Text = "50";
+                c.textBox1.Focus();
                 Assert.False(view.YZ());
+                Assert.True(c.textBox1.Focused);    // the hint leaves the focus where it was
                 c.textBox1.Text = "150";
                 Assert.True(view.YZ());
 

@@ -150,8 +150,9 @@ public class ScriptEditorTests : IDisposable
         Press("toolStripButton5");
         Assert.Equal("mines\nmore", code.Code);
 
+        box.SelectAll();
         Press("toolStripMenuItem3");
-        Assert.Equal("//mines\nmore", code.Code);
+        Assert.Equal("//mines\n//more", code.Code);
         Press("toolStripMenuItem4");
         Assert.Equal("mines\nmore", code.Code);
     }

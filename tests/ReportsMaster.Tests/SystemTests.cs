@@ -82,7 +82,9 @@ public class SystemTests
     [Fact]
     public void A_process_holding_a_file_is_found_and_ended()
     {
-        string file = Path.Combine(Path.GetTempPath(), "held-" + Guid.NewGuid().ToString("N"));
+        string dir = Path.Combine(Path.GetTempPath(), "held files");    // a space in the path
+        Directory.CreateDirectory(dir);
+        string file = Path.Combine(dir, "held-" + Guid.NewGuid().ToString("N"));
         string link = file + ".link";
         File.WriteAllText(file, "x");
         Process.Start("ln", $"\"{file}\" \"{link}\"").WaitForExit();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CoreSYS.IO;
 using LANRIVEX.Frame;
@@ -34,14 +35,31 @@ public class TableBrowTests
         return new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
     }
 
-    // the user double-clicks a cell, types over its text and clicks the first row number
+    static readonly Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+
+    // a key message (WM_KEYDOWN 0x100, WM_CHAR 0x102) to the control that holds Mono's keyboard focus, where an X
+    // key press goes
+    static void Key(int message, int key)
+    {
+        IntPtr focus = (IntPtr)xplat.GetMethod("GetFocus", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+        Type msg = xplat.Assembly.GetType("System.Windows.Forms.Msg");
+        xplat.GetMethod("SendMessage", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null)
+            .Invoke(null, new object[] { focus, Enum.ToObject(msg, message), (IntPtr)key, IntPtr.Zero });
+        Application.DoEvents();
+    }
+
+    // the user clicks a cell and types its new text (no text: F2 and Backspace clear it) and Enter
     static void Edit(TableBrow b, int row, int column, string text)
     {
-        Point p = Centre(b, row, column), away = Centre(b, 1, 0);
+        Point p = Centre(b, row, column);
         Click(b.grid, p.X, p.Y);
-        Mouse(b.grid, "DoubleClick", p.X, p.Y, 2);
-        b.grid.Controls.OfType<TextBox>().Single(t => t.Visible).Text = text;
-        Click(b.grid, away.X, away.Y);
+        if (text == "")
+        {
+            Key(0x100, (int)Keys.F2);
+            for (int i = 0; i < 8; i++) Key(0x102, '\b');
+        }
+        foreach (char c in text) Key(0x102, c);
+        Key(0x100, (int)Keys.Enter);
     }
 
     static Color Pixel(TableBrow b, int row, int column)
@@ -73,6 +91,8 @@ public class TableBrowTests
             Assert.Equal(7, t.Rows[1]["数量"]);
             Assert.Equal("7", b.grid[2, 3].Value);
             Assert.Equal(1, edits);
+            Edit(b, 1, 2, "Kiwi");    // typing into another cell starts an edit again
+            Assert.Equal(("Kiwi", 2), (t.Rows[0]["名称"], edits));
         }
     }
 
@@ -216,6 +236,8 @@ public class TableBrowTests
             // 5 and 5 pass and repeat; 0 fails only; the codes fail the number rule, their repeat is not looked for
             Assert.Equal(new[] { ColorConfig.浅红背景, ColorConfig.红字, ColorConfig.浅红背景 }, new[] { b.grid[1, 3].View, b.grid[2, 3].View, b.grid[3, 3].View });
             Assert.Same(ColorConfig.红字, b.grid[1, 1].View);
+            Edit(b, 2, 3, "5");    // the failed 0 now passes and repeats: light red, its red text gone
+            Assert.Equal(new[] { ColorConfig.浅红背景 }, new[] { b.grid[1, 3].View, b.grid[2, 3].View, b.grid[3, 3].View }.Distinct());
         }
     }
 }

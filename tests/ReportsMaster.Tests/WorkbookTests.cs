@@ -111,12 +111,12 @@ public class WorkbookTests : TempDirTests
         C(np, "C", 1).SetValue(2.5f);
         C(np, "D", 1).SetValue(true);
         CellObj date = C(np, "E", 1);
-        date.SetValue(new DateTime(2024, 3, 5));
+        date.SetValue(new DateTime(2024, 3, 5, 14, 5, 9));
         ICellStyle ds = np.excel.CreateCellStyle();
         ds.DataFormat = np.excel.CreateDataFormat().GetFormat("yyyy-mm-dd");
         date.Cell.CellStyle = ds;
         C(np, "F", 1).SetValueFormula("B1*2");
-        Assert.Equal(new[] { "12.5", "2.5", "True", "2024-3-5", "B1*2" }, new[] { "B", "C", "D", "E", "F" }.Select(c => C(np, c, 1).Value));
+        Assert.Equal(new[] { "12.5", "2.5", "True", "2024-3-5 14:5:9", "B1*2" }, new[] { "B", "C", "D", "E", "F" }.Select(c => C(np, c, 1).Value));
         Assert.Equal(CellType.Numeric, C(np, "B", 1).Cell.CellType);
 
         CellObj b = C(np, "B", 1);
@@ -200,7 +200,8 @@ public class WorkbookTests : TempDirTests
     public void Comments_and_text_boxes()
     {
         NxOp np = Open(R("x"));
-        C(np, "A", 1).SetComment("note");
+        C(np, "A", 1).SetComment("old");
+        C(np, "A", 1).SetComment("note");      // replaces the cell's comment
         Assert.Equal("note", C(np, "A", 1).GetComment());
         Assert.Equal("", C(np, "B", 1).GetComment());
         C(np, "B", 2).DrawTextBox("boxed", "Arial", 12, 10, 0, 0, 0, 0, true, 12);
@@ -256,15 +257,15 @@ public class WorkbookTests : TempDirTests
         string longText = new string('x', 60);
         NxOp np = Open(R(longText, longText, longText));
         CellObj a = C(np, "A", 1), b = C(np, "B", 1), c = C(np, "C", 1);
-        double w0 = b.width;
+        double w0 = b.width, h0 = a.height;
+        Assert.True(a.SetAutoHeight() > h0 * 4);
+        Assert.True(a.isAutoWrap);
+        // the wrap is A1's own: B1 and C1, which share its style, stay unwrapped
         Assert.True(b.SetAutoWidth() > w0 * 4);
         Assert.False(b.isAutoWrap);
         Assert.True(c.SetAutoFont() < 0.5);
         Assert.True(np.excel.GetFontAt(c.Cell.RichStringCellValue is HSSFRichTextString r ? r.GetFontAtIndex(0) : (short)0).FontHeightInPoints < 5);
         Assert.Equal(10, np.excel.GetFontAt(0).FontHeightInPoints);
-        double h0 = a.height;
-        Assert.True(a.SetAutoHeight() > h0 * 4);
-        Assert.True(a.isAutoWrap);
     }
 
     [Fact]

@@ -30,7 +30,7 @@ namespace CoreSYS
             string mat = "";
             //Process.Start()方法启动程序  
             my.StartInfo.FileName = "handle.exe";//设置要启动的应用程序
-            my.StartInfo.Arguments = fileName + "";//设置命令参数
+            my.StartInfo.Arguments = "\"" + fileName + "\"";//设置命令参数
             my.StartInfo.UseShellExecute = false;//不使用系统外壳程序启动进程
             my.StartInfo.RedirectStandardOutput = true;//重定向输出
             my.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;

@@ -151,6 +151,10 @@ namespace CoreUI.Cons
                     this.label1.Location = new System.Drawing.Point(5, this.label1.Location.Y);
                     this.BackColor = Color.FromArgb(230, 230, 230);
                     skyPanel1.BackColor = this.BackColor;
+                    // init keeps the toggle's height as it is now (its paint resets it to the one init
+                    // saw, 0 without init); it comes over skyPanel1, which is added before it.
+                    this.butSelX1.init("", "");
+                    this.butSelX1.BringToFront();
                     this.butSelX1.Visible = true;
                 }
                 else

@@ -45,7 +45,11 @@ namespace CoreSYS.IO
             }
             last = new Steep(text);
             last.Location = new Point(x, y);
+            // Mono gives a shown form the focus when nothing in it takes it (ShowWithoutActivation is not read
+            // there): while it shows disabled it can't, and the focus stays where it was
+            last.Enabled = false;
             last.Show();
+            last.Enabled = true;
             last.timer.Start();
         }
 

@@ -61,6 +61,8 @@ namespace Sky.Script
                 dp = (HSSFPatriarch)Sheet.CreateDrawingPatriarch();
             }
             // The comment box sits at a fixed anchor on the sheet, not next to this cell.
+            // A comment the cell already holds is taken out first: NPOI would keep both.
+            cell.RemoveCellComment();
             IComment comment = dp.CreateCellComment(new HSSFClientAnchor(0, 0, 0, 0, 2, 3, 5, 8));
             comment.String = new HSSFRichTextString(txt);
             cell.CellComment = comment;
@@ -237,7 +239,7 @@ namespace Sky.Script
                         string value = string.Format("{0}-{1}-{2}", d.Year, d.Month, d.Day);
                         if (d.Hour != 0 || d.Minute != 0 || d.Second != 0)
                         {
-                            value = string.Format("{0}{1}:{2}:{3}", value, d.Hour, d.Minute, d.Second);
+                            value = string.Format("{0} {1}:{2}:{3}", value, d.Hour, d.Minute, d.Second);
                         }
                         return value;
                     }
@@ -652,7 +654,11 @@ namespace Sky.Script
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set
             {
-                cell.CellStyle.WrapText = value;
+                // The style is cloned first, as in SetDQFS: the cell's style may be shared by other cells.
+                ICellStyle style = np.excel.CreateCellStyle();
+                style.CloneStyleFrom(cell.CellStyle);
+                style.WrapText = value;
+                cell.CellStyle = style;
             }
         }
 

@@ -314,14 +314,13 @@ namespace SuperExcel.NOPI
             // This calls the two-argument FindRow, which treats a null cell as "", so null and
             // empty values count as repeats of each other.
             var cel = FindRow(name, grid[0, x].Value.ToString());
+            SetCellFont(y, x, false);
             // The count includes row y itself, so more than one match means another row holds the
             // same value.
             if (cel.Count > 1)
             {
                 SetCellBack(y, x, backType.浅红背景);
-                return;
             }
-            SetCellFont(y, x, false);
         }
         void toolStripMenuItem1_Click(object sender, EventArgs e)
         {
