@@ -48,15 +48,17 @@ public class TableBrowTests
         Application.DoEvents();
     }
 
-    // the user clicks a cell and types its new text (no text: F2 and Backspace clear it) and Enter
-    static void Edit(TableBrow b, int row, int column, string text)
+    // the user clicks a cell and types its new text (no text: F2 and Backspace clear it) and Enter; meanwhile comes
+    // while the cleared cell's edit is under way
+    static void Edit(TableBrow b, int row, int column, string text, Action meanwhile = null)
     {
         Point p = Centre(b, row, column);
         Click(b.grid, p.X, p.Y);
-        if (text == "")
+        if (text == "" || meanwhile != null)
         {
             Key(0x100, (int)Keys.F2);
             for (int i = 0; i < 8; i++) Key(0x102, '\b');
+            meanwhile?.Invoke();
         }
         foreach (char c in text) Key(0x102, c);
         Key(0x100, (int)Keys.Enter);
@@ -93,6 +95,13 @@ public class TableBrowTests
             Assert.Equal(1, edits);
             Edit(b, 1, 2, "Kiwi");    // typing into another cell starts an edit again
             Assert.Equal(("Kiwi", 2), (t.Rows[0]["名称"], edits));
+
+            // a header bubble that closes by its timer leaves the edit under way
+            b.禁用检查 = false;
+            Point h = Centre(b, 0, 3);
+            Mouse(b.grid, "MouseMove", h.X, h.Y);
+            Edit(b, 3, 2, "Fig", () => { Pump(2700); Assert.Empty(Application.OpenForms.OfType<Steep>()); });
+            Assert.Equal("Fig", t.Rows[2]["名称"]);
         }
     }
 

@@ -24,16 +24,18 @@ namespace CoreSYS.IO
             Label label = new Label { AutoSize = true, Text = text, Location = new Point(6, 6) };
             Controls.Add(label);
             ClientSize = new Size(label.PreferredWidth + 12, label.PreferredHeight + 12);
-            label.Click += (s, e) => Close();
-            timer.Tick += (s, e) => Close();
+            // Dispose, not Close: Mono's Form.WmClose re-selects the active form's active control, which would end an
+            // edit under way there
+            label.Click += (s, e) => Dispose();
+            timer.Tick += (s, e) => Dispose();
         }
 
         protected override bool ShowWithoutActivation => true;
 
-        protected override void OnFormClosed(FormClosedEventArgs e)
+        protected override void Dispose(bool disposing)
         {
             timer.Dispose();
-            base.OnFormClosed(e);
+            base.Dispose(disposing);
         }
 
         /// <summary> 在屏幕坐标 x, y 处显示提示 </summary>
@@ -41,7 +43,7 @@ namespace CoreSYS.IO
         {
             if (last != null && !last.IsDisposed)
             {
-                last.Close();
+                last.Dispose();
             }
             last = new Steep(text);
             last.Location = new Point(x, y);
