@@ -34,7 +34,7 @@ namespace CoreSYS.IO
 
         protected override void Dispose(bool disposing)
         {
-            timer.Dispose();
+            if (disposing) timer.Dispose();
             base.Dispose(disposing);
         }
 
