@@ -26,7 +26,8 @@ namespace CoreNet
                 // The thread handler may rewrite onestr by ref; the UI handler then receives the
                 // rewritten text.
                 datastr = RepEventThread(ref onestr);
-                SendText(datastr);
+                if (contorl == null || RepEventForm == null)
+                    SendText(datastr);
             }
 
             if (contorl != null)
