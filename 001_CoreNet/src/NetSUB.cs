@@ -59,12 +59,12 @@ namespace CoreNet
 
         public void UnSubID(string subID)
         {
-            // Replace removes every occurrence of the text, including inside longer ids, e.g.
-            // removing "1" from "1,12" leaves ",2".
-            _subID = _subID.Replace(subID, "");
+            // Removes only entries equal to the id, so longer ids containing its text stay intact.
+            var remaining = new List<string>(_subID.Split(','));
+            remaining.RemoveAll(id => id == subID);
+            _subID = string.Join(",", remaining.ToArray());
             sock.Unsubscribe(Encoding.UTF8.GetBytes(subID));
-            // Collapses the double comma left by removing a middle id; a leading or trailing comma
-            // can remain.
+            // Collapses any double comma in the list; a leading or trailing comma can remain.
             _subID = _subID.Replace(",,", ",");
         }
 
