@@ -22,7 +22,7 @@ namespace CoreUI
 		{
 			get
 			{
-				return tip.ToolTipTitle;
+				return tip.GetToolTip(this);
 			}
 			set
 			{
