@@ -114,7 +114,8 @@ namespace CoreUI
             while (_isCon) ;
             // New entries are queued and only join MoveList after the current frame, so MoveList
             // is never changed while it is being iterated.
-            AddMoveExecList.Add(new MoveCon(con, fun));
+            lock (AddMoveExecList)
+                AddMoveExecList.Add(new MoveCon(con, fun));
         }
         /// <summary>
         /// 从自动移动列表移除
@@ -134,7 +135,8 @@ namespace CoreUI
                 if (MoveList[i].con == con)
                 {
                     while (_isCon) ;
-                    RemMoveExecList.Add(MoveList[i]);
+                    lock (RemMoveExecList)
+                        RemMoveExecList.Add(MoveList[i]);
                     break;
                 }
                 i++;
@@ -173,9 +175,10 @@ namespace CoreUI
                 {
                     v.SenFun();
                 }
-                // The flag is raised while the queues are merged; AddCon and DelCon spin on it, so
-                // they do not write to the queues during the merge.
+                // The flag is raised while the queues are merged; AddCon and DelCon spin on it, and
+                // each queue is locked, so they do not write to the queues during the merge.
                 _isCon = true;
+                lock (AddMoveExecList)
                 if (AddMoveExecList.Count != 0)
                 {
                     foreach (MoveCon v in AddMoveExecList)
@@ -188,6 +191,7 @@ namespace CoreUI
                     }
                     AddMoveExecList.Clear();
                 }
+                lock (RemMoveExecList)
                 if (RemMoveExecList.Count != 0)
                 {
                     foreach (MoveCon v in RemMoveExecList)
