@@ -41,7 +41,7 @@ namespace CoreUI
         {
             White = new ARGB(255, 255, 255, 255);
             Red = new ARGB(Color.Red);
-            Black = new ARGB(0, 0, 0, 0);
+            Black = new ARGB(Color.Black);
             Song = new PELVILIAFont("FONT_NAME", 12);
             // The window is ±90000. The helpers skip any call that has a coordinate outside it,
             // rather than passing very large values on to GDI+.
