@@ -67,8 +67,9 @@ namespace CoreUI
                     if (msg.Msg == 0x0101)//WM_KEYUP
                         this.OnKeyUp(new KeyEventArgs((Keys)msg.WParam.ToInt32()));
 
+                    // Arrow keys send no character message; these codes are ordinary characters.
                     if (msg.Msg == 0x0102)//WM_CHAR
-                        OnKeyPress(new KeyPressEventArgs(((Keys)msg.WParam.ToInt32()).ToString()[0]));
+                        return base.PreProcessMessage(ref msg);
 
                     // Marking the message handled keeps the form from using arrow keys to move
                     // focus to another control.
