@@ -101,14 +101,14 @@ namespace CoreUI
             {
                 return;
             }
-            // The form is centred on the working area of its screen. For example, a 1920x1040 area
-            // and an 800x600 form give the location (560, 220). A form as wide as the area or
-            // wider keeps its location.
+            // The form is centred on the working area of its screen, offset by the area's X/Y. For
+            // example, a 1920x1040 area at 0,0 and an 800x600 form give the location (560, 220). A
+            // form as wide as the area or wider keeps its location.
             Rectangle rec = Screen.GetWorkingArea(this);
             if (rec.Width > this.Width)
             {
                 int y = (int)(rec.Height * 0.5 - this.Height * 0.5);
-                this.Location = new Point((int)(rec.Width * 0.5 - this.Width * 0.5), y);
+                this.Location = new Point(rec.X + (int)(rec.Width * 0.5 - this.Width * 0.5), rec.Y + y);
             }
         }
 
@@ -352,6 +352,7 @@ namespace CoreUI
         protected override void OnPaint(PaintEventArgs e)
         {
             PaintForm(e);
+            base.OnPaint(e);
         }
 
         /// <summary>
@@ -365,6 +366,7 @@ namespace CoreUI
             this.Region = null;
             this.SetWindowRegion();//设置区域
             this.Invalidate();
+            base.OnResize(e);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
