@@ -35,8 +35,9 @@ namespace CoreUI
         /// </summary>
         public void RemoveMaxCol()
         {
-            // Nothing is removed unless the row count is more than twice maxCol.
-            if (grid.Rows.Count > maxCol * 2)
+            // Nothing is removed unless the row count is more than twice maxCol (and never when
+            // maxCol is -1, unlimited).
+            if (maxCol != -1 && grid.Rows.Count > maxCol * 2)
             {
                 // With 30 rows and maxCol 12, 30 exceeds 24, so 30 - 6 = 24 rows are removed from
                 // the end and 6 remain.
