@@ -120,6 +120,8 @@ namespace CoreUI.TabMenu
                 //选中新加的选项卡
                 if (isSelect)
                     this.SelectTab = newTabIndex + 1;
+                else if (this.SelectTab > newTabIndex)
+                    this.SelectTab++;
             }
 
             tab.ButX_TabClose.OnMouseClick += new global::CoreUI.TabMenu.ButConX.MouseClickHandler(this.OnTabCloseClick);
@@ -567,12 +569,13 @@ namespace CoreUI.TabMenu
                 {
                     DrawFace(g_face);
                 }
-                // If DrawFace throws, this line is skipped and ValuesStop stays false, so later
-                // draw() calls do nothing.
+                // If DrawFace throws, this line is skipped and the catch below sets ValuesStop
+                // again.
                 this.ValuesStop = true;
             }
             catch (Exception)
             {
+                this.ValuesStop = true;
             }
         }
 		
@@ -805,7 +808,7 @@ namespace CoreUI.TabMenu
                     }
                     for (int s = fesda; s > 0; s--)
                     {
-                        this.TabList[this.TabList.Count - s - 1 - 1].rect.Width -= 1;
+                        this.TabList[this.TabList.Count - s - 1].rect.Width -= 1;
                         for (int t = this.TabList.Count - s; t < this.TabList.Count; t++)
                         {
                             this.TabList[t].rect.X -= 1;
