@@ -73,7 +73,20 @@ namespace CoreUI.TableDraw
                 {
                     // One wheel notch moves one row, expressed as a fraction of the scrollable
                     // height; with 100 rows of 20 px in a 400 px view that is 20/1600.
-                    double ssw = (double)conf.CellHeight / (double)(table.Count*conf.CellHeight-Height);
+                    if (table == null || conf == null)
+                    {
+                        return;
+                    }
+                    int span = table.Count * conf.CellHeight - Height;
+                    // Rows that fit in the view still scroll under a visible header, which hides one row
+                    // (as Table.draw counts it).
+                    if (span <= 0 && conf.headeIsVis)
+                        span += conf.CellHeight;
+                    if (span <= 0)
+                    {
+                        return;
+                    }
+                    double ssw = (double)conf.CellHeight / (double)span;
                     // Delta is in multiples of 120 per notch; wheel-up gives a positive delta and
                     // so scrolls toward the top.
                     table.move = table.move + ssw * -(b.Delta/120);
