@@ -106,6 +106,11 @@ namespace HelpEditLib
                     list.Add(con);
                 }
             }
+            if (list.Count == 0)
+            {
+                SetTabIndex();
+                return;
+            }
             int rowHeight = this.Height / (list.Count / 2 + list.Count % 2);
             int row = 0;
             for (int i = 0; i < list.Count; i += 2)
@@ -321,7 +326,7 @@ namespace HelpEditLib
 
             // E edits the rule, help name and list flag; changes apply only if the dialog was
             // confirmed.
-            if (e.KeyCode == Keys.E)
+            if (e.KeyCode == Keys.E && c is HelpTextBox)
             {
                 HelpTextBox hb = c as HelpTextBox;
                 CheckGZForm checkGZForm = new CheckGZForm(hb.hdd.YZText, hb.hdd.tagText, hb.hdd.isTextList);
