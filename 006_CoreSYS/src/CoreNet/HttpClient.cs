@@ -345,23 +345,32 @@ namespace CoreNet
 			item.Url = ( url );
 			item.Method = StringTable.Get( 318 );
 			item.ResultType = ResultType.String;
-			// Byte post type and the system default encoding are not reset by the other methods,
-			// so they stay on this instance for later calls.
+			// Byte post type and the system default encoding hold for this call only; the other
+			// methods don't set them, so they are put back afterwards.
+			PostDataType previousPostDataType = item.PostDataType;
+			Encoding previousEncoding = item.Encoding;
 			item.PostDataType = PostDataType.Byte;
 			item.Encoding = ( Encoding.Default );
 			item.ContentType = StringTable.Get( 240 );
-
-			fileContents = ReadFile( file );
-
-			if( fileContents != null )
+			try
 			{
-				item.PostDataByte = fileContents;
-				result = http.GetHtml( item );
-				Cooki = result.Cookie;
-				return result.Content;
+				fileContents = ReadFile( file );
+
+				if( fileContents != null )
+				{
+					item.PostDataByte = fileContents;
+					result = http.GetHtml( item );
+					Cooki = result.Cookie;
+					return result.Content;
+				}
+				// A file that cannot be read gives this fixed text instead of sending a request.
+				return StringTable.Get( 350 );
 			}
-			// A file that cannot be read gives this fixed text instead of sending a request.
-			return StringTable.Get( 350 );
+			finally
+			{
+				item.PostDataType = previousPostDataType;
+				item.Encoding = previousEncoding;
+			}
 		}
 
 		/// <summary>使用IIS提交文件</summary>
@@ -555,11 +564,21 @@ namespace CoreNet
 			item.Url = ( url );
 			item.Method = StringTable.Get( 318 );
 			item.ResultType = ResultType.String;
+			PostDataType previousPostDataType = item.PostDataType;
+			Encoding previousEncoding = item.Encoding;
 			item.PostDataType = PostDataType.Byte;
 			item.Encoding = ( Encoding.Default );
 			item.ContentType = StringTable.Get( 240 );
 			item.PostDataByte = bytes;
-			result = http.GetHtml( item );
+			try
+			{
+				result = http.GetHtml( item );
+			}
+			finally
+			{
+				item.PostDataType = previousPostDataType;
+				item.Encoding = previousEncoding;
+			}
 			Cooki = result.Cookie;
 
 			{
@@ -577,9 +596,8 @@ namespace CoreNet
 		/// <summary>HttpUrl转Utf8</summary>
 		public static string UrlToUtf8( string str )
 		{
-			// The input is uppercased before decoding, so lowercase letters in the text come back
-			// as uppercase.
-			return HttpUtility.UrlDecode( ( str ).ToUpper(), Encoding.UTF8 );
+			// The input is decoded as given, so the letter case of the text is kept.
+			return HttpUtility.UrlDecode( ( str ), Encoding.UTF8 );
 		}
 	}
 }
