@@ -124,10 +124,10 @@ namespace CoreSYS
 			}
 			string text = strs[0];
 			string text2 = "";
-			int num = text.Length;
+			int num = writer.Encoding.GetByteCount(text);
 			// Only when joining: pads the first new line with tabs until it is at least as long as
 			// the last line, so it covers all of the old text.
-			while (num < lastLine.Length && Up ? true : false)
+			while (num < writer.Encoding.GetByteCount(lastLine) && Up ? true : false)
 			{
 				text2 += "\t";
 				num++;
@@ -136,9 +136,9 @@ namespace CoreSYS
 			int offset = 0;
 			if (Up && lastLine != "")
 			{
-				// Steps back over the last line plus a two-character line ending, so a following
-				// write overwrites that line; assumes that ending is two characters long.
-				offset = (int)(unchecked(-(lastLine.Length + 2)));
+				// Steps back over the last line and its line ending, counted in bytes, so a following
+				// write overwrites that line.
+				offset = LastLineOffset();
 			}
 			writer.BaseStream.Seek(offset, SeekOrigin.End);
 			writer.WriteLine(text);
@@ -163,6 +163,31 @@ namespace CoreSYS
 			}
 			writer.Flush();
 			return true;
+		}
+
+		private int LastLineOffset()
+		{
+			Stream s = writer.BaseStream;
+			long end = s.Length;
+			int eol = 0;
+			if (end >= 1)
+			{
+				s.Seek(-1L, SeekOrigin.End);
+				int last = s.ReadByte();
+				if (last == '\n' || last == '\r')
+				{
+					eol = 1;
+					if (last == '\n' && end >= 2)
+					{
+						s.Seek(-2L, SeekOrigin.End);
+						if (s.ReadByte() == '\r')
+						{
+							eol = 2;
+						}
+					}
+				}
+			}
+			return -(writer.Encoding.GetByteCount(lastLine) + eol);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
