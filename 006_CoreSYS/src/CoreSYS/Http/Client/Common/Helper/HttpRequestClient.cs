@@ -69,11 +69,17 @@ namespace CoreSYS.Http.Client.Common.Helper
                 responseText = Encoding.UTF8.GetString(responseData);
                 return true;
             } catch (WebException ex) {
+                if (ex.Response == null) {
+                    responseText = string.Empty;
+                    return false;
+                }
                 Stream responseStream = ex.Response.GetResponseStream();
-                // The buffer is sized from the error response's ContentLength and filled with a
-                // single Read, so only what that call returns is decoded.
-                byte[] responseData = new Byte[ex.Response.ContentLength];
-                responseStream.Read(responseData, 0, responseData.Length);
+                // The error response body is read to its end and then decoded.
+                byte[] responseData;
+                using (MemoryStream buffer = new MemoryStream()) {
+                    responseStream.CopyTo(buffer);
+                    responseData = buffer.ToArray();
+                }
                 responseText = Encoding.UTF8.GetString(responseData);
                 return false;
             }
@@ -89,9 +95,11 @@ namespace CoreSYS.Http.Client.Common.Helper
                 byte[] responseData = webClient.UploadData(requestUrl, bytes);
                 return true;
             } catch (WebException ex) {
+                if (ex.Response == null) {
+                    return false;
+                }
                 Stream responseStream = ex.Response.GetResponseStream();
-                byte[] responseData = new Byte[ex.Response.ContentLength];
-                responseStream.Read(responseData, 0, responseData.Length);
+                responseStream.CopyTo(Stream.Null);
                 return false;
             }
         }
