@@ -54,8 +54,8 @@ public class SystemTests
     [Fact]
     public void Single_instance_timer_md5_and_signed_forms()
     {
-        RunOne.IsRun();
-        Assert.True(RunOne.IsRun());
+        Assert.False(RunOne.IsRun());
+        Assert.False(RunOne.IsRun());   // a second check in the same process is not another copy
 
         RenderTimer timer = new RenderTimer();
         Thread.Sleep(30);

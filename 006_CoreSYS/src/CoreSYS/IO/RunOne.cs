@@ -14,6 +14,8 @@ namespace CoreSYS.IO
 
         static Mutex instance;
 
+        static bool ownsInstance;
+
         // 显示窗口函数
         [DllImport("User32.dll")]
         private static extern bool ShowWindowAsync(IntPtr hWnd, int cmdShow);
@@ -25,10 +27,13 @@ namespace CoreSYS.IO
         // 检测是否程序处于运行状态 返回true已经在运行,false 没有在运行
         public static bool IsRun()
         {
+            if (instance != null)
+                return !ownsInstance;
             bool createdNew;
             // The mutex is named after the product and requested as initially owned. It is kept in
             // a static field so it is not collected while the process runs.
             instance = new Mutex(true, Application.ProductName, out createdNew);
+            ownsInstance = createdNew;
 
             // If createdNew is false, another process already holds the name.
             return !createdNew;
