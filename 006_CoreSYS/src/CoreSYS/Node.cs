@@ -77,14 +77,14 @@ namespace CoreSYS
                 this.Expression = 0;
                 switch (this.GetOperation())
                 {
-                    case '+': return _Left + _Right;
-                    case '-': return _Left - _Right;
-                    case '*': return _Left * _Right;
+                    case '+': return this.value = _Left + _Right;
+                    case '-': return this.value = _Left - _Right;
+                    case '*': return this.value = _Left * _Right;
                     // This is double division, so a zero divisor gives infinity or NaN and does
                     // not throw.
-                    case '/': return _Left / _Right;
+                    case '/': return this.value = _Left / _Right;
                     // An unknown operator yields 0 instead of failing.
-                    default: return 0;
+                    default: return this.value = 0;
                 }
             }
             else
