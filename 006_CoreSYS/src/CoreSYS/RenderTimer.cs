@@ -76,6 +76,7 @@ namespace CoreSYS
         public void Reset()
         {
             timer.Reset();
+            beginTime = 0;
         }
 
         /// <summary>
@@ -85,8 +86,9 @@ namespace CoreSYS
         public void Restart()
         {
             // Reset stops the stopwatch and sets it to zero, and Start runs it again. beginTime is
-            // left as it was, so the next render may return a negative value.
+            // set back to zero so the next render measures from the restart.
             timer.Reset();
+            beginTime = 0;
             timer.Start();
         }
 
