@@ -109,7 +109,7 @@ namespace CoreSYS
                 bool isOkDir = true;
                 if (dirFunction != null)
                 {
-                    isOkDir = dirFunction(subNod1, this);
+                    isOkDir = dirFunction(subNod1, d);
                 }
                 if (isOkDir)
                 {
