@@ -313,8 +313,8 @@ namespace CoreSYS
 		}
 
 		/// <summary>
-		/// Shunting-yard conversion with precedence ^ above &amp; above |. Each operator pops at
-		/// most one waiting operator of higher precedence before it is pushed.
+		/// Shunting-yard conversion with precedence ^ above &amp; above |. An &amp; pops every
+		/// waiting ^, and a | pops every waiting ^ or &amp;, before it is pushed.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private List<char> ToPostfix(string a)
@@ -334,7 +334,7 @@ namespace CoreSYS
 						}
 					case '&':
 						{
-							if (operators.Count > 0 && operators.Peek() == '^')
+							while (operators.Count > 0 && operators.Peek() == '^')
 							{
 								output.Add(operators.Pop());
 							}
@@ -346,7 +346,7 @@ namespace CoreSYS
 						{
 							if (operators.Count > 0)
 							{
-								if (operators.Peek() == '^' || operators.Peek() == '&')
+								while (operators.Count > 0 && (operators.Peek() == '^' || operators.Peek() == '&'))
 								{
 									output.Add(operators.Pop());
 								}
@@ -420,9 +420,9 @@ namespace CoreSYS
 			{
 				v = v.Substring(1, v.Length - 1);
 			}
-			// The first digit must be 1 to 9, so "0" and "007" fail. A fractional part such as
-			// "12.5" passes.
-			string pattern = ("^[1-9]\\d*(\\.\\d+)?$");
+			// Zero passes, and otherwise the first digit must be 1 to 9, so "007" fails. A
+			// fractional part such as "12.5" fails.
+			string pattern = ("^(0|[1-9]\\d*)$");
 			return IsRegex(pattern, v);
 		}
 
@@ -442,7 +442,7 @@ namespace CoreSYS
 			{
 				v = v.Substring(1, v.Length - 1);
 			}
-			string pattern = ("^([1-9]\\d*(\\.\\d+)?)|(0\\.\\d*[1-9]\\d*)$");
+			string pattern = ("^(([1-9]\\d*(\\.\\d+)?)|(0\\.\\d*[1-9]\\d*))$");
 			return IsRegex(pattern, v);
 		}
 
@@ -464,15 +464,15 @@ namespace CoreSYS
 			// "100".
 			string limit = s.Substring(2, s.Length - 2);
 			// Date comparison is tried before integer comparison.
-			if (Date(v) && Date(limit))
+			DateTime date, dateLimit;
+			if (Date(v) && Date(limit) && DateTime.TryParse(v, out date) && DateTime.TryParse(limit, out dateLimit))
 			{
-				return DateTime.Compare(Convert.ToDateTime(v), Convert.ToDateTime(limit)) > 0;
+				return DateTime.Compare(date, dateLimit) > 0;
 			}
 			if (Integer(v) && Integer(limit))
 			{
 				int value, bound;
-				// int.TryParse rejects fractional text that Integer accepts, so "1.5" ends in
-				// false.
+				// Integer already rejects fractional text, so "1.5" ends in false.
 				if (int.TryParse(v, out value) && int.TryParse(limit, out bound))
 				{
 					return value > bound;
@@ -486,9 +486,10 @@ namespace CoreSYS
 		public static bool LessNum(string v, string s)
 		{
 			string limit = s.Substring(2, s.Length - 2);
-			if (Date(v) && Date(limit))
+			DateTime date, dateLimit;
+			if (Date(v) && Date(limit) && DateTime.TryParse(v, out date) && DateTime.TryParse(limit, out dateLimit))
 			{
-				return DateTime.Compare(Convert.ToDateTime(v), Convert.ToDateTime(limit)) < 0;
+				return DateTime.Compare(date, dateLimit) < 0;
 			}
 			if (Integer(v) && Integer(limit))
 			{
@@ -506,9 +507,10 @@ namespace CoreSYS
 		public static bool EqualNum(string v, string s)
 		{
 			string limit = s.Substring(2, s.Length - 2);
-			if (Date(v) && Date(limit))
+			DateTime date, dateLimit;
+			if (Date(v) && Date(limit) && DateTime.TryParse(v, out date) && DateTime.TryParse(limit, out dateLimit))
 			{
-				return DateTime.Compare(Convert.ToDateTime(v), Convert.ToDateTime(limit)) == 0;
+				return DateTime.Compare(date, dateLimit) == 0;
 			}
 			if (Integer(v) && Integer(limit))
 			{
@@ -922,7 +924,7 @@ namespace CoreSYS
 				return false;
 			}
 			string text = parts[1];
-			// The count field must pass Integer, so a count of zero is rejected before parsing.
+			// The count field must pass Integer before parsing.
 			if (!Integer(parts[3]))
 			{
 				return false;
@@ -987,7 +989,7 @@ namespace CoreSYS
 			{
 				return true;
 			}
-			if (Regex.IsMatch(v, (".{0}|[0-9]{3,4}-[0-9]{6,9}|[1-9]{1}[0-9]{11}$")))
+			if (Regex.IsMatch(v, ("^([0-9]{3,4}-[0-9]{6,9}|[1-9]{1}[0-9]{11})$")))
 			{
 				return true;
 			}
