@@ -47,6 +47,11 @@ namespace CoreSYS
         public void Close()
         {
             stop = true;
+            if (!run && ob.IsAlive)
+            {
+                run = true;
+                ob.Resume();
+            }
         }
 
         public bool Play
@@ -59,8 +64,9 @@ namespace CoreSYS
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                // Once Close has been called, Play changes nothing, and run keeps its last value.
-                if (stop)
+                // Once Close has been called, and while the thread is not alive (not started or
+                // ended), Play changes nothing, and run keeps its last value.
+                if (stop || !ob.IsAlive)
                     return;
                 if (value && !run)
                 {
@@ -80,9 +86,9 @@ namespace CoreSYS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Pause()
         {
-            // Pause suspends the thread without updating run, so Play still reads true afterwards
-            // and setting Play to true will not resume it.
-            ob.Suspend();
+            // Pause suspends the thread through Play, so run is updated and setting Play to true
+            // resumes it.
+            Play = false;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         void OnUpLoop()
@@ -90,8 +96,8 @@ namespace CoreSYS
             nowT = 0;
             while (true)
             {
-                // Close only sets the flag, so the thread ends at the top of its next pass, after
-                // any running callback or sleep has finished.
+                // Close sets the flag and resumes a suspended thread, so the thread ends at the top
+                // of its next pass, after any running callback or sleep has finished.
                 if (stop)
                 {
                     ob.Abort();
