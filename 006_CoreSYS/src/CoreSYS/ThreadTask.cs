@@ -99,10 +99,10 @@ namespace CoreSYS
             foreach (var a in bs)
             {
                 funRun(a);                              // 对于每个数据运行函数
-                Interlocked.Increment(ref taskOKnum);
+                int okNum = Interlocked.Increment(ref taskOKnum);
                 // Invoke blocks this thread until the UI thread runs taskMsg. The count passed is
-                // read after the increment, so another thread may already have raised it.
-                msgCon.Invoke(new TaskOKEvent(taskMsg), new object[] { taskOKnum, taskCount, a });
+                // the value this thread's own increment produced.
+                msgCon.Invoke(new TaskOKEvent(taskMsg), new object[] { okNum, taskCount, a });
             }
         }
     }
