@@ -102,9 +102,18 @@ namespace CoreSYS.UpSoft
             {
                 File.Delete(bfile);
             }
-            // When the download failed and no earlier .log copy exists, LoadFile is handed a path
-            // that does not exist.
-            rBox.LoadFile(nfile);
+            // When the download failed and no earlier .log copy exists, nothing is loaded.
+            if (File.Exists(nfile))
+            {
+                try
+                {
+                    rBox.LoadFile(nfile);
+                }
+                catch (ArgumentException)
+                {
+                    rBox.LoadFile(nfile, RichTextBoxStreamType.PlainText);
+                }
+            }
         }
 
         void InitializeComponent()
