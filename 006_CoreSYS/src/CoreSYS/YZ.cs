@@ -166,7 +166,9 @@ namespace CoreSYS
         /// <returns></returns>
         public static bool PrimeNum(int number)
         {
-            // Numbers below 2, including 0, 1 and negatives, skip the loop and return true.
+            // Numbers below 2, including 0, 1 and negatives, are not prime.
+            if (number < 2)
+                return false;
             for (int i = 2; i <= Math.Sqrt(number); i++)
             {
                 if(number%i == 0)
