@@ -140,9 +140,9 @@ namespace VelviLin
         public static DateTime UnixToTime000(string timeStamp)
         {
             DateTime time = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(0x7b2, 1, 1));
-            // Only three zeros are appended here, so each input unit is 1000 ticks, or 0.1 ms. For
-            // example, "12345" gives 12345000 ticks, which is 1.2345 s.
-            long num = long.Parse(timeStamp + "000");
+            // Four zeros are appended here, so each input unit is 10000 ticks, or 1 ms. For
+            // example, "12345" gives 123450000 ticks, which is 12.345 s.
+            long num = long.Parse(timeStamp + "0000");
             return time.Add(new TimeSpan(num));
         }
 
