@@ -249,10 +249,12 @@ namespace LorlaZo .Models
                 while ((nextEntry = zipInputStream.GetNextEntry()) != null)
                 {
                     //定义一个储存空间  
-                    var bt = new byte[zipInputStream.Length];
+                    var bt = new byte[4096];
+                    var ms = new MemoryStream();
+                    int n;
                     //读处压缩文档里的数据,并填充到储存空间里  
-                    zipInputStream.Read(bt, 0, bt.Length);
-                    ret = bt;
+                    while ((n = zipInputStream.Read(bt, 0, bt.Length)) > 0) ms.Write(bt, 0, n);
+                    ret = ms.ToArray();
                     break;
 
 
