@@ -223,10 +223,10 @@ namespace ScriptEditor
 				// The handler receives the editor text and returns the error list; an empty list
 				// means a clean compile.
 				List<CompileDat> list = compileFunction1(syntaxEditor.Text);
-				// A null result returns early and leaves the compile button disabled, because the
-				// re-enable below is skipped.
+				// A null result returns early after the compile button is enabled again.
 				if (list == null)
 				{
+					toolStripButton2.Enabled = true;
 					return;
 				}
 				ShowCompileResults(list);
@@ -352,8 +352,9 @@ namespace ScriptEditor
 					List<CompileDat> list = compileFunction1(syntaxEditor.Text);
 					if (list == null)
 					{
-						// A null compile result returns from inside the try, so the run button
-						// stays disabled.
+						// A null compile result returns from inside the try after the run
+						// button is enabled again.
+						toolStripButton3.Enabled = true;
 						return;
 					}
 					ShowCompileResults(list, false);
