@@ -79,7 +79,7 @@ namespace Sky.Script
             txt = txt.Substring(0, txt.Length - 1);
             ws.RemoveAt(ws.Count - 1);
             rs.RemoveAt(rs.Count - 1);
-            maxSize = rs[0];
+            maxSize = rs.Count > 0 ? rs[0] : null;
             for (int i = 1; i < rs.Count; i++)
             {
                 if (maxSize.font.FontHeightInPoints < rs[i].font.FontHeightInPoints)
