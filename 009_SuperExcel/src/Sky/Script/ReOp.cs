@@ -45,7 +45,7 @@ namespace Sky.Script
             }
             if (pars.Count == 0)
             {
-                rds.Add(new ReDat(0, codeTxt, ""));
+                rds.Add(new ReDat(0, codeTxt, codeTxt));
                 return;
             }
             for (j = 0; j < codeTxt.Length; j++)
