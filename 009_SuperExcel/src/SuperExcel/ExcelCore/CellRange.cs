@@ -34,10 +34,10 @@ namespace SuperExcel.ExcelCore
             if (a != null && b == null) return false;
             if (a == null && b != null) return false;
             if (a.sheetNum != b.sheetNum) return false;
-            // Corners are compared as object references, so two ranges built from separate but
-            // equal Cell instances count as different.
-            if ((object)a.startCell != (object)b.startCell) return false;
-            if ((object)a.endCell != (object)b.endCell) return false;
+            // Corners are compared by their coordinates, so two ranges built from separate but
+            // equal Cell instances count as the same.
+            if (!Cell.IsSame(a.startCell, b.startCell)) return false;
+            if (!Cell.IsSame(a.endCell, b.endCell)) return false;
             return true;
         }
 
