@@ -149,9 +149,9 @@ namespace SuperExcel.ExcelCore
 
             if (!isWorkPrint)
             {
-                // Single-sheet printing takes the all-pages overload, so the page range is not
-                // applied on this path.
-                Printf(pc.defPrintName, sheetNum, pc.fenNum, false, pc.逐份打印);
+                // Single-sheet printing applies the same page range to the chosen sheet.
+                var ws = (Worksheet)wb.Worksheets[sheetNum];
+                ws.PrintOut(StartPage, EndPage, pc.fenNum, false, pc.defPrintName, false, pc.逐份打印);
                 return;
             }
             if (!isWorkName_Pack)
