@@ -164,7 +164,7 @@ namespace SuperExcel.MdbCore
             for (int i = 0; i < zdList.Length; i++)
             {
                 strArray[0] = strArray[0] + zdList[i].Split(new char[] { '=' })[0];
-                string str = EscapeSQL(zdList[i].Split(new char[] { '=' })[1]);
+                string str = EscapeSQL(zdList[i].Split(new char[] { '=' }, 2)[1]);
                 strArray[1] = strArray[1] + str;
                 if (i < (zdList.Length - 1))
                 {
