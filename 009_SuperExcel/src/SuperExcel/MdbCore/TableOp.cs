@@ -24,6 +24,7 @@ namespace SuperExcel.MdbCore
                 // a false result.
                 string sq = String.Format(J378T0psKJNmEbmlIV.JN73ZXqd1vm7VqZcGc.Q9h1tHGHdx(998), tableName);
                 aop.RunSQL(sq);
+                TableNames_ = null;
                 return true;
             }
             catch 
@@ -39,6 +40,7 @@ namespace SuperExcel.MdbCore
             {
                 string sql = String.Format(J378T0psKJNmEbmlIV.JN73ZXqd1vm7VqZcGc.Q9h1tHGHdx(1034), oldTableName, newTableName);
                 aop.RunSQL(sql);
+                TableNames_ = null;
                 return true;
             }
             catch 
@@ -56,6 +58,7 @@ namespace SuperExcel.MdbCore
                 // followed by dropping the old table.
                 string sql = String.Format(J378T0psKJNmEbmlIV.JN73ZXqd1vm7VqZcGc.Q9h1tHGHdx(1034), oldTableName, newTableName);
                 aop.RunSQL(sql);
+                TableNames_ = null;
                 // Runs only after the copy succeeded; its result is not checked, so true is
                 // returned once the copy has run.
                 DelTable(oldTableName);
@@ -74,6 +77,7 @@ namespace SuperExcel.MdbCore
             {
                 string sql = String.Format(J378T0psKJNmEbmlIV.JN73ZXqd1vm7VqZcGc.Q9h1tHGHdx(1090), tableName);
                 aop.RunSQL(sql);
+                TableNames_ = null;
                 return true;
             }
             catch 
@@ -128,8 +132,8 @@ namespace SuperExcel.MdbCore
                         Tables.Add(drTb[i]["TABLE_NAME"].ToString());
                     }
                 }
-                // The cache is replaced on every call; creating, copying or dropping tables does
-                // not refresh it.
+                // The cache is replaced on every call; creating, copying or dropping tables
+                // through this class clears it so the next read reloads it.
                 TableNames_ = Tables;
                 return Tables;
             }
