@@ -22,10 +22,10 @@ namespace SuperExcel.ExcelCore
         /// <returns></returns>
         public static bool IsSame(SheetCell a, SheetCell b)
         {
-            // Compares cell by reference, so separately parsed cells with equal coordinates are
-            // not the same here.
+            // Compares the cells' column and row, so separately parsed cells with equal coordinates
+            // are the same.
             return (a == null && b == null) ||
-                ((a != null && b != null) && a.cell == b.cell && a.sheetNum == b.sheetNum);
+                ((a != null && b != null) && Cell.IsSame(a.cell, b.cell) && a.sheetNum == b.sheetNum);
         }
         /// <summary>
         /// 解析成单元格格式
