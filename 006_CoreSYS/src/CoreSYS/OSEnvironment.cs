@@ -242,10 +242,8 @@ namespace CoreSYS
 			{
 				//设置为屏幕中心
 				Rectangle rect = Screen.GetWorkingArea(form);
-				// The form is centred using only the work area's width and height, with no offset
-				// for the area's position, so on a screen whose origin is not 0,0 the result is
-				// off that screen.
-				form.Location = new Point((int)(rect.Width * 0.5 - form.Width * 0.5), (int)(rect.Height * 0.5 - form.Height * 0.5));
+				// The form is centred on the work area, offset by the area's position.
+				form.Location = new Point(rect.X + (int)(rect.Width * 0.5 - form.Width * 0.5), rect.Y + (int)(rect.Height * 0.5 - form.Height * 0.5));
 			}
 		}
 		/// <summary>
