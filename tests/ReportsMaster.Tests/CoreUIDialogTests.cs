@@ -186,6 +186,8 @@ public class CoreUIDialogTests : TempDirTests
                 AutoHTView view = new AutoHTView { Name = name, Size = new Size(410, 90) };
                 form.Controls.Add(view);
                 HelpTextBox a = Box("a", "<<1"), b = Box("b", "");
+                Button other = new Button { Visible = false };   // a child that is no box
+                view.Controls.Add(other);
                 view.init(a, b);
                 form.Show();
                 Pump(200);
@@ -201,6 +203,7 @@ public class CoreUIDialogTests : TempDirTests
                 });
                 Key(a, Keys.E);
                 Assert.Equal("<<5&>>9", a.hdd.YZText);
+                Key(other, Keys.E);   // no rule dialog for it
 
                 Key(a, Keys.T);
                 UIdevForm order = Application.OpenForms.OfType<UIdevForm>().Single();

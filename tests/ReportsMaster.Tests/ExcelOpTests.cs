@@ -274,6 +274,12 @@ public class ExcelOpTests : TempDirTests
             pc.defPrintName = printer;
             op.Print.ShowPrintConfig(pc);
             Assert.Equal("two|", Printed());
+            // one sheet in page-range mode: its second page only
+            pc.workName = "1";
+            pc.pageType = PageType.页码范围;
+            pc.sPage = pc.ePage = "2";
+            op.Print.ShowPrintConfig(pc);
+            Assert.Equal("p2|p3|", Printed());
         }
         finally
         {

@@ -50,6 +50,22 @@ public class NetTests : TempDirTests
         Assert.Equal("re:d", (string)req.Send(Encoding.UTF8.GetBytes("d")));
         Assert.Equal("re:e", (string)req.Send("e"));
 
+        // With a control, the UI handler answers; the thread handler's text is not sent as a second reply.
+        string formAddr = "tcp://127.0.0.1:" + FreePort();
+        using (Form form = new Form())
+        {
+            IntPtr handle = form.Handle;   // Invoke needs the window
+            NetREP both = new NetREP(formAddr, form);
+            both.RepEventThread += (ref string m) => "t:" + m;
+            both.RepEventForm += (ref string m) => "f:" + m;
+            both.Run();
+            string[] answers = new string[2];
+            Thread asker = new Thread(() => { NetREQ r = new NetREQ(formAddr); answers[0] = r.Send("a", false); answers[1] = r.Send("b", false); });
+            asker.Start();
+            WaitFor(() => !asker.IsAlive);
+            Assert.Equal(new[] { "f:a", "f:b" }, answers);
+        }
+
         // No server: the wait form reports the 5 s time-out and offers a retry; cancel gives null.
         NetREQ lost = new NetREQ("tcp://127.0.0.1:" + FreePort());
         System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 };
@@ -241,6 +257,10 @@ public class NetTests : TempDirTests
                 Application.DoEvents();
                 Assert.Contains("v2: faster reports", form.Controls.OfType<RichTextBox>().Single().Text);
             }
+            // a log that can't be fetched and never was: the form opens empty
+            Strings.UpdateServer = "http://127.0.0.1:" + FreePort() + "/";
+            using (CoreSYS.UpSoft.UpdateFormMsg form = new CoreSYS.UpSoft.UpdateFormMsg("nolog"))
+                Assert.Equal("", form.Controls.OfType<RichTextBox>().Single().Text);
         }
         finally
         {

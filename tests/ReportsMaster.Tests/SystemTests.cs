@@ -43,6 +43,12 @@ public class SystemTests
         ThreadServer server = new ThreadServer(2, name => { calls.AddOrUpdate(name, 1, (k, v) => v + 1); Thread.Sleep(5); return false; });
         server.Start();
         Thread.Sleep(300);
+        server.thres[0].Pause();
+        Thread.Sleep(50);
+        int paused = calls["0"];
+        server.thres[0].Play = true;   // a paused worker goes on
+        Thread.Sleep(100);
+        Assert.True(calls["0"] > paused);
         server.End();
         Thread.Sleep(100);
         Assert.Equal(new[] { "0", "1" }, calls.Keys.OrderBy(k => k));
