@@ -24,10 +24,10 @@ namespace ScriptEditor
         private static void InitializeResolver()
         {
             // The order here is the order the resolver is filled.
-            string cachePath = string.Concat((string)dh8FSxq18KXkyhMpVhs(), "");
+            string cachePath = string.Concat((string)GetTempPath(), "");
             // The cache path is applied before any reference is added, so the assemblies loaded
             // next are read against that cache location.
-            jtx7LFqwKl7eRLQegEO(projectResolver, cachePath);
+            SetCachePath(projectResolver, cachePath);
             // The core library reference goes in first so later assembly references can resolve
             // base types against it.
             projectResolver.AddExternalReferenceForMSCorLib();
@@ -36,14 +36,14 @@ namespace ScriptEditor
             // Duplicate entries are passed on as they stand; nothing here removes them.
             List<string> references = new List<string>();
             references.Add(string.Concat(OSEnvironment.RunPath_Dir(), ""));
-            references.Add((string)ConcatStrings(Jgh1KGqdgknXm12VCcm(), ""));
+            references.Add((string)ConcatStrings(GetRuntimeDirectory(), ""));
             references.Add((string)ConcatStrings(OSEnvironment.RunPath_Dir(), ""));
-            references.Add(string.Concat((string)Jgh1KGqdgknXm12VCcm(), ""));
-            references.Add((string)ConcatStrings(Jgh1KGqdgknXm12VCcm(), ""));
+            references.Add(string.Concat((string)GetRuntimeDirectory(), ""));
+            references.Add((string)ConcatStrings(GetRuntimeDirectory(), ""));
             references.Add(string.Concat(OSEnvironment.RunPath_Dir(), ""));
-            references.Add(string.Concat((string)Jgh1KGqdgknXm12VCcm(), ""));
-            references.Add((string)ConcatStrings(Jgh1KGqdgknXm12VCcm(), ""));
-            references.Add((string)ConcatStrings(Jgh1KGqdgknXm12VCcm(), ""));
+            references.Add(string.Concat((string)GetRuntimeDirectory(), ""));
+            references.Add((string)ConcatStrings(GetRuntimeDirectory(), ""));
+            references.Add((string)ConcatStrings(GetRuntimeDirectory(), ""));
             references.Add("");
             references.Add("");
             references.Add("");
@@ -56,14 +56,14 @@ namespace ScriptEditor
             // caught here, so it stops the rest of the list and the snippet folder setup.
             foreach (string reference in references)
             {
-                rgI8NUqlErG47F0Ms0q(projectResolver, reference);
+                AddExternalReference(projectResolver, reference);
             }
 
             // The snippet folder is kept in a static field so the same instance stays registered
             // with the resolver's folder collection.
             codeSnippetFolder = new CodeSnippetFolder("", (string)ConcatStrings(RunPath_Dir(), ""));
             // Registration happens last, after every reference is in place.
-            PpV8gBq7TXUQY340Jsv(projectResolver.CodeSnippetFolders, codeSnippetFolder);
+            AddSnippetFolder(projectResolver.CodeSnippetFolders, codeSnippetFolder);
         }
 
         /// <summary>
@@ -79,10 +79,10 @@ namespace ScriptEditor
             // Worked example: with the selection starting at offset 10, the new start is 11. No
             // bound check is made, so at the end of the document the value passed is one past the
             // last offset.
-            t1l0xnqBOWSRdAhJSHc(selection, GetStartOffset(selection) + 1);
+            SetStartOffset(selection, GetStartOffset(selection) + 1);
             // The language is taken from the view context at the moved position, so a different
             // language region there gives a different member list.
-            Ps5Yx0qDFFWZX3JZWLD(((EditorView)GetSelectedView(syntaxEditor)).GetCurrentLanguageForContext(), syntaxEditor);
+            ShowMemberList(((EditorView)GetSelectedView(syntaxEditor)).GetCurrentLanguageForContext(), syntaxEditor);
         }
 
         /// <summary>

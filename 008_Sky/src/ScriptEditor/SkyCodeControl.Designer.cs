@@ -182,42 +182,37 @@ namespace ScriptEditor
             syntaxEditor.SelectedView.UncommentLines();
         }
 
-        // The obfuscator's proxies for InitializeResolver and AdvanceSelectionAndShowMemberList: the folder the
-        // resolver caches in, the framework's folder (the system references), and the resolver, snippet and selection
-        // calls. What the references and the snippet folder add to these folders is hidden.
-        internal static object dh8FSxq18KXkyhMpVhs()
+        // Proxies for InitializeResolver and AdvanceSelectionAndShowMemberList: the folder the resolver caches in,
+        // the framework's folder (the system references), and the resolver, snippet and selection calls. What the
+        // references and the snippet folder add to these folders is hidden.
+        internal static object GetTempPath()
         {
             return Path.GetTempPath();
         }
 
-        internal static object Jgh1KGqdgknXm12VCcm()
+        internal static object GetRuntimeDirectory()
         {
             return RuntimeEnvironment.GetRuntimeDirectory();
         }
 
-        internal static void jtx7LFqwKl7eRLQegEO(object e, object o)
+        internal static void SetCachePath(object e, object o)
         {
             ((DotNetProjectResolver)e).CachePath = (string)o;
         }
 
-        internal static void rgI8NUqlErG47F0Ms0q(object e, object o)
+        internal static void AddExternalReference(object e, object o)
         {
             ((DotNetProjectResolver)e).AddExternalReference((string)o);
         }
 
-        internal static void PpV8gBq7TXUQY340Jsv(object e, object o)
+        internal static void AddSnippetFolder(object e, object o)
         {
             ((CodeSnippetFolderCollection)e).Add((CodeSnippetFolder)o);
         }
 
-        internal static void t1l0xnqBOWSRdAhJSHc(object e, int o)
+        internal static void SetStartOffset(object e, int o)
         {
             ((Selection)e).StartOffset = o;
-        }
-
-        internal static bool Ps5Yx0qDFFWZX3JZWLD(object e, object o)
-        {
-            return ((SyntaxLanguage)e).ShowIntelliPromptMemberList((SyntaxEditor)o);
         }
     }
 }

@@ -19,8 +19,8 @@ namespace CoreUI.Properties
         internal static Bitmap grid_en { get { return Get("grid_en"); } }
         internal static Bitmap tbFire { get { return Get("tbFire"); } }
         // the help button's normal and hover images
-        internal static Bitmap giTyC9B2So() { return Get("help"); }
-        internal static Bitmap VJsyUFdPTY() { return Get("help_hover"); }
+        internal static Bitmap _help() { return Get("help"); }
+        internal static Bitmap _help_hover() { return Get("help_hover"); }
 
         internal static Bitmap _TabBack() { return Get("TabBack"); }
         internal static Bitmap _lab_light() { return Get("lab_light"); }

@@ -80,9 +80,9 @@ namespace CoreUI.Cons.baseCon
         private void parCon_Paint(object sender, PaintEventArgs e)
         {
             Boolean isin = this.isIn();
-            Bitmap normal = Properties.Resources.giTyC9B2So();
+            Bitmap normal = Properties.Resources._help();
             if (isin)
-                normal = Properties.Resources.VJsyUFdPTY();
+                normal = Properties.Resources._help_hover();
 
             Rectangle rect = this.dRect();
             e.Graphics.DrawImage(normal, rect.X, rect.Y);
@@ -141,7 +141,7 @@ namespace CoreUI.Cons.baseCon
         {
             this.Size = new Size(24, 24);
             this.ParentChanged += parCon_hadled;
-            this.BackgroundImage = Properties.Resources.giTyC9B2So();
+            this.BackgroundImage = Properties.Resources._help();
         }
         private void parCon_hadled(object sender,EventArgs e)
         {
