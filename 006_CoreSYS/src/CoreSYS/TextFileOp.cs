@@ -73,7 +73,7 @@ namespace CoreSYS
 			List<string> list = new List<string>();
 			if (reader == null)
 			{
-				reader = new StreamReader((Stream)fileStream);
+				reader = new StreamReader(fileStream);
 			}
 			// Rewinds every time, so each call returns the whole file from the start.
 			reader.BaseStream.Seek(0L, SeekOrigin.Begin);
@@ -94,7 +94,7 @@ namespace CoreSYS
 		{
 			if (reader == null)
 			{
-				reader = new StreamReader((Stream)fileStream);
+				reader = new StreamReader(fileStream);
 			}
 			reader.BaseStream.Seek(0L, SeekOrigin.Begin);
 			return reader.ReadToEnd();
@@ -105,7 +105,7 @@ namespace CoreSYS
 		{
 			if (reader == null)
 			{
-				reader = new StreamReader((Stream)fileStream);
+				reader = new StreamReader(fileStream);
 			}
 			reader.BaseStream.Seek(0L, SeekOrigin.Begin);
 			return (T)(object)reader.ReadToEnd();
@@ -120,14 +120,14 @@ namespace CoreSYS
 			}
 			if (writer == null)
 			{
-				writer = new StreamWriter((Stream)fileStream);
+				writer = new StreamWriter(fileStream);
 			}
 			string text = strs[0];
 			string text2 = "";
 			int num = writer.Encoding.GetByteCount(text);
 			// Only when joining: pads the first new line with tabs until it is at least as long as
 			// the last line, so it covers all of the old text.
-			while (num < writer.Encoding.GetByteCount(lastLine) && Up ? true : false)
+			while (num < writer.Encoding.GetByteCount(lastLine) && Up)
 			{
 				text2 += "\t";
 				num++;
@@ -147,15 +147,12 @@ namespace CoreSYS
 			while (num2 < count)
 			{
 				writer.WriteLine(strs[num2]);
-				checked
-				{
-					num2++;
-				}
+				num2++;
 			}
 			// Keeps lastLine current so a later joining call knows how far back to seek.
 			if (strs.Count > 1)
 			{
-				lastLine = strs[unchecked(strs.Count - 1)];
+				lastLine = strs[strs.Count - 1];
 			}
 			else
 			{
@@ -199,7 +196,7 @@ namespace CoreSYS
 			}
 			if (writer == null)
 			{
-				writer = new StreamWriter((Stream)fileStream);
+				writer = new StreamWriter(fileStream);
 			}
 			// Writes from the start without truncating, so if the old content was longer its tail
 			// stays after the new text.
@@ -218,7 +215,7 @@ namespace CoreSYS
 			}
 			if (writer == null)
 			{
-				writer = new StreamWriter((Stream)fileStream);
+				writer = new StreamWriter(fileStream);
 			}
 			writer.BaseStream.Seek(0L, SeekOrigin.Begin);
 			// The cast throws unless T is string at run time.

@@ -80,7 +80,7 @@ namespace VelviLin
         {
             // This compares the full text down to the second, so it agrees with == to the second.
             // A null argument throws.
-            return ((t.timeTextL() == this.timeTextL()) ? true : false);
+            return t.timeTextL() == this.timeTextL();
         }
 
         public static bool operator !=(Time t1, Time t2)

@@ -197,7 +197,7 @@ public class NxOp : MarshalByRefObject
 			FileStream fileStream = new FileStream(saveFile, FileMode.Create, FileAccess.Write);
 			try
 			{
-				excel.Write((Stream)fileStream);
+				excel.Write(fileStream);
 				fileStream.Close();
 			}
 			finally
