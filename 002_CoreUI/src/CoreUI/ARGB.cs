@@ -30,22 +30,22 @@ namespace CoreUI {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<ARGB> GetMove(Color col, int p = 3) {
-            List<ARGB> list = new List<ARGB>();
-            double num = 255.0 / (double)p;
-            list.Add(new ARGB(255, col.R, col.G, col.B));
+            List<ARGB> steps = new List<ARGB>();
+            double alphaStep = 255.0 / (double)p;
+            steps.Add(new ARGB(255, col.R, col.G, col.B));
             for (int i = 1; i <= p; i++) {
                 // The last step uses an explicit 0, so the sequence ends fully transparent
                 // whatever rounding the division leaves.
                 if (i != p) {
-                    double num2 = (double)(p - i) * num;
+                    double alpha = (double)(p - i) * alphaStep;
                     // The cast truncates, so an uneven step rounds each alpha down.
-                    list.Add(new ARGB((int)num2, col.R, col.G, col.B));
+                    steps.Add(new ARGB((int)alpha, col.R, col.G, col.B));
                 } else {
-                    list.Add(new ARGB(0, col));
+                    steps.Add(new ARGB(0, col));
                 }
             }
 
-            return list;
+            return steps;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

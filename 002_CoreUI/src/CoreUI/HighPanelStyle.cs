@@ -114,27 +114,27 @@ namespace CoreUI
                 return;
             }
             imgBak = new Bitmap(tileRect.Width, tileRect.Height);
-            Graphics graphics2 = Graphics.FromImage(imgBak);
-            graphics2.Clear(Color.FromArgb(0, 0, 0, 0));
-            graphics2.DrawImage(ObjImgLeft, new Point(0, 0));
+            Graphics bakGraphics = Graphics.FromImage(imgBak);
+            bakGraphics.Clear(Color.FromArgb(0, 0, 0, 0));
+            bakGraphics.DrawImage(ObjImgLeft, new Point(0, 0));
             // The middle spans what the caps leave; e.g. width 200 with 20px caps gives a 160px
             // middle at X=20. If the target is narrower than both caps together, the width goes
             // negative and the right cap overlaps the left; see GetMinWidth.
             System.Drawing.Rectangle t = new System.Drawing.Rectangle(ObjImgLeft.Width, 0, tileRect.Width - ObjImgLeft.Width - ObjRImgReght.Width, tileRect.Height);
             if (ImgCenType == ImgStylt.Zoom)
             {
-                graphics2.DrawImage(ObjImgCenTempBackimgMax, t);
+                bakGraphics.DrawImage(ObjImgCenTempBackimgMax, t);
             }
             else
             {
                 // The brush carries the tile or clamp wrap mode, so the fill repeats the middle
                 // image in Tile mode.
-                graphics2.FillRectangle(tbMax, t);
+                bakGraphics.FillRectangle(tbMax, t);
             }
             // Placed right after the middle, which puts it flush with the right edge whenever the
             // middle width is not negative.
-            graphics2.DrawImage(ObjRImgReght, new Point(t.X + t.Width, 0));
-            graphics2.Dispose();
+            bakGraphics.DrawImage(ObjRImgReght, new Point(t.X + t.Width, 0));
+            bakGraphics.Dispose();
         }
 
         private void CreateBitMap(System.Drawing.Rectangle SourtceRect)
@@ -161,20 +161,20 @@ namespace CoreUI
                 return;
             }
             imgBak = new Bitmap(SourtceRect.Width, SourtceRect.Height);
-            Graphics graphics2 = Graphics.FromImage(imgBak);
-            graphics2.Clear(Color.FromArgb(0, 0, 0, 0));
-            graphics2.DrawImage(ObjImgLeft, new Point(0, 0));
+            Graphics bakGraphics = Graphics.FromImage(imgBak);
+            bakGraphics.Clear(Color.FromArgb(0, 0, 0, 0));
+            bakGraphics.DrawImage(ObjImgLeft, new Point(0, 0));
             System.Drawing.Rectangle t2 = new System.Drawing.Rectangle(ObjImgLeft.Width, 0, SourtceRect.Width - ObjImgLeft.Width - ObjRImgReght.Width, SourtceRect.Height);
             if (ImgCenType == ImgStylt.Zoom)
             {
-                graphics2.DrawImage(ObjImgCenTempBackimgMax, t2);
+                bakGraphics.DrawImage(ObjImgCenTempBackimgMax, t2);
             }
             else
             {
-                graphics2.FillRectangle(tbMax, t2);
+                bakGraphics.FillRectangle(tbMax, t2);
             }
-            graphics2.DrawImage(ObjRImgReght, new Point(t2.X + t2.Width, 0));
-            graphics2.Dispose();
+            bakGraphics.DrawImage(ObjRImgReght, new Point(t2.X + t2.Width, 0));
+            bakGraphics.Dispose();
         }
 
         public void Draw(Graphics GS, System.Drawing.Rectangle tileRect, Bitmap backMap, System.Drawing.Rectangle backRect)
@@ -252,11 +252,11 @@ namespace CoreUI
             // draw.
             for (int j = 0; j < imgBak.Width; j++)
             {
-                for (int i2 = 0; i2 < imgBak.Height; i2++)
+                for (int y = 0; y < imgBak.Height; y++)
                 {
-                    if (imgBak.GetPixel(j, i2).A != 255)
+                    if (imgBak.GetPixel(j, y).A != 255)
                     {
-                        BitMapFlash.SetPixel(j, i2, color);
+                        BitMapFlash.SetPixel(j, y, color);
                     }
                 }
             }

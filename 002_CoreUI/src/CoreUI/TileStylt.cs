@@ -47,25 +47,25 @@ namespace CoreUI
 		public void Draw(Graphics GS,Form form, ARGB FrameColor3, ARGB FrameColor4, bool isDrawTileText)
 		{
 			int height = GetTileHeight(form);
-			int num = 2;
-			int num2 = 2;
-			int num3 = 0;
+			int top = 2;
+			int left = 2;
+			int heightTrim = 0;
 			if (form.WindowState == FormWindowState.Maximized)
 			{
-				num2 = 0;
-				num = 0;
-				num3 = -2;
+				left = 0;
+				top = 0;
+				heightTrim = -2;
 			}
 
 			// Not maximized: inset 2 px, height+2 tall. Maximized: starts at 0 and is height+2
-			// tall because num3 is -2.
-			Rectangle tileRect = new Rectangle (num2,num, form.Width-num2*2, num+height-num3);
+			// tall because heightTrim is -2.
+			Rectangle tileRect = new Rectangle (left,top, form.Width-left*2, top+height-heightTrim);
 			TileBack.DrawBackColor(GS, tileRect, null, default(Rectangle));
 
 			// Separator lines sit two pixels below the title area, the second directly under the
 			// first.
-			int lineY = num + height + 2;
-			GS.DrawLine(FrameColor3.GetPen(), new Point(num2, lineY), new Point(form.Width - num2 * 2 + 1, lineY));
+			int lineY = top + height + 2;
+			GS.DrawLine(FrameColor3.GetPen(), new Point(left, lineY), new Point(form.Width - left * 2 + 1, lineY));
 			lineY++;
 
 			int lineOffset = 1;
@@ -73,7 +73,7 @@ namespace CoreUI
 			{
 				lineOffset = 0;
 			}
-			GS.DrawLine(FrameColor4.GetPen(), new Point(num2 + lineOffset, lineY), new Point(form.Width - num2 * 2, lineY));
+			GS.DrawLine(FrameColor4.GetPen(), new Point(left + lineOffset, lineY), new Point(form.Width - left * 2, lineY));
 
 			// The image goes over the background colour but after the separator lines are drawn.
 			TileBack.DrawBackImg(GS, tileRect, null, default(Rectangle));

@@ -175,11 +175,11 @@ namespace CoreUI.TabMenu
                 // The gap to close is the distance from this tab's left edge to the next tab's
                 // left edge, which is its width plus spacing. Each later tab and its close button
                 // move left by that amount, so no full relayout is needed.
-                int num = this.TabList[i + 1].rect.X - this.TabList[i].rect.X;//需要平移的距离
+                int shiftDistance = this.TabList[i + 1].rect.X - this.TabList[i].rect.X;//需要平移的距离
                 for (int j = i + 1; j < this.TabList.Count; j++)
                 {
-                    this.TabList[j].rect.X -= num;
-                    this.TabList[j].ButX_TabClose.Location.X -= num;//关闭按钮同样平移
+                    this.TabList[j].rect.X -= shiftDistance;
+                    this.TabList[j].ButX_TabClose.Location.X -= shiftDistance;//关闭按钮同样平移
                 }
                 // When a tab to the left of the selection is removed, the selected index drops by
                 // one so it still points at the same tab.

@@ -101,15 +101,15 @@ namespace CoreUI.TableDraw
                 {
                     // Rows past the visible area in pixels, so with 100 rows of 20 px in a 400 px
                     // view this is 1600; a move of 0..1 maps onto it.
-                    double num = Count * conf.CellHeight - td.Height;
+                    double scrollRange = Count * conf.CellHeight - td.Height;
 
                     if (td.conf.headeIsVis)
                     {
                         // A visible header hides one row's height, so the scroll range grows by
                         // one row.
-                        num += conf.CellHeight;
+                        scrollRange += conf.CellHeight;
                     }
-                    double _count = num * move;
+                    double _count = scrollRange * move;
                     // Index of the first row to paint, e.g. 810 px scrolled at 20 px per row gives
                     // row 40.
                     int off = (int)(_count / conf.CellHeight);

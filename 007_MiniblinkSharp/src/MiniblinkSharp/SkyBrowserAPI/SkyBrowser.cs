@@ -110,8 +110,8 @@ namespace MiniblinkSharp.SkyBrowserAPI
                 {
                     windowsFun = this._newWindow;
                     _windowsFun = windowsFun;
-                    SetOpenWindowsFunction windowsFun2 = (SetOpenWindowsFunction)Delegate.Combine(_windowsFun, value);
-                    windowsFun = System.Threading.Interlocked.CompareExchange<SetOpenWindowsFunction>(ref this._newWindow, windowsFun2, _windowsFun);
+                    SetOpenWindowsFunction updatedFun = (SetOpenWindowsFunction)Delegate.Combine(_windowsFun, value);
+                    windowsFun = System.Threading.Interlocked.CompareExchange<SetOpenWindowsFunction>(ref this._newWindow, updatedFun, _windowsFun);
                 }
                 while (windowsFun != _windowsFun);
             }
@@ -123,8 +123,8 @@ namespace MiniblinkSharp.SkyBrowserAPI
                 {
                     windowsFun = this._newWindow;
                     _windowsFun = windowsFun;
-                    SetOpenWindowsFunction windowsFun2 = (SetOpenWindowsFunction)Delegate.Remove(_windowsFun, value);
-                    windowsFun = System.Threading.Interlocked.CompareExchange<SetOpenWindowsFunction>(ref this._newWindow, windowsFun2, _windowsFun);
+                    SetOpenWindowsFunction updatedFun = (SetOpenWindowsFunction)Delegate.Remove(_windowsFun, value);
+                    windowsFun = System.Threading.Interlocked.CompareExchange<SetOpenWindowsFunction>(ref this._newWindow, updatedFun, _windowsFun);
                 }
                 while (windowsFun != _windowsFun);
             }
