@@ -256,9 +256,9 @@ namespace CoreSYS
         /// <returns>当前目录及子目录里的文件总数 </returns>
         public int GetFileCout()
         {
-            int num = 0;
-            GetFileCout_(this, ref num);
-            return num;
+            int fileCount = 0;
+            GetFileCout_(this, ref fileCount);
+            return fileCount;
         }
         private void GetFileCout_(SkyDirectory s, ref int num)
         {

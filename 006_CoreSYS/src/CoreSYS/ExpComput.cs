@@ -34,12 +34,12 @@ namespace CoreSYS
         {
             int PRI = 0;
             Unit Unit = null, Head = null, Pre = null;
-            int num = 0, length = exp.Length;
+            int index = 0, length = exp.Length;
             char ch;
             string temp = "";
-            for (; num < length; num++)
+            for (; index < length; index++)
             {
-                ch = exp[num];
+                ch = exp[index];
                 if (ch == '(')
                 {
                     PRI += 3;
@@ -64,13 +64,13 @@ namespace CoreSYS
                     continue;
                 }
                 temp = "";
-                while (num < length && !IsSymbol(exp[num]) && exp[num] != ')')
+                while (index < length && !IsSymbol(exp[index]) && exp[index] != ')')
                 {
-                    ch = exp[num];
+                    ch = exp[index];
                     temp += ch;
-                    num++;
+                    index++;
                 }
-                num--;
+                index--;
                 if (Head == null)
                 {
                     Unit = new Unit(PRI, ' ', temp, 0, 2);

@@ -27,20 +27,20 @@ namespace CoreSYS
         {
             List<List<T>> listFeiL = new();
             for (int i = 0; i < list.Count; i++) {
-                bool flag = true;
+                bool needsNewGroup = true;
                 for (int j = 0; j < listFeiL.Count; j++) {
                     // Each item is matched only against the first item of each group and joins the
                     // earliest group that fits.
                     if (fun(listFeiL[j][0], list[i])) {
-                        flag = false;
+                        needsNewGroup = false;
                         listFeiL[j].Add(list[i]);
                         break;
                     }
                 }
-                if (flag) {
-                    List<T> list2 = new();
-                    list2.Add(list[i]);
-                    listFeiL.Add(list2);
+                if (needsNewGroup) {
+                    List<T> newGroup = new();
+                    newGroup.Add(list[i]);
+                    listFeiL.Add(newGroup);
                 }
             }
             return listFeiL;
@@ -49,19 +49,19 @@ namespace CoreSYS
         public static List<List<T>> FenZu2<T>(List<T> list, FenZuFun2<T> fun) {
             List<List<T>> listFeiL = new();
             for (int i = 0; i < list.Count; i++) {
-                bool flag = true;
+                bool needsNewGroup = true;
                 for (int j = 0; j < listFeiL.Count; j++) {
                     // The item's index i and the group's index j are passed on to fun.
                     if (fun(listFeiL[j][0], list[i], i, j)) {
-                        flag = false;
+                        needsNewGroup = false;
                         listFeiL[j].Add(list[i]);
                         break;
                     }
                 }
-                if (flag) {
-                    List<T> list2 = new();
-                    list2.Add(list[i]);
-                    listFeiL.Add(list2);
+                if (needsNewGroup) {
+                    List<T> newGroup = new();
+                    newGroup.Add(list[i]);
+                    listFeiL.Add(newGroup);
                 }
             }
             return listFeiL;

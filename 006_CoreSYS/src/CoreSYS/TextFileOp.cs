@@ -122,17 +122,17 @@ namespace CoreSYS
 			{
 				writer = new StreamWriter(fileStream);
 			}
-			string text = strs[0];
-			string text2 = "";
-			int num = writer.Encoding.GetByteCount(text);
+			string firstLine = strs[0];
+			string padding = "";
+			int byteCount = writer.Encoding.GetByteCount(firstLine);
 			// Only when joining: pads the first new line with tabs until it is at least as long as
 			// the last line, so it covers all of the old text.
-			while (num < writer.Encoding.GetByteCount(lastLine) && Up)
+			while (byteCount < writer.Encoding.GetByteCount(lastLine) && Up)
 			{
-				text2 += "\t";
-				num++;
+				padding += "\t";
+				byteCount++;
 			}
-			text += text2;
+			firstLine += padding;
 			int offset = 0;
 			if (Up && lastLine != "")
 			{
@@ -141,13 +141,13 @@ namespace CoreSYS
 				offset = LastLineOffset();
 			}
 			writer.BaseStream.Seek(offset, SeekOrigin.End);
-			writer.WriteLine(text);
-			int num2 = 1;
+			writer.WriteLine(firstLine);
+			int lineIndex = 1;
 			int count = strs.Count;
-			while (num2 < count)
+			while (lineIndex < count)
 			{
-				writer.WriteLine(strs[num2]);
-				num2++;
+				writer.WriteLine(strs[lineIndex]);
+				lineIndex++;
 			}
 			// Keeps lastLine current so a later joining call knows how far back to seek.
 			if (strs.Count > 1)
@@ -156,7 +156,7 @@ namespace CoreSYS
 			}
 			else
 			{
-				lastLine = text;
+				lastLine = firstLine;
 			}
 			writer.Flush();
 			return true;

@@ -893,7 +893,7 @@ namespace CoreSYS
 			string last = s.Substring(s.Length - 1, 1);
 			// The middle text goes into the regex unescaped, so regex metacharacters in it keep
 			// their meaning.
-			string text = s.Split('`')[1];
+			string middle = s.Split('`')[1];
 			if (first == ("<"))
 			{
 				pattern += (".*YZ");
@@ -902,7 +902,7 @@ namespace CoreSYS
 			{
 				pattern += ("YZYZ");
 			}
-			pattern += text;
+			pattern += middle;
 			if (last == ("<"))
 			{
 				pattern += ("YZFF__YZ");
@@ -923,7 +923,7 @@ namespace CoreSYS
 			{
 				return false;
 			}
-			string text = parts[1];
+			string target = parts[1];
 			// The count field must pass Integer before parsing.
 			if (!Integer(parts[3]))
 			{
@@ -932,7 +932,7 @@ namespace CoreSYS
 			int expected = int.Parse(parts[3]);
 			int count = 0, index = 0;
 			// Counts non-overlapping occurrences. In "ababab", "ab" counts 3 and "aba" counts 1.
-			while ((index = v.IndexOf(text, count == 0 ? index : index + text.Length)) != -1)
+			while ((index = v.IndexOf(target, count == 0 ? index : index + target.Length)) != -1)
 			{
 				count++;
 			}

@@ -271,19 +271,19 @@ namespace CoreSYS
             {
                 min = 0;
             }
-            int[] array = new int[3];
+            int[] channels = new int[3];
             // The upper bound of Next is exclusive, so each channel is drawn from min to 255.
-            array[0] = random.Next(min, 256);
-            array[1] = random.Next(min, 256);
-            array[2] = random.Next(min, 256);
+            channels[0] = random.Next(min, 256);
+            channels[1] = random.Next(min, 256);
+            channels[2] = random.Next(min, 256);
             // One channel, picked at random, is forced up to at least 128. The colour can
             // therefore never be made only of dark channels.
             int index = random.Next(0, 3);
-            if (array[index] < 128)//确保 几个值中 最小有一个大于 128 区分度大点
+            if (channels[index] < 128)//确保 几个值中 最小有一个大于 128 区分度大点
             {
-                array[index] = random.Next(128, 256);
+                channels[index] = random.Next(128, 256);
             }
-            Color c = Color.FromArgb(array[0], array[1], array[2]);
+            Color c = Color.FromArgb(channels[0], channels[1], channels[2]);
             return c;
         }
 
@@ -357,15 +357,15 @@ namespace CoreSYS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<T> Invertj<T>(List<T> ts)
         {
-            List<T> text = new List<T>();
+            List<T> reversed = new List<T>();
             for (int i = 0; i < ts.Count; i++)
             {
                 // Inserting at the front reverses the order into a new list, and the source list
                 // is left unchanged. Each insert shifts the items already added, so the cost grows
                 // with the square of the count.
-                text.Insert(0, ts[i]);
+                reversed.Insert(0, ts[i]);
             }
-            return text;
+            return reversed;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -373,18 +373,18 @@ namespace CoreSYS
         {
             // This builds a new list that holds the same element references, so reference-type
             // items are shared with the source.
-            List<T> text = new List<T>();
+            List<T> result = new List<T>();
             for (int i = 0; i < ts.Count; i++)
             {
-                text.Add(ts[i]);
+                result.Add(ts[i]);
             }
-            return text;
+            return result;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static String GetPace(String str)
         {
-            string text = "";
+            string padding = "";
             for (int i = 0; i < str.Length; i++)
             {
                 char c = str[i];
@@ -392,11 +392,11 @@ namespace CoreSYS
                 String s = c.ToString();
                 if (TextYZ.ChineseChar(s))
                 {
-                    text += "";
+                    padding += "";
                 }
                 else
                 {
-                    text += " ";
+                    padding += " ";
                 }
             }
             return "";

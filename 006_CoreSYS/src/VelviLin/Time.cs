@@ -12,44 +12,44 @@ namespace VelviLin
 
         public static int operator /(Time t1, int s2)
         {
-            long num = TimeToUnix(t1.time);
+            long seconds = TimeToUnix(t1.time);
             // A divisor of zero throws DivideByZeroException.
-            return (int) (num / s2);
+            return (int) (seconds / s2);
         }
 
         public static int operator %(Time t1, int s2)
         {
-            long num = TimeToUnix(t1.time);
-            return (int) (num % s2);
+            long seconds = TimeToUnix(t1.time);
+            return (int) (seconds % s2);
         }
 
         public static int operator -(Time t1, Time t2)
         {
-            long num = TimeToUnix(t1.time);
-            long num2 = TimeToUnix(t2.time);
+            long seconds1 = TimeToUnix(t1.time);
+            long seconds2 = TimeToUnix(t2.time);
             // The difference is in seconds. For example, 12:00:10 minus 12:00:00 gives 10.
-            return (int) (num - num2);
+            return (int) (seconds1 - seconds2);
         }
 
         public static Time operator -(Time t1, int t2)
         {
-            long num = TimeToUnix(t1.time);
-            return new Time(UnixToTime(num - t2));
+            long seconds = TimeToUnix(t1.time);
+            return new Time(UnixToTime(seconds - t2));
         }
 
         public static Time operator +(Time t1, int t2)
         {
-            long num = TimeToUnix(t1.time);
-            return new Time(UnixToTime(num + t2));
+            long seconds = TimeToUnix(t1.time);
+            return new Time(UnixToTime(seconds + t2));
         }
 
         public static Time operator +(Time t1, Time t2)
         {
-            long num = TimeToUnix(t1.time);
-            long num2 = TimeToUnix(t2.time);
+            long seconds1 = TimeToUnix(t1.time);
+            long seconds2 = TimeToUnix(t2.time);
             // Both offsets from the epoch are added, so the result lies as far past t2 as t1 lies
             // past the epoch.
-            return new Time(UnixToTime(num + num2));
+            return new Time(UnixToTime(seconds1 + seconds2));
         }
 
         public static bool operator ==(Time t1, Time t2)
@@ -66,14 +66,14 @@ namespace VelviLin
             }
             // Equality compares whole seconds from the epoch, so times that differ only in
             // milliseconds are equal.
-            long num = TimeToUnix(t1.time);
-            return (num == TimeToUnix(t2.time));
+            long seconds = TimeToUnix(t1.time);
+            return (seconds == TimeToUnix(t2.time));
         }
 
         public static bool operator >(Time t1, Time t2)
         {
-            long num = TimeToUnix(t1.time);
-            return (num > TimeToUnix(t2.time));
+            long seconds = TimeToUnix(t1.time);
+            return (seconds > TimeToUnix(t2.time));
         }
 
         public bool isEqual(Time t)
@@ -93,26 +93,26 @@ namespace VelviLin
             {
                 return true;
             }
-            long num = TimeToUnix(t1.time);
-            return (num != TimeToUnix(t2.time));
+            long seconds = TimeToUnix(t1.time);
+            return (seconds != TimeToUnix(t2.time));
         }
 
         public static bool operator <(Time t1, Time t2)
         {
-            long num = TimeToUnix(t1.time);
-            return (num < TimeToUnix(t2.time));
+            long seconds = TimeToUnix(t1.time);
+            return (seconds < TimeToUnix(t2.time));
         }
 
         public static bool operator >=(Time t1, Time t2)
         {
-            long num = TimeToUnix(t1.time);
-            return (num >= TimeToUnix(t2.time));
+            long seconds = TimeToUnix(t1.time);
+            return (seconds >= TimeToUnix(t2.time));
         }
 
         public static bool operator <=(Time t1, Time t2)
         {
-            long num = TimeToUnix(t1.time);
-            return (num <= TimeToUnix(t2.time));
+            long seconds = TimeToUnix(t1.time);
+            return (seconds <= TimeToUnix(t2.time));
         }
 
         public static DateTime UnixToTime(long timeStamp)
@@ -142,16 +142,16 @@ namespace VelviLin
             DateTime time = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(0x7b2, 1, 1));
             // Four zeros are appended here, so each input unit is 10000 ticks, or 1 ms. For
             // example, "12345" gives 123450000 ticks, which is 12.345 s.
-            long num = long.Parse(timeStamp + "0000");
-            return time.Add(new TimeSpan(num));
+            long ticks = long.Parse(timeStamp + "0000");
+            return time.Add(new TimeSpan(ticks));
         }
 
         public static int TimeToUnix(DateTime time)
         {
-            DateTime time2 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(0x7b2, 1, 1));
+            DateTime epoch = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(0x7b2, 1, 1));
             // TotalSeconds is truncated toward zero by the int cast, so sub-second parts are
             // dropped and every comparison operator works in whole seconds.
-            return (int) (time - time2).TotalSeconds;
+            return (int) (time - epoch).TotalSeconds;
         }
 
         public string timeTextDay()
@@ -327,20 +327,20 @@ namespace VelviLin
                 return;
             }
             DateTime time = Convert.ToDateTime(str);
-            int num = time.Hour;
-            int num2 = DateTime.Now.Hour;
-            if (num != num2)
+            int parsedHour = time.Hour;
+            int currentHour = DateTime.Now.Hour;
+            if (parsedHour != currentHour)
             {
                 // If the parsed hour is exactly 0 and the current hour is later, the input is
                 // taken as just past midnight tomorrow. For example, at 23:58, "00:01" becomes the
                 // next day.
-                if ((num < num2) && (num == 0))
+                if ((parsedHour < currentHour) && (parsedHour == 0))
                 {
                     time = time.AddDays(1.0);
                 }
                 // If the current hour is 0 and the parsed hour is later, the input is taken as
                 // yesterday. For example, at 00:02, "23:59" moves back one day.
-                if ((num > num2) && (num2 == 0))
+                if ((parsedHour > currentHour) && (currentHour == 0))
                 {
                     time = time.AddDays(-1.0);
                 }

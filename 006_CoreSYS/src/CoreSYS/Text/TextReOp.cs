@@ -151,28 +151,28 @@ namespace CoreSYS.Text
             if (IsNull(startStr)) return;
             if (IsNull(endStr)) return;
 
-            int num = text.IndexOf(startStr);
-            if (num == -1) return;
+            int startIndex = text.IndexOf(startStr);
+            if (startIndex == -1) return;
 
             // The end marker is searched only after the whole start marker, so the two markers
             // cannot overlap.
-            int num2 = text.IndexOf(endStr, num + startStr.Length);
-            if (num2 == -1) return;
+            int endIndex = text.IndexOf(endStr, startIndex + startStr.Length);
+            if (endIndex == -1) return;
 
-            num += startStr.Length;
+            startIndex += startStr.Length;
             // The remainder starts at the end marker itself, not after it.
-            string rest = text.Substring(num2, text.Length - num2);
+            string rest = text.Substring(endIndex, text.Length - endIndex);
 
             // This recurses before adding, so the list holds matches in reverse text order.
             _getAB(ref list, rest, startStr, endStr, delAB);
 
             if (delAB)
             {
-                list.Add(text.Substring(num, num2 - num));
+                list.Add(text.Substring(startIndex, endIndex - startIndex));
                 return;
             }
 
-            list.Add(startStr + text.Substring(num, num2 - num) + endStr);
+            list.Add(startStr + text.Substring(startIndex, endIndex - startIndex) + endStr);
         }
 
         /// <summary>
@@ -186,18 +186,18 @@ namespace CoreSYS.Text
             // With equal markers, this returns the text unchanged.
             if (A == B) return text;
 
-            int num = text.IndexOf(A);
-            if (num == -1) return text;
+            int headEnd = text.IndexOf(A);
+            if (headEnd == -1) return text;
 
-            int start = text.IndexOf(B, num + A.Length);
+            int start = text.IndexOf(B, headEnd + A.Length);
             if (start == -1) return text;
 
             // If isDelA is set, the cut starts at A, so A is replaced along with the middle.
             if (!isDelA)
             {
-                num += A.Length;
+                headEnd += A.Length;
             }
-            string head = text.Substring(0, num);
+            string head = text.Substring(0, headEnd);
 
             string tail = B;
             if (isDelB)

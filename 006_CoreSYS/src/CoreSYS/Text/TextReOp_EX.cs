@@ -26,17 +26,17 @@ namespace CoreSYS.Text
             if (IsNull(c)) return text;
 
             // aNum counts the characters kept in front. isDelA drops the last of them.
-            string text2 = ToEmpty(text.Substring(0, aNum));
-            text2 = DelLast(text2, isDelA);
+            string head = ToEmpty(text.Substring(0, aNum));
+            head = DelLast(head, isDelA);
 
             // The tail starts at the 1-based position bNum. For example, "abcdef", aNum 2 and bNum
             // 5 keep "ab" and "ef" around c.
-            string text3 = ToEmpty(text.Substring(bNum - 1, text.Length - bNum + 1));
-            text3 = DelFirst(text3, isDelB);
+            string tail = ToEmpty(text.Substring(bNum - 1, text.Length - bNum + 1));
+            tail = DelFirst(tail, isDelB);
 
             return
                 string.Format(gkOjywUdDCld8HdoJy.d6xh0WcIs42pHFar7A.iEH1HGJkUs(10214),
-                    text2, c, text3);
+                    head, c, tail);
         }
 
         public static string A___Num(string text, string A, int B_Num, string c,
@@ -63,23 +63,23 @@ namespace CoreSYS.Text
             int index = text.IndexOf(A);
             if (index == -1) return text;
 
-            int num = index;
+            int headEnd = index;
             // If isDelA is set, the text is cut before A, so A is dropped.
             if (!isDelA)
             {
-                num += A.Length;
+                headEnd += A.Length;
             }
-            string str3 = text.Substring(0, num);
+            string head = text.Substring(0, headEnd);
 
             // B_Num is 1-based, so the tail begins at index B_Num - 1. isDelB drops its first
             // character.
-            int num6 = B_Num - 1;
-            string arg = text.Substring(num6, text.Length - num6);
-            arg = DelFirst(arg, isDelB);
+            int tailStart = B_Num - 1;
+            string tail = text.Substring(tailStart, text.Length - tailStart);
+            tail = DelFirst(tail, isDelB);
 
             return 
                 string.Format(gkOjywUdDCld8HdoJy.d6xh0WcIs42pHFar7A.iEH1HGJkUs(10214),
-                    str3, c, arg);
+                    head, c, tail);
         }
 
         public static string Num___B(string text, int num, string b, string c, bool isDelA, bool isDelB)
@@ -113,8 +113,8 @@ namespace CoreSYS.Text
             }
 
             // num is the count of leading characters kept. isDelA drops the last of them.
-            string text2 = text.Substring(0, num);
-            text2 = DelLast(text2, isDelA);
+            string head = text.Substring(0, num);
+            head = DelLast(head, isDelA);
 
             // If isDelB is set, the tail begins after b, so b is dropped.
             if (isDelB)
@@ -122,11 +122,11 @@ namespace CoreSYS.Text
                 bIndex += b.Length;
             }
 
-            string text3 = text.Substring(bIndex, text.Length - bIndex);
+            string tail = text.Substring(bIndex, text.Length - bIndex);
 
             return
                 string.Format(gkOjywUdDCld8HdoJy.d6xh0WcIs42pHFar7A.iEH1HGJkUs(10214),
-                    text2, c, text3);
+                    head, c, tail);
         }
     }
 }
