@@ -461,11 +461,11 @@ namespace Sky.Script
         {
             // Short content is padded on the left: the loop runs 12 - Length times and adds "01"
             // each time. For example, "123456789" gains "010101".
-            int num = Contents.Length;
-            while (num < 12)
+            int padLength = Contents.Length;
+            while (padLength < 12)
             {
                 Contents = "01" + Contents;
-                num++;
+                padLength++;
             }
 
             // ITF encodes digits only, so content that is still not all digits after padding

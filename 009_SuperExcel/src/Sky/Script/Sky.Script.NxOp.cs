@@ -75,7 +75,7 @@ public class NxOp : MarshalByRefObject
 		imageOrPrintOptions.PrintingPage = PrintingPageType.IgnoreBlank;
 		imageOrPrintOptions.HorizontalResolution = ppi;
 		imageOrPrintOptions.VerticalResolution = ppi;
-		string text = OSEnvironment.GetDirNameNoKZM(excelFile);
+		string baseName = OSEnvironment.GetDirNameNoKZM(excelFile);
 		if (sheetIndex == -1)
 		{
 			int number = 1;
@@ -87,13 +87,13 @@ public class NxOp : MarshalByRefObject
 				{
 					// outDir is joined without a separator, so it must end with one. Numbering
 					// runs on across sheets: sheets of 2 and 3 pages give files 1 to 5.
-					string text2 = string.Format("{0}p{1}-{2}.{3}", outDir, text, number, kzm);
-					if (File.Exists(text2))
+					string imagePath = string.Format("{0}p{1}-{2}.{3}", outDir, baseName, number, kzm);
+					if (File.Exists(imagePath))
 					{
-						OSEnvironment.DeleteFileToTrash(text2);
+						OSEnvironment.DeleteFileToTrash(imagePath);
 					}
-					OSEnvironment.CreateDirectory(OSEnvironment.GetDir(text2));
-					sheetRender.ToImage(page, text2);
+					OSEnvironment.CreateDirectory(OSEnvironment.GetDir(imagePath));
+					sheetRender.ToImage(page, imagePath);
 					number++;
 				}
 			}
@@ -105,18 +105,18 @@ public class NxOp : MarshalByRefObject
 		{
 			return false;
 		}
-		Worksheet worksheet2 = workbook.Worksheets[sheetIndex - 1];
-		SheetRender sheetRender2 = new SheetRender(worksheet2, imageOrPrintOptions);
-		for (int page = 0; page < sheetRender2.PageCount; page++)
+		Worksheet chosenWorksheet = workbook.Worksheets[sheetIndex - 1];
+		SheetRender chosenRender = new SheetRender(chosenWorksheet, imageOrPrintOptions);
+		for (int page = 0; page < chosenRender.PageCount; page++)
 		{
 			// Here numbering restarts at 1 for the chosen sheet.
-			string text3 = string.Format("{0}p{1}-{2}.{3}", outDir, text, page + 1, kzm);
-			if (File.Exists(text3))
+			string imagePath = string.Format("{0}p{1}-{2}.{3}", outDir, baseName, page + 1, kzm);
+			if (File.Exists(imagePath))
 			{
-				OSEnvironment.DeleteFileToTrash(text3);
+				OSEnvironment.DeleteFileToTrash(imagePath);
 			}
-			OSEnvironment.CreateDirectory(OSEnvironment.GetDir(text3));
-			sheetRender2.ToImage(page, text3);
+			OSEnvironment.CreateDirectory(OSEnvironment.GetDir(imagePath));
+			chosenRender.ToImage(page, imagePath);
 		}
 		return true;
 	}
@@ -162,16 +162,16 @@ public class NxOp : MarshalByRefObject
 
 	public bool Open(string file)
 	{
-		bool flag = LoadFile(file);
-		if (flag)
+		bool loaded = LoadFile(file);
+		if (loaded)
 		{
-			return flag;
+			return loaded;
 		}
 		// Retries only when a process holding the file was ended; otherwise the first failure
 		// stands.
 		if (!OS.z杀死占用文件进程(file, true))
 		{
-			return flag;
+			return loaded;
 		}
 		// Gives the ended process time to release the handle and lets the UI pump messages before
 		// the single retry.

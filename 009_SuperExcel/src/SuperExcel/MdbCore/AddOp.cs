@@ -39,8 +39,8 @@ namespace SuperExcel.MdbCore
         }
         private static bool IsNumberText(string txt)
         {
-            decimal num;
-            return decimal.TryParse(txt, NumberStyles.Float, CultureInfo.InvariantCulture, out num);
+            decimal parsed;
+            return decimal.TryParse(txt, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed);
         }
         public static string ListToText(List<string> strs, string fgf = ",")
         {

@@ -69,7 +69,7 @@ namespace SuperExcel.MdbCore   //数据引擎
             {
                 return null;
             }
-            List<string> list = new List<string>
+            List<string> keyNames = new List<string>
 			{
 				"编号",
 				"序号",
@@ -83,14 +83,14 @@ namespace SuperExcel.MdbCore   //数据引擎
             Func<string, bool> func = null;
             while (i < zds.Count)
             {
-                List<string> list2 = list;
+                List<string> keyNameList = keyNames;
                 if (func == null)
                 {
                     // The lambda captures i itself, not its value, so one delegate serves every
                     // iteration.
                     func = ((string t) => t == zds[i]);
                 }
-                if (Enumerable.Count<string>(list2.Where(func)) == 1)
+                if (Enumerable.Count<string>(keyNameList.Where(func)) == 1)
                 {
                     zds[i] += ".1";
                 }
@@ -100,19 +100,19 @@ namespace SuperExcel.MdbCore   //数据引擎
         }
         public List<string> AllZdName(string tableName)
         {
-            List<string> list = null;
+            List<string> zdNames = null;
             if (eng.datType == DatType.mdb)
             {
-                list = eng.mdb.zd.AllZdName(tableName);
+                zdNames = eng.mdb.zd.AllZdName(tableName);
             }
             if (eng.datType == DatType.xls)
             {
-                list = eng.xls.GetTableZD(tableName);
+                zdNames = eng.xls.GetTableZD(tableName);
             }
             // Caches the raw list before marking. Because marking works in place, the cached entry
             // ends up holding the marked names.
-            this.zdCache.Set(tableName, list);
-            return this.MarkKeyNames(list);
+            this.zdCache.Set(tableName, zdNames);
+            return this.MarkKeyNames(zdNames);
         }
         /// <summary>
         /// On a miss, reads from the backend. If that read fails, returns a one-item message list
@@ -120,20 +120,20 @@ namespace SuperExcel.MdbCore   //数据引擎
         /// </summary>
         public List<string> GetCachZDnames(string tableName)
         {
-            List<string> list = this.zdCache.Get(tableName);
-            if (list == null)
+            List<string> cachedNames = this.zdCache.Get(tableName);
+            if (cachedNames == null)
             {
-                List<string> list2 = this.AllZdName(tableName);
-                if (list2 == null)
+                List<string> zdNames = this.AllZdName(tableName);
+                if (zdNames == null)
                 {
-                    list2 = new List<string>
+                    zdNames = new List<string>
 					{
 						"没有读取[" + tableName + "]的字段！"
 					};
                 }
-                return list2;
+                return zdNames;
             }
-            return this.MarkKeyNames(list);
+            return this.MarkKeyNames(cachedNames);
         }
         public EngZD(DatEngine eng)
         {

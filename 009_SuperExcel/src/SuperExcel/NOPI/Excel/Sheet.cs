@@ -32,12 +32,12 @@ namespace SuperExcel.NOPI.Excel
             // each time re-enumerate all sheets.
             get 
             {
-                List<HSSFSheet> list = new List<HSSFSheet>();
+                List<HSSFSheet> allSheets = new List<HSSFSheet>();
                 for (int i = 0; i < SheetCout; i++)
                 {
-                    list.Add((HSSFSheet)np.excel.GetSheetAt(i));
+                    allSheets.Add((HSSFSheet)np.excel.GetSheetAt(i));
                 }
-                return list;
+                return allSheets;
             }
         }
         public List<String> SheetNames 
