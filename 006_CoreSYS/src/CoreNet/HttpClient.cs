@@ -339,38 +339,16 @@ namespace CoreNet
 		/// <returns>字符串，网页数据</returns>
 		public string Post_File( string url, string file )
 		{
-			byte[] fileContents = null;
-			HttpResult result;
+			byte[] fileContents = ReadFile( file );
 
-			item.Url = ( url );
-			item.Method = StringTable.Get( 318 );
-			item.ResultType = ResultType.String;
-			// Byte post type and the system default encoding hold for this call only; the other
-			// methods don't set them, so they are put back afterwards.
-			PostDataType previousPostDataType = item.PostDataType;
-			Encoding previousEncoding = item.Encoding;
-			item.PostDataType = PostDataType.Byte;
-			item.Encoding = ( Encoding.Default );
-			item.ContentType = StringTable.Get( 240 );
-			try
+			// A readable file goes out as PostByte sends bytes, which puts the byte post type and
+			// encoding back afterwards.
+			if( fileContents != null )
 			{
-				fileContents = ReadFile( file );
-
-				if( fileContents != null )
-				{
-					item.PostDataByte = fileContents;
-					result = http.GetHtml( item );
-					Cooki = result.Cookie;
-					return result.Content;
-				}
-				// A file that cannot be read gives this fixed text instead of sending a request.
-				return StringTable.Get( 350 );
+				return PostByte( url, fileContents );
 			}
-			finally
-			{
-				item.PostDataType = previousPostDataType;
-				item.Encoding = previousEncoding;
-			}
+			// A file that cannot be read gives this fixed text instead of sending a request.
+			return StringTable.Get( 350 );
 		}
 
 		/// <summary>使用IIS提交文件</summary>
