@@ -125,9 +125,10 @@ namespace CoreSYS
 			string firstLine = strs[0];
 			string padding = "";
 			int byteCount = writer.Encoding.GetByteCount(firstLine);
+			int lastLineBytes = writer.Encoding.GetByteCount(lastLine);
 			// Only when joining: pads the first new line with tabs until it is at least as long as
 			// the last line, so it covers all of the old text.
-			while (byteCount < writer.Encoding.GetByteCount(lastLine) && Up)
+			while (byteCount < lastLineBytes && Up)
 			{
 				padding += "\t";
 				byteCount++;
@@ -138,7 +139,7 @@ namespace CoreSYS
 			{
 				// Steps back over the last line and its line ending, counted in bytes, so a following
 				// write overwrites that line.
-				offset = LastLineOffset();
+				offset = LastLineOffset(lastLineBytes);
 			}
 			writer.BaseStream.Seek(offset, SeekOrigin.End);
 			writer.WriteLine(firstLine);
@@ -162,7 +163,7 @@ namespace CoreSYS
 			return true;
 		}
 
-		private int LastLineOffset()
+		private int LastLineOffset(int lastLineBytes)
 		{
 			Stream s = writer.BaseStream;
 			long end = s.Length;
@@ -184,7 +185,7 @@ namespace CoreSYS
 					}
 				}
 			}
-			return -(writer.Encoding.GetByteCount(lastLine) + eol);
+			return -(lastLineBytes + eol);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
