@@ -320,6 +320,30 @@ public class CoreUIControlTests : TempDirTests
             Assert.Single(strip.TabList);
             Assert.Null(view.GetPar("B"));
             Assert.Null(b.Parent);
+
+            // a disabled × keeps its picture under the pointer and does not close its tab
+            ButConX onlyClose = strip.TabList[0].ButX_TabClose;
+            onlyClose.SetEnabled(false);
+            Bitmap shown = onlyClose.bitmap;
+            cross = CloseCross(strip, 0);
+            Mouse(strip, "MouseMove", cross.X, cross.Y);
+            Assert.Same(shown, onlyClose.bitmap);
+            Click(strip, cross.X, cross.Y);
+            Assert.Single(strip.TabList);
+        }
+
+        // tabs added without a selection: the first is shown, and a click on another selects it
+        TabConView quiet = new TabConView();
+        using (Host(quiet))
+        {
+            Panel c = new Panel(), d = new Panel();
+            quiet.AddTab("C", c, null, false);
+            quiet.AddTab("D", d, null, false);
+            Pump(100);
+            Assert.True(c.Visible);
+            Rectangle r = quiet.tabConX1.TabList[1].rect;
+            Click(quiet.tabConX1, r.X + r.Width / 3, r.Y + r.Height / 2);
+            Assert.True(d.Visible);
         }
     }
 

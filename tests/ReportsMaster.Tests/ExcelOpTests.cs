@@ -46,7 +46,7 @@ public class ExcelOpTests : TempDirTests
         Assert.False(op.Saved);
         Assert.True(op.CellText.SetCellText(1, new Cell(2, 1), "changed"));
         Assert.True(op.Saved);
-        op.SaveActiveWorkbook();
+        Assert.True(op.SaveActiveWorkbook());
         Assert.Equal("changed", Text(Read(F("t.xls")), "S1", 0, 1));
 
         op.CellText.SetCellText("S2", 1, 1, "as");
@@ -67,6 +67,7 @@ public class ExcelOpTests : TempDirTests
         Assert.Equal("", op.file);
         Assert.Null(op.wb);
         Assert.False(op.OpenFile(F("none.xls")));
+        Assert.False(op.SaveActiveWorkbook());   // no workbook open
         op.CloseExcel();
     }
 
@@ -175,12 +176,13 @@ public class ExcelOpTests : TempDirTests
         Sheet sh = op.Sheet;
         Assert.Equal((2, -1), (sh.GetSheetCount(), sh.GetSheetNum("none")));
         Assert.True(sh.NewSheet("N"));
-        // a name in use: false, the new sheet stays under its own name
+        // a name in use: false, and the sheet added for it goes again; nothing is moved
         Assert.False(sh.NewSheet("S2"));
+        Assert.False(sh.NewSheet("S1", 1));
         Assert.True(sh.NewSheet("First", 2));
         Assert.True(sh.ChangeSheetName("N", "M"));
         Assert.False(sh.ChangeSheetName(1, "S1"));
-        Assert.Equal(new[] { "Sheet4", "First", "M", "S1", "S2" }, sh.GetAllSheetNames());
+        Assert.Equal(new[] { "M", "First", "S1", "S2" }, sh.GetAllSheetNames());
 
         // a copy takes the position asked for, later or earlier than its source
         Assert.True(sh.CopySheet("S1", 5));
@@ -192,11 +194,11 @@ public class ExcelOpTests : TempDirTests
         Assert.True(sh.DelSheet("First (2)"));
         Assert.False(sh.DelSheet("none"));
         Assert.True(sh.MoveSheet("First", 4));
-        Assert.True(sh.MoveSheet(6, 1));
+        Assert.True(sh.MoveSheet(5, 1));
         Assert.False(sh.MoveSheet(1, 0));
-        Assert.Equal(new[] { "S2", "Sheet4", "M", "S1", "First", "S1 (2)" }, sh.GetAllSheetNames());
+        Assert.Equal(new[] { "S1 (2)", "M", "S1", "S2", "First" }, sh.GetAllSheetNames());
         Assert.True(sh.SetActivationSheet("M"));
-        Assert.Equal(("M", 3), (sh.ActivationSheetName, sh.ActivationSheetNum));
+        Assert.Equal(("M", 2), (sh.ActivationSheetName, sh.ActivationSheetNum));
         Assert.False(sh.SetActivationSheet(99));
 
         op.SaveActiveWorkbook();

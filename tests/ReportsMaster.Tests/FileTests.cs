@@ -33,8 +33,9 @@ public class FileTests : TempDirTests
         Assert.Equal("c.txt", root.Nodes[1].Nodes[0].Text);
         Assert.Equal(1, root.Nodes[1].ImageIndex);
 
-        SkyDirectory txt = new SkyDirectory(Src, true, "txt", SortType.NameSort);
+        SkyDirectory txt = new SkyDirectory(Src, false, "txt", SortType.NameSort);
         Assert.Equal(2, txt.GetFileCout());
+        Assert.Equal(3, new SkyDirectory(Src, true, "txt", SortType.NameSort).GetFileCout());
     }
 
     [Fact]

@@ -151,6 +151,7 @@ public class NetTests : TempDirTests
         {
             string body = new StreamReader(req.InputStream, Encoding.UTF8).ReadToEnd();
             lock (seen) seen.Add(req.Url.AbsolutePath + "|" + req.Headers["Cookie"] + "|" + req.ContentType + "|" + body);
+            if (req.Url.AbsolutePath == "/boom") throw new InvalidOperationException("a subscriber's fault");
             if (req.Url.AbsolutePath == "/bin") server.SenDat(bin, resp);
             else if (req.Url.AbsolutePath == "/file") server.SenFile(Path.Combine(dir, "served.bin"), resp);
             else
@@ -165,6 +166,10 @@ public class NetTests : TempDirTests
         Assert.Equal("hello /txt", client.Get_txt(url + "txt"));
         Assert.Equal("sid=7", client.Cooki);
         Assert.Equal("hello /post", client.Post_txt(url + "post", "a=1"));
+        // a subscriber that throws fails its own request; the server answers the next
+        client.Get_txt(url + "boom");
+        Assert.Equal("hello /txt", client.Get_txt(url + "txt"));
+        Assert.Equal("a+%E4%B8%AD", HttpClient.Utf8ToUrl("a 中"));
         Assert.Equal(bin, client.Get_Byte(url + "bin"));
         string saved = Path.Combine(dir, "got", "saved.bin");
         Assert.True(client.Get_File(url + "file", saved));

@@ -12,12 +12,16 @@ public class TextAndNumberTests
         Assert.Equal("9", Exp.Comput("(1+2)*3"));
         Assert.Equal("14", Exp.Comput("2*(3+4)"));
         Assert.Equal("7", Exp.Comput("1+2*3"));
+        Assert.Equal("25", Exp.Comput("1+2*3*4"));
+        Assert.Equal("3", Exp.Comput("1+2*3-4"));
         // a label between two numbers: x^y, nCr (C), a!/b! (隔divx), ln
         Assert.Equal("8", Exp.Comput("2" + Fun.FUN[5] + "3"));
         Assert.Equal("10", Exp.Comput("5" + Fun.FUN[7] + "2"));
         Assert.Equal("20", Exp.Comput("5" + Fun.FUN[6] + "3"));
         Assert.StartsWith("4.605", Exp.Comput(Fun.FUN[8] + "100"));
         Assert.Equal("120", Exp.Comput("5" + Fun.FUN[0]));
+        // a C# expression, compiled and run
+        Assert.Equal("14", OS.CShapExp("2+3*4"));
     }
 
     [Theory]
@@ -50,6 +54,7 @@ public class TextAndNumberTests
     public void Text_between_markers_is_extracted_and_replaced()
     {
         Assert.Equal(new List<string> { "[2]", "[1]" }, TextReOp.GetA__B("x[1]y[2]", "[", "]"));
+        Assert.Equal(new List<string> { "|b|", "|a|" }, TextReOp.GetA__B("|a| x |b|", "|", "|"));
         Assert.Equal("[1]", TextReOp.GetA__B_One("x[1]y[2]", "[", "]"));
         Assert.Equal("1", TextReOp.GetA__B_One("x[1]y[2]", "[", "]", true));
         Assert.Equal("val", TextReOp.GetA_Num("key==value", "==", 3, true));
@@ -75,6 +80,8 @@ public class TextAndNumberTests
         Assert.Equal(("A12B", "34"), (text, num));
         Assert.Equal("12", CharOp.BlNum("a1b2"));
         Assert.Equal("汉字", CharOp.BlHZ("a汉b字"));
+        TextFG.汉字与字母("汉字", out string hanzi, out string letters);
+        Assert.Equal(("汉字", ""), (hanzi, letters));
         S s = "ab";
         s = s + "c" + 1;
         Assert.Equal("abc1", (string)s);

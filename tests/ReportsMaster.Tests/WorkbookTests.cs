@@ -95,6 +95,7 @@ public class WorkbookTests : TempDirTests
 
         sh.SetRowHeight("S1", 3, 30);
         Assert.Equal(30, sh.GetRowHeight("S1", 3));
+        Assert.Equal(sh.GetSheet("S1").DefaultRowHeightInPoints, sh.GetRowHeight("S1", 20));   // a row with no content yet
         sh.SetColumnWidth("S1", "C", 12);
         sh.SetColumnWidth(1, 2, 7);
         Assert.Equal(12, sh.GetColumnWidth("S1", 3));

@@ -81,8 +81,8 @@ namespace CoreSYS
             fileList = new List<FileDat>();
             dirList = new List<SkyDirectory>();
             // Files are always read from fdd.directory but stored in this instance's lists, so fdd
-            // is expected to be this.
-            fileList.AddRange(OSEnvironment.GetFiles(fdd.directory.PathName, kzm, sortType));
+            // is expected to be this. With isAll every file is listed, else only those of type kzm.
+            fileList.AddRange(OSEnvironment.GetFiles(fdd.directory.PathName, isAll ? "" : kzm, sortType));
             fNum += fileList.Count;
             fCout += fileList.Count;
             FileDat[] dirs = OSEnvironment.GetDirectorys(fdd.directory.PathName, sortType);

@@ -567,8 +567,8 @@ namespace CoreNet
 		/// <summary>Utf8转HttpUrl</summary>
 		public static string Utf8ToUrl( string url )
 		{
-			// The whole encoded result is uppercased, letters included, so "a b" becomes "A+B".
-			return ( HttpUtility.UrlEncode( url, Encoding.UTF8 ) ).ToUpper();
+			// Only the escapes are uppercased, so "a 中" becomes "a+%E4%B8%AD".
+			return System.Text.RegularExpressions.Regex.Replace( HttpUtility.UrlEncode( url, Encoding.UTF8 ), "%[0-9a-f]{2}", m => m.Value.ToUpper() );
 		}
 
 		/// <summary>HttpUrl转Utf8</summary>

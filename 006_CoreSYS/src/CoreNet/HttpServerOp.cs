@@ -101,7 +101,11 @@ namespace CoreNet
                 context.Response.StatusCode = 200;
                 if (RequestEvent != null)
                 {
-                    RequestEvent(context.Request, context.Response, context.User);
+                    try
+                    {
+                        RequestEvent(context.Request, context.Response, context.User);
+                    }
+                    catch (Exception) { } // a subscriber's fault ends its own request, not the server
 
                     try
                     {

@@ -185,10 +185,20 @@ namespace CoreSYS
                     }
                     else
                     {
+                        // The new operator takes the highest node of the right-hand chain whose
+                        // priority is not below its own (the root only when all of them are).
+                        while (node.Head != null && node.Head.GetPRI() >= Unit.PRI)
+                            node = node.Head;
                         Prech = new Node(Unit.Operation, Unit.PRI, 1);
-                        Prech.Left = Pre;
+                        Prech.Left = node;
                         Prech.Right = new Node(' ', 0, 0, Unit.Next.value);
-                        Pre = Prech;
+                        if (node.Head == null)
+                            Pre = Prech;
+                        else
+                        {
+                            node.Head.Right = Prech;
+                            Prech.Head = node.Head;
+                        }
                         node = Prech;
                         PRI = Unit.PRI;
                     }

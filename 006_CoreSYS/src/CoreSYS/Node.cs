@@ -55,7 +55,7 @@ namespace CoreSYS
         {
             return this.Operation;
         }
-        private int GetPRI()
+        public int GetPRI()
         {
             return this.PRI;
         }

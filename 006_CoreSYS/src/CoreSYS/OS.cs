@@ -155,7 +155,7 @@ namespace CoreSYS
 
             strCode = strCode.Replace("#$#", exp); //设置要计算的表达式
 
-            objCompilerParameters.CompilerOptions = "mscorlib.dll";
+            objCompilerParameters.ReferencedAssemblies.Add("mscorlib.dll");
             objCompilerParameters.GenerateInMemory = true;
             System.CodeDom.Compiler.CompilerResults cr =
                 objCSharpCodePrivoder.CompileAssemblyFromSource(objCompilerParameters, strCode);
@@ -169,7 +169,7 @@ namespace CoreSYS
             System.Reflection.Assembly objAssembly = cr.CompiledAssembly;
             Type objType = objAssembly.GetType("Caculation.Program"); //取得该程序集的Caculation.Program类型
 
-            object obj = objType.InvokeMember("Expression", System.Reflection.BindingFlags.InvokeMethod, null, null, null); //要调用的函数，参数
+            object obj = objType.InvokeMember("Expression", System.Reflection.BindingFlags.InvokeMethod, null, Activator.CreateInstance(objType), null); //要调用的函数，参数
 
             return obj.ToString();
         }

@@ -215,7 +215,7 @@ namespace CoreSYS
             if (isExit) { return; }
             fileList = new List<FileDat>();
             dirList = new List<SkyDirectory>();
-            fileList.AddRange(OSEnvironment.GetFiles(fdd.directory.PathName, kzm, sortType));//添加 文件 列表
+            fileList.AddRange(OSEnvironment.GetFiles(fdd.directory.PathName, isAll ? "" : kzm, sortType));//添加 文件 列表 (isAll: every file)
             fNum += fileList.Count;
             fCout += fileList.Count;
             FileDat[] cf = OSEnvironment.GetDirectorys(fdd.directory.PathName, sortType);//添加 文件夹 列表

@@ -7,7 +7,7 @@ namespace CoreSYS
     {
         public static void 汉字与字母(string code, out string 汉字, out string 字母)
         {
-            汉字 = "";
+            汉字 = code;
             字母 = "";
             for (int i = 0; i < code.Length; i++)
             {
@@ -15,7 +15,7 @@ namespace CoreSYS
                 if (TextYZ.Character(c))
                 {
                     // Splits at the first character TextYZ.Character accepts; if none matches,
-                    // both outputs stay empty instead of holding the whole string.
+                    // the Chinese part holds the whole string.
                     汉字 = code.Substring(0, i);
                     字母 = code.Substring(i, code.Length - i);
                     break;

@@ -17,7 +17,7 @@ namespace CoreUI.TabMenu
         public bool isCloseVislble;
         public Bitmap bitmap;
 
-        private bool isEnabled;
+        private bool isEnabled = true;
 
         public ButConX(ButtionStylt butStylt, Control ParCon, Point Location)
         {
@@ -64,8 +64,7 @@ namespace CoreUI.TabMenu
                     this.ParCon.Refresh();
                 }
             }
-            // The flag is stored but none of the handlers read it, so mouse events still change
-            // the image while disabled.
+            // While disabled, the mouse handlers leave the image alone and raise no click.
             this.isEnabled = Enabled;
         }
 
@@ -75,7 +74,7 @@ namespace CoreUI.TabMenu
         /// </summary>
         public bool ParCon_MouseUp(MouseEventArgs e)
         {
-            if (!this.Vislble)
+            if (!this.Vislble || !this.isEnabled)
             {
                 return false;
             }
@@ -97,7 +96,7 @@ namespace CoreUI.TabMenu
 
         private void ParCon_MouseDown(object sender, MouseEventArgs e)
         {
-            if (!this.Vislble)
+            if (!this.Vislble || !this.isEnabled)
             {
                 return;
             }
@@ -113,7 +112,7 @@ namespace CoreUI.TabMenu
 
         private void ParCon_MouseMove(object sender, MouseEventArgs e)
         {
-            if (!this.Vislble)
+            if (!this.Vislble || !this.isEnabled)
             {
                 return;
             }

@@ -108,8 +108,8 @@ namespace CoreUI.TabMenu
             if (newTabIndex == -1 || newTabIndex >= this.TabList.Count)
             {
                 this.TabList.Add(tab);
-                //选中新加的选项卡
-                if (isSelect)
+                //选中新加的选项卡 (a strip with no selection selects its first tab)
+                if (isSelect || this.SelectTab == -1)
                     this.SelectTab = this.TabList.Count - 1;
             }
             else

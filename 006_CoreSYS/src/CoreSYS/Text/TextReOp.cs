@@ -160,8 +160,8 @@ namespace CoreSYS.Text
             if (endIndex == -1) return;
 
             startIndex += startStr.Length;
-            // The remainder starts at the end marker itself, not after it.
-            string rest = text.Substring(endIndex, text.Length - endIndex);
+            // The remainder starts after the end marker, so a closing marker never opens the next pair.
+            string rest = text.Substring(endIndex + endStr.Length, text.Length - endIndex - endStr.Length);
 
             // This recurses before adding, so the list holds matches in reverse text order.
             _getAB(ref list, rest, startStr, endStr, delAB);

@@ -486,16 +486,21 @@ namespace SuperExcel.ExcelCore
 			// overwrites file, which is reset just below.
 			if (Saved == true)
 			{
-				SaveActiveWorkbookAs(string.
-					Concat
-					(
-						OSEnvironment.RunPath_Dir(),
-						OSEnvironment.PathSeparator(),
-						"临时文档保存",
-						Guid.NewGuid().ToString(),
-						".xls"
-					)
-				);
+				// A save that fails (a run directory that can't be written, say) does not stop the close.
+				try
+				{
+					SaveActiveWorkbookAs(string.
+						Concat
+						(
+							OSEnvironment.RunPath_Dir(),
+							OSEnvironment.PathSeparator(),
+							"临时文档保存",
+							Guid.NewGuid().ToString(),
+							".xls"
+						)
+					);
+				}
+				catch (Exception) { }
 			}
 
 			this.file = "";
@@ -578,16 +583,16 @@ namespace SuperExcel.ExcelCore
 
 
 		/// <summary>
-		/// 保存当前工作簿
+		/// 保存当前工作簿 (false when the save failed)
 		/// </summary>
-		public void SaveActiveWorkbook()
+		public bool SaveActiveWorkbook()
 		{
 			try
 			{
 				this.xlsWb.Save();
-
+				return true;
 			}
-			catch (Exception e) { }
+			catch (Exception e) { return false; }
 		}
 		/// <summary>
 		/// 另存为

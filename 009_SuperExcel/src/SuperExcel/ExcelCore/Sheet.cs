@@ -152,17 +152,19 @@ namespace SuperExcel.ExcelCore
         /// <returns></returns>
         public bool NewSheet(string sheetName)
         {
+            Worksheet sheet = null;
             try
             {
                 // All Add arguments are omitted, so Excel uses its default placement and a default
                 // name.
-                Worksheet sheet = (Worksheet)wb.Worksheets.Add(Missing.Value, Missing.Value, Missing.Value, Missing.Value);
-                // Renaming throws on a duplicate or invalid name. The sheet added above then stays
-                // in the workbook under its default name, even though false is returned.
+                sheet = (Worksheet)wb.Worksheets.Add(Missing.Value, Missing.Value, Missing.Value, Missing.Value);
+                // Renaming throws on a duplicate or invalid name. The sheet added above is then
+                // taken out again and false is returned.
                 sheet.Name = sheetName;
             }
             catch
             {
+                if (sheet != null) sheet.Delete();
                 return false;
             }
             return true;
@@ -193,9 +195,8 @@ namespace SuperExcel.ExcelCore
         /// <returns></returns>
         public bool NewSheet(string sheetName, int Location)
         {
-            // If creation or naming fails, NewSheet returns false and is not checked here; the
-            // name lookup below then throws for a missing name instead of returning false.
-            NewSheet(sheetName);
+            // If creation or naming fails (a name in use, say), nothing is moved and false is returned.
+            if (!NewSheet(sheetName)) return false;
             Worksheet sheet = (Worksheet)wb.Worksheets[sheetName];
             MoveSheet(sheet.Index, Location);
             return true;

@@ -257,7 +257,8 @@ namespace SuperExcel.NOPI.Excel
             }
         }
         /// <summary>
-        /// This returns -1 when the sheet is not found. Rows are 1-based.
+        /// This returns -1 when the sheet is not found. Rows are 1-based; a row with no content yet
+        /// has the sheet's default height.
         /// </summary>
         public double GetRowHeight(String tabName, int y)
         {
@@ -265,7 +266,7 @@ namespace SuperExcel.NOPI.Excel
             table = np.sheet.GetSheet(tabName);
             if (table != null)
             {
-                return table.GetRow(y - 1).HeightInPoints;
+                return table.GetRow(y - 1) != null ? table.GetRow(y - 1).HeightInPoints : table.DefaultRowHeightInPoints;
             }
             else
             {
@@ -278,7 +279,7 @@ namespace SuperExcel.NOPI.Excel
             table = (HSSFSheet)np.sheet.GetSheet(sheetIndex);
             if (table != null)
             {
-                return table.GetRow(y - 1).HeightInPoints;
+                return table.GetRow(y - 1) != null ? table.GetRow(y - 1).HeightInPoints : table.DefaultRowHeightInPoints;
             }
             else
             {
