@@ -266,7 +266,8 @@ namespace SuperExcel.NOPI.Excel
             table = np.sheet.GetSheet(tabName);
             if (table != null)
             {
-                return table.GetRow(y - 1) != null ? table.GetRow(y - 1).HeightInPoints : table.DefaultRowHeightInPoints;
+                IRow row = table.GetRow(y - 1);
+                return row != null ? row.HeightInPoints : table.DefaultRowHeightInPoints;
             }
             else
             {
@@ -279,7 +280,8 @@ namespace SuperExcel.NOPI.Excel
             table = (HSSFSheet)np.sheet.GetSheet(sheetIndex);
             if (table != null)
             {
-                return table.GetRow(y - 1) != null ? table.GetRow(y - 1).HeightInPoints : table.DefaultRowHeightInPoints;
+                IRow row = table.GetRow(y - 1);
+                return row != null ? row.HeightInPoints : table.DefaultRowHeightInPoints;
             }
             else
             {
