@@ -208,10 +208,12 @@ namespace CoreNet
 
         private byte[] SetByte()
         {
-            // Receive buffer of 262144 bytes.
+            // Receive buffer of 262144 bytes, cut to the size of the reply.
             var msg = new byte[1024 * 256];
             int sendResult;
-            return sock.Receive(msg, out sendResult);
+            msg = sock.Receive(msg, out sendResult);
+            Array.Resize(ref msg, sendResult);
+            return msg;
         }
     }
 }

@@ -43,9 +43,9 @@ namespace CoreNet
 
         public void AddSubID(string subID)
         {
-            // Skips ids already in the list, so the socket never gets the same filter twice;
-            // _subID must not be null here.
-            var all = _subID.Split(',');
+            // Skips ids already in the list, so the socket never gets the same filter twice. After
+            // UnSubIDAll the list is null and the id starts a new one.
+            var all = (_subID ?? "").Split(',');
             foreach (var id in all)
             {
                 if (id == subID)
@@ -53,13 +53,15 @@ namespace CoreNet
                     return;
                 }
             }
-            _subID += "," + subID;
+            _subID = _subID == null ? subID : _subID + "," + subID;
             sock.Subscribe(Encoding.UTF8.GetBytes(subID));
         }
 
         public void UnSubID(string subID)
         {
             // Removes only entries equal to the id, so longer ids containing its text stay intact.
+            // After UnSubIDAll nothing is subscribed, so there is nothing to remove.
+            if (_subID == null) return;
             var remaining = new List<string>(_subID.Split(','));
             remaining.RemoveAll(id => id == subID);
             _subID = string.Join(",", remaining.ToArray());
@@ -70,8 +72,7 @@ namespace CoreNet
 
         public void UnSubIDAll()
         {
-            // Null makes the next SubID assignment apply even if it repeats the old list, but
-            // AddSubID and UnSubID need a list first.
+            // Null makes the next SubID assignment apply even if it repeats the old list.
             this._subID = null;
             sock.UnsubscribeAll();
         }

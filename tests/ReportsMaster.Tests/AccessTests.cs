@@ -71,10 +71,10 @@ public class AccessTests : TempDirTests
         Assert.False(mdb.zd.CreatZD("t", "n", ZDType.文本));
         Assert.False(mdb.zd.CreatZD("t", "x", ZDType.失败));
 
-        // binary and OLE fields read back as byte[], which GetZdType does not name; currency reads as decimal
+        // binary and OLE fields read back as byte[], named OLE对象; currency reads as decimal
         var back = types.Select(t => mdb.zd.GetZdType("t", "f" + (int)t)).ToArray();
-        Assert.Equal(new[] { ZDType.文本, ZDType.失败, ZDType.字节, ZDType.整型, ZDType.长整型, ZDType.单精度, ZDType.双精度,
-            ZDType.小数型可设置小数位数, ZDType.日期, ZDType.小数型可设置小数位数, ZDType.文本, ZDType.失败, ZDType.长整型 }, back);
+        Assert.Equal(new[] { ZDType.文本, ZDType.OLE对象, ZDType.字节, ZDType.整型, ZDType.长整型, ZDType.单精度, ZDType.双精度,
+            ZDType.小数型可设置小数位数, ZDType.日期, ZDType.小数型可设置小数位数, ZDType.文本, ZDType.OLE对象, ZDType.长整型 }, back);
         Assert.Equal(ZDType.失败, mdb.zd.GetZdType("t", "none"));
         Assert.Equal(ZDType.失败, mdb.zd.GetZdType("none", "n"));
 

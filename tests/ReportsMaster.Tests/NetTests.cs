@@ -44,7 +44,7 @@ public class NetTests : TempDirTests
 
         NetREQ req = new NetREQ(addr);
         byte[] back = req.SendByte(Encoding.UTF8.GetBytes("a"));
-        Assert.Equal("re:a", Encoding.UTF8.GetString(back, 0, 4));
+        Assert.Equal("re:a", Encoding.UTF8.GetString(back));
         Assert.Equal("re:b", (string)req.Send("b", false));
         Assert.Equal("re:c", (string)req.Send("c", false));
         Assert.Equal("re:d", (string)req.Send(Encoding.UTF8.GetBytes("d")));
@@ -111,6 +111,14 @@ public class NetTests : TempDirTests
         pub.Send("B 2");
         WaitFor(() => got.Contains("B 2"));
         Assert.Equal(new[] { "B 1", "A 2", "B 2" }, got.ToArray());
+
+        sub.UnSubIDAll();
+        sub.AddSubID("A");
+        Thread.Sleep(500);
+        pub.Send("B 3");
+        pub.Send("A 4");
+        WaitFor(() => got.Contains("A 4"));
+        Assert.Equal(new[] { "B 1", "A 2", "B 2", "A 4" }, got.ToArray());
         sub.End();
         sub.sock.Close();
     }
@@ -136,6 +144,11 @@ public class NetTests : TempDirTests
         back = JsonOp.FileToObj<Sample>(file);
         Assert.Equal("b", back.Name);
         Assert.Null(back.Nums);
+        TextFileOp text = new TextFileOp(file);   // keeps the content until it writes
+        string shorter = "{}";
+        Assert.True(text.Write(ref shorter));
+        text.Close();
+        Assert.Equal("{}", File.ReadAllText(file));
     }
 
     [Fact]

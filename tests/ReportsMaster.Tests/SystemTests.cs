@@ -83,6 +83,7 @@ public class SystemTests
         Assert.Equal("a=1&b=2", post.ToString());
         Assert.Equal("b=2", post.ToString("b"));
         Assert.Equal(MD5Op.MD5Encoding("a=1key"), post.ToMD5("key", "a"));
+        Assert.Equal(MD5Op.MD5Encoding("a=1&b=2key"), post.ToMD5("key"));
     }
 
     [Fact]

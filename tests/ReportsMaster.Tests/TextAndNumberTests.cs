@@ -17,6 +17,7 @@ public class TextAndNumberTests
         // a label between two numbers: x^y, nCr (C), a!/b! (隔divx), ln
         Assert.Equal("8", Exp.Comput("2" + Fun.FUN[5] + "3"));
         Assert.Equal("10", Exp.Comput("5" + Fun.FUN[7] + "2"));
+        Assert.Equal("190", Exp.Comput("20" + Fun.FUN[7] + "2"));   // 20! is past Int32
         Assert.Equal("20", Exp.Comput("5" + Fun.FUN[6] + "3"));
         Assert.StartsWith("4.605", Exp.Comput(Fun.FUN[8] + "100"));
         Assert.Equal("120", Exp.Comput("5" + Fun.FUN[0]));
@@ -61,6 +62,7 @@ public class TextAndNumberTests
         Assert.Equal("==val", TextReOp.GetA_Num("key==value", "==", 3));
         Assert.Equal("bcX", TextReOp.GetNum_B("abcXd", 1, "X"));
         Assert.Equal("a-b-c", TextReOp.AToB("a+b+c", "+", "-"));
+        Assert.Equal("abc", TextReOp.AToB("abc", "", "-"));
     }
 
     [Fact]

@@ -217,7 +217,7 @@ public class WorkbookTests : TempDirTests
     [Fact]
     public void Template_fill_with_markers_options_and_rich_fonts()
     {
-        NxOp np = Open(R("姓名：{name}！", "{n}", "{f}"), R("{qr}", "{bar}", "{img}"), R("gone{x}_DHT"), R("key in key", "abcdef", "nokey"));
+        NxOp np = Open(R("姓名：{name}！", "{n}", "{f}"), R("{qr}", "{bar}", "{img}"), R("gone{x}_DHT"), R("key in key", "abcdef", "nokey"), R("{t}", null, "abcdef"));
         string png = F("i.png");
         using (Bitmap b = new Bitmap(8, 8)) b.Save(png, System.Drawing.Imaging.ImageFormat.Png);
         C(np, "A", 1).ReplaceRich("{name}", "张三", "");
@@ -232,6 +232,10 @@ public class WorkbookTests : TempDirTests
         C(np, "B", 4).SetPointRich(2, 3, "Arial", 16, 10);
         C(np, "C", 4).SetKeyRich("zz", "Arial", 16, 10);
         C(np, "C", 4).SetPointRich(1, 99, "Arial", 16, 10);
+        C(np, "A", 5).ReplaceRich(new List<RePar> { new RePar("{t}", "abc") { fontSize = 20 } }, "");
+        C(np, "B", 5).SetKeyRich("k", "Arial", 16, 10);     // an empty cell: nothing to style
+        C(np, "B", 5).SetPointRich(1, 2, "Arial", 16, 10);
+        C(np, "C", 5).SetPointRich(3, -1, "Arial", 16, 10);  // -1: to the end
 
         HSSFWorkbook wb = SaveAndRead(np);
         ISheet s = wb.GetSheet("S1");
@@ -250,6 +254,10 @@ public class WorkbookTests : TempDirTests
         Assert.Equal(new[] { 10.0, 16, 16, 10, 10, 10 }, Enumerable.Range(0, 6).Select(i => pt(p, i)));
         HSSFRichTextString all = (HSSFRichTextString)s.GetRow(3).GetCell(2).RichStringCellValue;
         Assert.Equal(("nokey", 16.0), (all.String, pt(all, 4)));
+        HSSFRichTextString one = (HSSFRichTextString)s.GetRow(4).GetCell(0).RichStringCellValue;
+        Assert.Equal(("abc", 20.0), (one.String, pt(one, 2)));
+        HSSFRichTextString end = (HSSFRichTextString)s.GetRow(4).GetCell(2).RichStringCellValue;
+        Assert.Equal(new[] { 10.0, 10, 16, 16, 16, 16 }, Enumerable.Range(0, 6).Select(i => pt(end, i)));
     }
 
     [Fact]
@@ -267,6 +275,9 @@ public class WorkbookTests : TempDirTests
         Assert.True(c.SetAutoFont() < 0.5);
         Assert.True(np.excel.GetFontAt(c.Cell.RichStringCellValue is HSSFRichTextString r ? r.GetFontAtIndex(0) : (short)0).FontHeightInPoints < 5);
         Assert.Equal(10, np.excel.GetFontAt(0).FontHeightInPoints);
+        CellObj empty = C(np, "D", 1);
+        empty.isAutoWrap = true;
+        Assert.Equal(1, empty.SetAutoFont(1d, true));   // an empty text has no height to fit
     }
 
     [Fact]
@@ -300,6 +311,7 @@ public class WorkbookTests : TempDirTests
         Assert.Equal(new[] { "t1|t2", "|", "t1|" }, Rows(np, 3));
         sh.DeleteRowX(1, 1);
         Assert.Null(sh.GetSheet(1).GetRow(0));
+        sh.DeleteRowX(1, 1);   // a row with no content
     }
 
     static string[] Rows(NxOp np, int n) => Enumerable.Range(1, n).Select(y => C(np, "A", y).Value + "|" + C(np, "B", y).Value).ToArray();

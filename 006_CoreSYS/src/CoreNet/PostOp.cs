@@ -109,8 +109,8 @@ namespace CoreNet {
         /// </summary>
         /// <returns></returns>
         public string ToMD5(string Append = "", string onName = "") {
-            // An empty onName matches only pairs whose name is empty, not every pair.
-            return MD5Op.MD5Encoding(ToString(onName) + Append);
+            // An empty onName signs every pair; a name signs only the pairs of that name.
+            return MD5Op.MD5Encoding((onName == "" ? ToString() : ToString(onName)) + Append);
         }
 	}
 }

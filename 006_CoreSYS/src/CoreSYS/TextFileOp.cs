@@ -199,11 +199,11 @@ namespace CoreSYS
 			{
 				writer = new StreamWriter(fileStream);
 			}
-			// Writes from the start without truncating, so if the old content was longer its tail
-			// stays after the new text.
+			// Writes from the start and cuts the file after the new text, so no old tail stays.
 			writer.BaseStream.Seek(0L, SeekOrigin.Begin);
 			writer.Write(str);
 			writer.Flush();
+			writer.BaseStream.SetLength(writer.BaseStream.Position);
 			return true;
 		}
 
@@ -222,6 +222,7 @@ namespace CoreSYS
 			// The cast throws unless T is string at run time.
 			writer.Write((string)(object)str);
 			writer.Flush();
+			writer.BaseStream.SetLength(writer.BaseStream.Position);
 			return true;
 		}
 

@@ -79,20 +79,20 @@ namespace VelviLin
             return 0d;
         }
 
-        private int Combination(int a, int b)
+        private double Combination(int a, int b)
         {
-            // Int32 factorials overflow above 12! without an error, so larger a gives wrong
-            // results. b > a makes a - b negative, which Factorial treats as 1.
+            // Factorials are doubles: exact up to 22!, so C(20, 2) gives 190, and rounded above
+            // it. b > a makes a - b negative, which Factorial treats as 1.
             return Factorial(a) / (Factorial(b) * Factorial(a - b));
         }
 
-        private int FactorialQuotient(int a, int b)
+        private double FactorialQuotient(int a, int b)
         {
             // Gives a!/b!. For example, a = 5 and b = 3 give 120/6 = 20.
             return Factorial(a) / Factorial(b);
         }
 
-        private int Factorial(int a)
+        private double Factorial(int a)
         {
             // Zero and negative values return 1.
             if (a <= 1)

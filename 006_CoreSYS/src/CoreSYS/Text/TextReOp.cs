@@ -10,8 +10,9 @@ namespace CoreSYS.Text
         /// </summary>
         public static string AToB(string text, string A, string B)
         {
-            // A null A or B leaves the text unchanged; an empty text is returned as is.
-            if (A == null || B == null) return text;
+            // A null or empty A, or a null B, leaves the text unchanged; an empty text is returned
+            // as is.
+            if (A == null || A == "" || B == null) return text;
             if (Check(text)) return text;
             return text.Replace(A, B);
         }

@@ -948,12 +948,13 @@ namespace Sky.Script
                 double step = -0.001;
                 // When the text already fits, the zoom grows by 0.01 per step; otherwise it
                 // shrinks by 0.001. Growing only happens when isForcibly is set, and the loop
-                // steps back once to the last zoom that fitted.
+                // steps back once to the last zoom that fitted. A text with no height (an empty
+                // cell) never grows to fit, so it is left at zoom 1.
                 if (autoH < h)
                 {
                     step = 0.01;
                 }
-                if (autoH > h || isForcibly)
+                if (autoH > h || (isForcibly && autoH > 0))
                 {
                     while (zoom > 0.001)
                     {
@@ -1075,7 +1076,7 @@ namespace Sky.Script
             string txt = RichConf.ListToTxT(rcs);
             cell.SetCellValue(txt);
             // With several runs, the character ranges follow one another. Runs of lengths 3 and 2
-            // get ranges [0,3) and [3,5). A single run is applied over its 长度 field instead.
+            // get ranges [0,3) and [3,5). A single run is applied over its whole text.
             if (rcs.Count > 1)
             {
                 int sp = 0;
@@ -1088,7 +1089,7 @@ namespace Sky.Script
                 }
                 return;
             }
-            cell.RichStringCellValue.ApplyFont(0, rcs[0].长度, rcs[0].fontID);
+            cell.RichStringCellValue.ApplyFont(0, rcs[0].txt.Length, rcs[0].fontID);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -1145,6 +1146,11 @@ namespace Sky.Script
                     rc = new RichConf(cfs[i].ch.ToString(), cfs[i].font, 0, i, 0);
                 }
             }
+            // An empty cell has no characters and so no run to style.
+            if (rc == null)
+            {
+                return;
+            }
             rc.长度 = txt.Length - rc.开始;
             news.Add(rc);
             SetRich(news);
@@ -1157,7 +1163,8 @@ namespace Sky.Script
             {
                 sp = 1;
             }
-            if (ep < sp)
+            // -1 means up to the end, set below.
+            if (ep < sp && ep != -1)
             {
                 ep = sp;
             }
@@ -1203,6 +1210,11 @@ namespace Sky.Script
                     news.Add(rc);
                     rc = new RichConf(cfs[i].ch.ToString(), cfs[i].font, 0, i, 0);
                 }
+            }
+            // An empty cell has no characters and so no run to style.
+            if (rc == null)
+            {
+                return;
             }
             rc.长度 = txt.Length - rc.开始;
             news.Add(rc);

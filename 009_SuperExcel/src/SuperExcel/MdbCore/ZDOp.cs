@@ -86,8 +86,8 @@ namespace SuperExcel.MdbCore
                         return ZDType.整型;
                     case "double":
                         return ZDType.双精度;
-                    // Only a column whose .NET type is exactly Object maps to OLE对象; a byte[]
-                    // column such as binary falls through to the default and reports 失败.
+                    // OLE object and binary columns read back as byte[].
+                    case "byte[]":
                     case "object":
                         return ZDType.OLE对象;
                     default:

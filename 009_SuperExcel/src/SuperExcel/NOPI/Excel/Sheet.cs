@@ -362,7 +362,12 @@ namespace SuperExcel.NOPI.Excel
             int a;
             tab = GetSheet(sheet);
             a = columnX - 1;
-            tab.RemoveRow(tab.GetRow(a));
+            // A row with no content has no row object, so there is nothing to remove.
+            IRow row = tab.GetRow(a);
+            if (row != null)
+            {
+                tab.RemoveRow(row);
+            }
         }
         /// <summary>
         /// Row numbers are 1-based. The height is copied in a separate step after the row copy, and
