@@ -12,7 +12,7 @@ namespace CoreSYS.Text
         {
             // A null or empty A, or a null B, leaves the text unchanged; an empty text is returned
             // as is.
-            if (A == null || A == "" || B == null) return text;
+            if (Check(A) || B == null) return text;
             if (Check(text)) return text;
             return text.Replace(A, B);
         }
